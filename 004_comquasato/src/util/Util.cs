@@ -1,0 +1,85 @@
+using System;
+using com.quasato.sdk4csharp;
+using com.quasato.sdk4csharp.bean;
+using com.quasato.sdk4csharp.impl;
+
+namespace com.quasato.util {
+
+    public class Util
+    {
+		public static string getFolderName(Folder folderNode) {
+			try {
+				// Takes the text after the last slash; with no slash LastIndexOf gives -1, so the
+				// whole path is returned, and a trailing slash yields an empty name.
+				return folderNode.path.Substring(folderNode.path.LastIndexOf("/") + 1);
+			} catch (Exception e) {
+				throw e;
+			}
+		}
+
+		public static bool hasWritePermission(Folder fld) {
+			try {
+				// Write is granted only when every bit of Permission.WRITE is set, not just any
+				// one of them.
+				return (fld.permissions & Permission.WRITE) == Permission.WRITE;
+			} catch (Exception e) {
+				throw e;
+			}
+		}
+
+		public static bool hasWritePermission(Record rec) {
+			try {
+				return (rec.permissions & Permission.WRITE) == Permission.WRITE;
+			} catch (Exception e) {
+				throw e;
+			}
+		}
+
+		public static bool hasWritePermission(Document doc) {
+			try {
+				return (doc.permissions & Permission.WRITE) == Permission.WRITE;
+			} catch (Exception e) {
+				throw e;
+			}
+		}
+
+		/// <summary>
+		/// Any failure in connecting, logging in or reading the version is reported as false rather
+		/// than thrown.
+		/// </summary>
+		public static bool testConfiguration(string host, string user, string password) {
+			try {
+				NORMETORWebservices ws = NORMETORWebservicesFactory.newInstance(host);
+				ws.login(user, password);
+				AppVersion av = ws.repository.getAppVersion();
+				// Logout runs only when the earlier calls succeed.
+				ws.logout();
+				return true;
+			} catch (Exception) {
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Does not log in or out; the given instance must already be logged in.
+		/// </summary>
+		public static bool testConfiguration(NORMETORWebservices webservice) {
+			try {
+				AppVersion av = webservice.repository.getAppVersion();
+				return true;
+			} catch (Exception) {
+				return false;
+			}
+		}
+
+		public static string getRecordName(Record recordNode) {
+			try {
+				return recordNode.path.Substring(recordNode.path.LastIndexOf("/") + 1);
+			} catch (Exception e) {
+				throw e;
+			}
+		}
+
+	}
+
+}
