@@ -4,9 +4,9 @@ namespace com.quasato.sdk4csharp.util
     /// Service paths of the NORMETOR REST server, relative to the configured host (which
     /// BeanHelper.validateUrlBase ends with one "/"). Every call but login sends the stored
     /// Authorization header. Parameters travel as query string (GET, DELETE) or form fields
-    /// (POST, PUT); files as the multipart part "content". Beans travel as JSON, dates as epoch
-    /// microseconds. A failure answers 400, 401 or 500 with a RestException body
-    /// {simpleName, message, stacktrace}.
+    /// (POST, PUT), but as query string beside a JSON body; files as the multipart part
+    /// "content". Beans travel as JSON, dates as epoch microseconds. A failure answers 400,
+    /// 401 or 500 with a RestException body {simpleName, message, stacktrace}.
     /// </summary>
     public class UriHelper
     {
@@ -96,8 +96,8 @@ namespace com.quasato.sdk4csharp.util
         public static string RECORD_GET_CHILDREN = "services/rest/record/getChildren";
         public static string RECORD_GET_PROPERTIES = "services/rest/record/getProperties";
 
-        // Search: find takes the QueryParams as JSON body (and propertiesPlugin) and answers a
-        // list of QueryResult.
+        // Search: find takes the QueryParams as JSON body (and propertiesPlugin, if any) and
+        // answers a list of QueryResult.
         public static string SEARCH_POST_FIND = "services/rest/search/find";
 
         // Notes: add (nodeId, text) answers a Note; set (noteId, text); delete (noteId).

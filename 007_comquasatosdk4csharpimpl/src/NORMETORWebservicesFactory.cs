@@ -1,0 +1,27 @@
+using com.quasato.sdk4csharp.impl;
+using System;
+
+namespace com.quasato.sdk4csharp
+{
+    public static class NORMETORWebservicesFactory
+    {
+        /// <summary>
+        /// A client of the host without a session; call login before other calls.
+        /// </summary>
+        public static NORMETORWebservices newInstance(String host)
+        {
+            return new NORMETORWebservice(host);
+        }
+
+        /// <summary>
+        /// A client of the host already logged in as the user; throws AuthenticationException for
+        /// a wrong user or password.
+        /// </summary>
+        public static NORMETORWebservice newInstance(String host, String user, String password)
+        {
+            NORMETORWebservice webservice = new NORMETORWebservice(host);
+            webservice.login(user, password);
+            return webservice;
+        }
+    }
+}
