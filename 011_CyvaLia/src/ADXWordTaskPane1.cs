@@ -13,7 +13,6 @@ using com.quasato.util;
 using com.quasato.sdk4csharp.util;
 using com.quasato.sdk4csharp.bean;
 using com.quasato.sdk4csharp.bean.form;
-using com.quasato.bean.form;
 using com.quasato.sdk4csharp.definition;
 using com.quasato.gui.control;
 using com.quasato.gui.form;

@@ -1,12 +1,9 @@
 using com.quasato.bean;
-using com.quasato.bean.form;
 using com.quasato.gui.control;
 using com.quasato.sdk4csharp.bean;
 using com.quasato.sdk4csharp.bean.form;
 using com.quasato.sdk4csharp.exception;
 using com.quasato.sdk4csharp.impl;
-using com.quasato.util.impexp;
-using CalreRia.com.quasato.gui.control;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

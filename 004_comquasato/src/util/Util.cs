@@ -80,6 +80,13 @@ namespace com.quasato.util {
 			}
 		}
 
+		/// <summary>
+		/// The path cut to at most maxLength characters, as PathUtils.shortenPath does.
+		/// </summary>
+		public static string shortenPath(string path, int maxLength) {
+			return PathUtils.shortenPath(path, maxLength);
+		}
+
 	}
 
 }
