@@ -29,7 +29,9 @@ namespace NORMETOR.Tests
         {
             Documents = Path.Combine(Path.GetTempPath(), "normetor-common-" + Guid.NewGuid().ToString("N"), "Documents");
             Directory.CreateDirectory(Documents);
-            foreach (string name in new[] { SHELL_FOLDERS, USER_SHELL_FOLDERS })
+            // The code opens the keys with a trailing backslash too, which mono keeps as keys of
+            // their own that do not see values set without it.
+            foreach (string name in new[] { SHELL_FOLDERS, USER_SHELL_FOLDERS, SHELL_FOLDERS + "\\", USER_SHELL_FOLDERS + "\\" })
             {
                 using (RegistryKey key = Registry.CurrentUser.CreateSubKey(name))
                 {

@@ -15,12 +15,16 @@ namespace com.quasato.sdk4csharp
 
         /// <summary>
         /// A client of the host already logged in as the user; throws AuthenticationException for
-        /// a wrong user or password.
+        /// a wrong user or password. Without a host (a first run) it is not logged in, and every
+        /// call fails as getClient does until the configuration gives one.
         /// </summary>
         public static NORMETORWebservice newInstance(String host, String user, String password)
         {
             NORMETORWebservice webservice = new NORMETORWebservice(host);
-            webservice.login(user, password);
+            if (!String.IsNullOrEmpty(host))
+            {
+                webservice.login(user, password);
+            }
             return webservice;
         }
     }

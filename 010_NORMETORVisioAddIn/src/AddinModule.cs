@@ -453,13 +453,21 @@ namespace NORMETORVisioAddIn
                 Application.Exit();
             }
             
-            // Throws if the stored version is not an integer; the parsed value is then not used
-            // further.
-            int version = int.Parse(AddinModule.configXML.getVersion());
-            // Created once from the settings read at startup; the configuration handlers do not
-            // rebuild it.
-            AddinModule.normetorWebservice = NORMETORWebservicesFactory.newInstance(configXML.getHost(),
-                configXML.getUser(), configXML.getPassword());
+            // A client that cannot be built (no server, or no user configured yet) is only logged,
+            // as in the other add-ins, so that the add-in starts and Configure can set it up.
+            try
+            {
+                int version = int.Parse(AddinModule.configXML.getVersion());
+                // Created from the settings read at startup; an accepted configuration rebuilds it.
+                AddinModule.normetorWebservice = NORMETORWebservicesFactory.newInstance(configXML.getHost(),
+                    configXML.getUser(), configXML.getPassword());
+            }
+            catch (Exception ex)
+            {
+                Logger.Instance.enableMessageBox(false);
+                Logger.Instance.error(ex.Message);
+                Logger.Instance.enableMessageBox(true);
+            }
 
             // Loading properties file.
             try
@@ -865,6 +873,7 @@ namespace NORMETORVisioAddIn
             // adxVisioEvents
             // 
             this.adxVisioEvents.WindowOpened += new AddinExpress.MSO.ADXHostActiveObject_EventHandler(this.adxVisioEvents_WindowActivated);
+            this.adxVisioEvents.WindowActivated += new AddinExpress.MSO.ADXHostActiveObject_EventHandler(this.adxVisioEvents_WindowActivated);
             this.adxVisioEvents.BeforeDocumentClose += new AddinExpress.MSO.ADXHostActiveObject_EventHandler(this.adxVisioEvents_BeforeDocumentClose);
             // 
             // AddinModule

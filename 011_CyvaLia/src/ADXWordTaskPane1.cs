@@ -156,7 +156,7 @@ namespace CyvaLia
                     // The resource name is built from this string plus the configured language. If
                     // no resource matches, GetManifestResourceStream returns null and any failure
                     // from the constructor is caught below.
-                    String resourcePath = "NORMETOROutlookAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
+                    String resourcePath = "CyvaLia.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
                     System.IO.Stream resource = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourcePath);
                     dictionary = new com.quasato.util.DictionaryHelper(resource, iso_8859_1);
                 }
@@ -874,6 +874,8 @@ namespace CyvaLia
             // activeTabs.Count is read before the null check, so that check never guards anything.
             if (activeTabs.Count > 0 && activeTabs != null)
             {
+                // Mono fails to dispose the selected tab while it holds the focus.
+                tabControl1.SelectedIndex = 0;
                 foreach (TabPage tp in activeTabs)
                 {
                     tp.Dispose();

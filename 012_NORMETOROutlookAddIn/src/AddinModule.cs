@@ -668,7 +668,7 @@ namespace NORMETOROutlookAddIn
         /// Uploads every non-embedded attachment to a dated folder on the server, appends a
         /// download link for each one to the HTML body, optionally logs each recipient, and then
         /// strips those attachments from the mail. Any exception cancels the send and removes the
-        /// temporary file and the document stored under the unrenamed name.
+        /// temporary file and the document just uploaded.
         /// </summary>
         private void interceptAttachment(AddinExpress.MSO.ADXOlItemSendEventArgs e)
         {
@@ -676,6 +676,7 @@ namespace NORMETOROutlookAddIn
             string tmpPath = string.Empty;
             string tmpFileName = string.Empty;
             string uploadFilePath = string.Empty;
+            string uuid = string.Empty;
             bool enableIntercept = true;
 
             try
@@ -683,6 +684,7 @@ namespace NORMETOROutlookAddIn
                 Outlook.MailItem item = e.Item as Outlook.MailItem;
                 if (item != null)
                 {
+                    string htmlBody = item.HTMLBody;
                     string REGISTRY_KEY = "Personal";
                     string DEFAULT_FOLDER_NAME = "QuasaTo";
                     // The local constants shadow the static fields of the same names and hold the
@@ -736,7 +738,7 @@ namespace NORMETOROutlookAddIn
 
                             tmpFileName = att.FileName;
 
-                            string uuid = string.Empty;
+                            uuid = string.Empty;
                             att.SaveAsFile(tmpPath + "\\" + tmpFileName);
                             string changeFilName = string.Empty;
                             // Get input stream
@@ -887,22 +889,22 @@ namespace NORMETOROutlookAddIn
                             {
                                 Logger.Instance.info("AddinModule(interceptAttachment):enable attachment log option");
                                 Outlook.MailItem mail = e.Item as Outlook.MailItem;
-                                // ReceivedTime is formatted with "hh", so the hour is on a 12-hour
-                                // clock with no AM/PM marker.
-                                if (!executeSqlScript(normetorWebservice, uuid, getAllMailReceivers(item), mail.SendUsingAccount.DisplayName, item.ReceivedTime.ToString("yyyy-MM-dd hh:mm:ss"), "NULL", " "))
+                                // The send date is now, on a 24-hour clock.
+                                if (!executeSqlScript(normetorWebservice, uuid, getAllMailReceivers(item), mail.SendUsingAccount.DisplayName, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "NULL", " "))
                                 {
                                     Logger.Instance.info("AddinModule(interceptAttachment): " + dictionary.getTranslation("addins.message.notFoundLogTable"));
                                     DialogResult dr = MessageBox.Show(dictionary.getTranslation("addins.message.notFoundLogTable"), "", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
-                                    // Cancel stops the send, removes the document stored under the
-                                    // original name, and leaves the attachment loop. The stripping
-                                    // loop below still runs.
+                                    // Cancel stops the send, removes the document just uploaded,
+                                    // puts the body back and leaves the attachment loop. The
+                                    // attachments are then kept.
                                     if (dr == DialogResult.Cancel)
                                     {
                                         Logger.Instance.info("AddinModule(interceptAttachment): " + dictionary.getTranslation("addins.message.notFoundLogTable") + ",press CANCEL  e.Cancel = true");
                                         e.Cancel = true;
-                                        if (normetorWebservice.hasNode(uploadFilePath + "/" + tmpFileName))
+                                        item.HTMLBody = htmlBody;
+                                        if (normetorWebservice.isValidDocument(uuid))
                                         {
-                                            normetorWebservice.deleteDocument(uploadFilePath + "/" + tmpFileName);
+                                            normetorWebservice.deleteDocument(uuid);
                                             Logger.Instance.info("AddinModule(interceptAttachment) :delete attachment in to quasato");
                                         }
                                         break;
@@ -915,7 +917,7 @@ namespace NORMETOROutlookAddIn
 
                     // The count is taken once before deleting. Each Delete shifts the remaining
                     // attachments down, which is why index 1 is always the one examined.
-                    int count = item.Attachments.Count;
+                    int count = e.Cancel ? 0 : item.Attachments.Count;
                     Logger.Instance.info("AddinModule(interceptAttachment): count =" + count);
                     for (int j = 1; j <= count; j++)
                     {
@@ -947,11 +949,11 @@ namespace NORMETOROutlookAddIn
                 // Any failure above cancels the send, so the mail never leaves half-converted.
                 e.Cancel = true;
                 Logger.Instance.error("AddinModule(interceptAttachment):" + exc.Message);
-                // Only the document stored under the original file name is removed here, not a
-                // numbered copy.
-                if (normetorWebservice.hasNode(uploadFilePath + "/" + tmpFileName))
+                // Only the document uploaded for the failing attachment is removed, under whichever
+                // name it was stored.
+                if (uuid != string.Empty && normetorWebservice.isValidDocument(uuid))
                 {
-                    normetorWebservice.deleteDocument(uploadFilePath + "/" + tmpFileName);
+                    normetorWebservice.deleteDocument(uuid);
                 }
 
                 MessageBox.Show(exc.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);

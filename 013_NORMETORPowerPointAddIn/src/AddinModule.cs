@@ -10,6 +10,7 @@ using com.quasato.util;
 using com.quasato.sdk4csharp;
 
 using AddinExpress.MSO;
+using PowerPoint = Microsoft.Office.Interop.PowerPoint;
 using Microsoft.Win32;
 using System.Text;
 
@@ -824,7 +825,16 @@ namespace NORMETORPowerPointAddIn
             int version = int.Parse(configXML.getVersion());
 
             // 1.- Get WebServices
-            normetorWebservice = NORMETORWebservicesFactory.newInstance(configXML.getHost(), configXML.getUser(), configXML.getPassword());
+            try
+            {
+                normetorWebservice = NORMETORWebservicesFactory.newInstance(configXML.getHost(), configXML.getUser(), configXML.getPassword());
+            }
+            catch (System.Exception exc)
+            {
+                // Not configured yet (first start) or no server: the add-in still starts, so Configure can set it up.
+                Logger.Instance.info("Not connected to NORMETOR: " + exc.Message);
+                normetorWebservice = new NORMETORWebservice(configXML.getHost());
+            }
 
             // 2.- Get Dictionary
             try
@@ -982,6 +992,8 @@ namespace NORMETORPowerPointAddIn
             {
                 ((ADXRibbonTab)ribbonTabNORMETOR).Caption = "QuasaTo";
             }
+
+            refreshIcons(null);
 
             // instance is set last, so getInstance returns null until this method has run to the
             // end.

@@ -32,8 +32,8 @@ namespace NORMETORPowerPointAddIn
         private Presentation document = null;
         private SelectMetadataForm selectMetadataForm = null;
         /// <summary>
-        /// Set when a document is opened from the explorer, and used to find its local record on
-        /// checkin or cancel. It stays empty until then, and each new open overwrites it.
+        /// The uuid of the document last opened from the explorer. Checkin and cancel find the
+        /// record of the active presentation by its file instead.
         /// </summary>
         private String actualUuid = String.Empty;
         private int nodeType = 1;
@@ -181,7 +181,7 @@ namespace NORMETORPowerPointAddIn
                     // sent to the server.
                     if (docXML.isQuasaToDocument(fileName))
                     {
-                        XMLDocumentBean docXMLBean = docXML.getQuasaToDocument(fileName, actualUuid);
+                        XMLDocumentBean docXMLBean = docXML.getDocumentList().Find(d => d.getLocalFilename().Equals(fileName, StringComparison.OrdinalIgnoreCase));
 
                         // The record is removed before the upload. If checkin throws, the record
                         // is already gone and the error is only logged.
@@ -245,7 +245,7 @@ namespace NORMETORPowerPointAddIn
 
                     if (docXML.isQuasaToDocument(fileName))
                     {
-                        XMLDocumentBean docXMLBean = docXML.getQuasaToDocument(fileName, actualUuid);
+                        XMLDocumentBean docXMLBean = docXML.getDocumentList().Find(d => d.getLocalFilename().Equals(fileName, StringComparison.OrdinalIgnoreCase));
 
                         docXML.remove(docXMLBean);
 
@@ -452,7 +452,7 @@ namespace NORMETORPowerPointAddIn
         {
             try
             {
-                // Remembered for the checkin or cancel lookup of this document.
+                // The last opened document.
                 actualUuid = docUuid;
                 bool open = true;
                 

@@ -73,6 +73,11 @@ namespace OfficeHost
         /// AddinInitialize and AddinStartupComplete, then opens the file (if any) in the host.</summary>
         public static Host Start(string assemblyPath, string file)
         {
+            // The add-ins take their folder as the parent of the application base, which Windows
+            // ends with a separator; mono keeps a base given without one (as test runners give it).
+            AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(AppDomain.CurrentDomain);
+            if (setup != null && !setup.ApplicationBase.EndsWith(Path.DirectorySeparatorChar.ToString()))
+                setup.ApplicationBase += Path.DirectorySeparatorChar;
             Type type = Assembly.LoadFrom(Path.GetFullPath(assemblyPath)).GetTypes().First(t => t.IsSubclassOf(typeof(ADXAddinModule)));
             Host host = new Host { Module = (ADXAddinModule)Activator.CreateInstance(type) };
             host.Application = NewApplication(host.Module.SupportedApps);

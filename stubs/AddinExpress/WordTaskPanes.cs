@@ -79,8 +79,9 @@ namespace AddinExpress.WD
                     ShowPane(ActiveDocument());
                     return;
                 }
+                // Dispose, not Close: mono ignores Close on a pane the add-in has disabled.
                 foreach (ADXWordTaskPane pane in panes.Values)
-                    pane.Close();
+                    pane.Dispose();
                 panes.Clear();
             }
         }
@@ -104,7 +105,7 @@ namespace AddinExpress.WD
             word.DocumentBeforeClose += doc =>
             {
                 if (panes.TryGetValue(doc, out ADXWordTaskPane pane))
-                    pane.Close();
+                    pane.Dispose();
                 panes.Remove(doc);
             };
         }

@@ -135,19 +135,28 @@ namespace com.quasato.util
             return int.TryParse(version, out number) ? number.ToString() : "0";
         }
 
+        /// <summary>
+        /// "enGB" until a language is stored, so an add-in's first start finds NORMETORAddin-enGB.properties.
+        /// </summary>
         public string getLanguage()
         {
-            return language;
+            return string.IsNullOrEmpty(language) ? "enGB" : language;
         }
 
+        /// <summary>
+        /// "enGB" until a language is stored, so a first start finds ObtaLor-enGB.properties.
+        /// </summary>
         public string getObtalorLanguage()
         {
-            return obtalorLanguage;
+            return string.IsNullOrEmpty(obtalorLanguage) ? "enGB" : obtalorLanguage;
         }
 
+        /// <summary>
+        /// "enGB" until a language is stored, so a first start finds TorlaRia-enGB.properties.
+        /// </summary>
         public string getTorlaRiaLanguage()
         {
-            return torlaRiaLanguage;
+            return string.IsNullOrEmpty(torlaRiaLanguage) ? "enGB" : torlaRiaLanguage;
         }
 
         public bool getAddMetadata()
@@ -214,6 +223,21 @@ namespace com.quasato.util
         public void setAddMetadata(bool addMetadata)
         {
             this.addMetadata = addMetadata;
+        }
+
+        public void setInterceptAttachment(int interceptAttachment)
+        {
+            this.interceptAttachment = interceptAttachment;
+        }
+
+        public void setAttachment(string attachment)
+        {
+            this.attachment = attachment;
+        }
+
+        public void setAttachmentLog(bool attachmentLog)
+        {
+            this.attachmentLog = attachmentLog;
         }
 
         private static string read(XElement root, string name)

@@ -1199,13 +1199,8 @@ namespace com.quasato.util
                 if (keyPair.Key is CheckBox)
                 {
                     CheckBox checkBox = (CheckBox)keyPair.Key;
-                    // A check box is only checked when it is unticked, using empty text. Ticking
-                    // it does not clear an earlier mark, because no SetError call is made for a
-                    // ticked box.
-                    if (!checkBox.Checked)
-                    {
-                        errorProvider.SetError(checkBox, getMessage(keyPair.Value, ""));
-                    }
+                    // An unticked box is checked as empty text; a ticked one clears an earlier mark.
+                    errorProvider.SetError(checkBox, checkBox.Checked ? string.Empty : getMessage(keyPair.Value, ""));
                 }
 
                 //Validando SuggestBox
@@ -1403,9 +1398,8 @@ namespace com.quasato.util
 
                 if (validator.type == Validator.TYPE_LESSTHAN) //FORM_VALIDATOR_LESSTHAN
                 {
-                    // Less-than and greater-than run even on empty text, so their result for ""
-                    // depends on Validation.
-                    if (Validation.isLessThan(text, validator.parameter))
+                    // Like the other rules, an empty value passes; only required rejects it.
+                    if (text == string.Empty || Validation.isLessThan(text, validator.parameter))
                     {
                         errorMesage = null;
                     }
@@ -1418,7 +1412,7 @@ namespace com.quasato.util
 
                 if (validator.type == Validator.TYPE_GREATERTHAN) //FORM_VALIDATOR_GREATERTHAN
                 {
-                    if (Validation.isGreaterThan(text, validator.parameter))
+                    if (text == string.Empty || Validation.isGreaterThan(text, validator.parameter))
                     {
                         errorMesage = null;
                     }

@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Reflection;
+using System.Windows.Forms;
 using com.quasato.sdk4csharp;
 using com.quasato.sdk4csharp.bean;
 using com.quasato.sdk4csharp.impl;
@@ -85,6 +88,24 @@ namespace com.quasato.util {
 		/// </summary>
 		public static string shortenPath(string path, int maxLength) {
 			return PathUtils.shortenPath(path, maxLength);
+		}
+
+		/// <summary>
+		/// VisibleChanged handler of the forms that end a ShowDialog with Hide. Mono gives back
+		/// the Enabled state of the forms ShowDialog disabled only when the dialog closes, so a
+		/// hidden dialog would leave its owner disabled; this gives it back when the dialog is
+		/// hidden, as .NET does. Without mono's list (on .NET) it does nothing.
+		/// </summary>
+		public static void enableFormsDisabledByDialog(object sender, EventArgs e) {
+			Form dialog = (Form)sender;
+			FieldInfo field = typeof(Form).GetField("disabled_by_showdialog", BindingFlags.Instance | BindingFlags.NonPublic);
+			if (!dialog.Visible && dialog.Modal && field != null) {
+				ArrayList disabled = (ArrayList)field.GetValue(dialog);
+				foreach (Form form in disabled) {
+					form.Enabled = true;
+				}
+				disabled.Clear();
+			}
 		}
 
 	}

@@ -253,9 +253,8 @@ namespace com.quasato.util {
 
 		public static bool isMaximun(string text, string param) {
 			try {
-				// Strictly less than param, so a value equal to the maximum fails; param must fit
-				// in an int.
-				if (long.Parse(text) < int.Parse(param)) {
+				// A value equal to the maximum passes; both may have decimals (invariant culture).
+				if (double.Parse(text, System.Globalization.CultureInfo.InvariantCulture) <= double.Parse(param, System.Globalization.CultureInfo.InvariantCulture)) {
 					return true;
 				} else {
 					return false;
@@ -267,8 +266,8 @@ namespace com.quasato.util {
 
 		public static bool isMinimun(string text, string param) {
 			try {
-				// Strictly greater than param, so a value equal to the minimum fails.
-				if (long.Parse(text) > int.Parse(param)) {
+				// A value equal to the minimum passes.
+				if (double.Parse(text, System.Globalization.CultureInfo.InvariantCulture) >= double.Parse(param, System.Globalization.CultureInfo.InvariantCulture)) {
 					return true;
 				} else {
 					return false;
@@ -281,9 +280,8 @@ namespace com.quasato.util {
 		public static bool isRegExp(string value, string regexp) {
 			try {
 				Regex rgx = new Regex(regexp);
-				// Returns true when the value does not match the pattern; an invalid pattern gives
-				// false.
-				return (!rgx.IsMatch(value));
+				// Returns true when the value matches the pattern; an invalid pattern gives false.
+				return (rgx.IsMatch(value));
 			} catch (Exception) {
 				return false;
 			}

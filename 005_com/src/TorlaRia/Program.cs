@@ -1,3 +1,4 @@
+using com.quasato.sdk4csharp;
 using com.quasato.sdk4csharp.impl;
 using com.quasato.update;
 using com.quasato.util;
@@ -274,8 +275,8 @@ namespace TorlaRia
             ConfigBean configBean = new ConfigBean();
             ConfigXML configXMLaux;
 
-            // property_normetor_folder_path may be null when getProperty returns null, in which case
-            // this branch is taken.
+            // getProperty reads a missing key as empty, so without a folder path the registry
+            // branch is taken.
             if (property_normetor_folder_path != string.Empty)
             {
                 configXMLaux = new ConfigXML(Path.Combine(property_normetor_folder_path, DEFAULT_FOLDER_NAME), NORMETOR_VERSION);

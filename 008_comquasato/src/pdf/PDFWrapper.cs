@@ -49,6 +49,7 @@ namespace com.quasato.pdf
                 try
                 {
                     Document document = new Document(PageSize.A4);
+                    FileStream pdfStream = null;
                     if (!existFolder(destPath + folderRoot, folderName))
                     {
                         createFolder(destPath + folderRoot, folderName);
@@ -59,7 +60,7 @@ namespace com.quasato.pdf
                     num = findLastFile(destPath + folderRoot + folderName) + 1;
                     if (forceA4)
                     {
-                        PdfWriter.GetInstance(document, new FileStream(destPath + folderRoot + folderName + "\\" + fileName + "-" + num.ToString(prefix) + ".pdf", FileMode.Create));
+                        PdfWriter.GetInstance(document, pdfStream = new FileStream(destPath + folderRoot + folderName + "\\" + fileName + "-" + num.ToString(prefix) + ".pdf", FileMode.Create));
                         document.Open();
                         foreach (string path in pathList)
                         {
@@ -83,7 +84,7 @@ namespace com.quasato.pdf
                             }
                             // 15 combines the top, bottom, left and right border flags.
                             image.Border = 15;
-                            image.BorderColor = iTextSharp.text.Color.BLACK;
+                            image.BorderColor = BaseColor.Black;
                             image.BorderWidth = 0;
                             document.Add(image);
                             document.NewPage();
@@ -105,8 +106,10 @@ namespace com.quasato.pdf
                     }
                     // savePath is set only after a successful write. On a caught DocumentException
                     // or IOException it keeps its earlier value, or "". Other exceptions,
-                    // including those from Magick.NET, propagate.
+                    // including those from Magick.NET, propagate. Closing the document leaves
+                    // the writer's file open, so it is closed here.
                     document.Close();
+                    if (pdfStream != null) pdfStream.Close();
                     savePath = destPath + folderRoot + folderName + "\\" + fileName + "-" + num.ToString(prefix) + ".pdf";
                 }
                 catch (DocumentException ex)
@@ -284,7 +287,7 @@ namespace com.quasato.pdf
                                 image2.ScalePercent(num2 * 100f);
                             }
                             image2.Border = 15;
-                            image2.BorderColor = iTextSharp.text.Color.BLACK;
+                            image2.BorderColor = BaseColor.Black;
                             image2.BorderWidth = 0f;
                             // Centres the image on the A4 page (595x842 pt). A 495x700 image lands
                             // at about (50, 71).
@@ -304,9 +307,10 @@ namespace com.quasato.pdf
         public void mergePdfsItext(string destinationfile, List<string> files)
         {
             Document document = null;
+            List<PdfReader> list = new List<PdfReader>();
+            FileStream output = null;
             try
             {
-                List<PdfReader> list = new List<PdfReader>();
                 List<int> list2 = new List<int>();
                 foreach (string file in files)
                 {
@@ -316,7 +320,7 @@ namespace com.quasato.pdf
                 // then sets its own. An empty list throws here, the error is logged, and no file
                 // is created.
                 document = new Document(list[0].GetPageSizeWithRotation(1));
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinationfile, FileMode.Create));
+                PdfWriter writer = PdfWriter.GetInstance(document, output = new FileStream(destinationfile, FileMode.Create));
                 document.Open();
                 foreach (PdfReader item in list)
                 {
@@ -336,6 +340,10 @@ namespace com.quasato.pdf
                 {
                     document.Close();
                 }
+                // The document leaves the output file and the source files open; both are
+                // released here.
+                if (output != null) output.Close();
+                list.ForEach(reader => reader.Close());
             }
         }
 

@@ -152,6 +152,23 @@ namespace com.quasato.wia
             }
         }
 
+        /*
+         * El usuario elige el escáner con el diálogo de WIA
+         */
+        public bool selectScanner()
+        {
+            // WIA asks only when there is more than one scanner. Cancelling, or having none,
+            // returns null and leaves the current device unchanged.
+            Device device = new CommonDialog().ShowSelectDevice(WiaDeviceType.ScannerDeviceType, false, false);
+            if (device == null)
+            {
+                return false;
+            }
+            this.deviceID = device.DeviceID;
+            this.deviceName = (string)device.Properties["Name"].get_Value();
+            return true;
+        }
+
         private void deleteFile(string filename)
         {
             if (File.Exists(filename))

@@ -99,6 +99,7 @@ namespace com.quasato
 		configBean.Password = configXML.getPassword();
 		configBean.Version=int.Parse(configXML.getVersion());
 		configBean.Language = configXML.getLanguage();
+		configBean.NORMETORDigitalSignatureLanguage = configXML.getLanguage();
 		return configBean;
 	}
     }

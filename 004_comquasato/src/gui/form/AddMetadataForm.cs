@@ -12,8 +12,7 @@ namespace com.quasato.gui.form
 {
     /// <summary>
     /// Dialog that builds input fields from the definition of the metadata group groupName. Add
-    /// writes the entered values to every path in documents, and Cancel removes the group from each
-    /// of them.
+    /// writes the entered values to every path in documents, and Cancel closes without writing.
     /// </summary>
     public class AddMetadataForm : Form
     {
@@ -28,6 +27,7 @@ namespace com.quasato.gui.form
         public AddMetadataForm(DictionaryHelper dictionary, NORMETORWebservices webservice)
         {
             InitializeComponent();
+            VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
             this.dictionary = dictionary;
             this.webservice = webservice;
             paintControls = new MetadatasPaint();
@@ -50,21 +50,11 @@ namespace com.quasato.gui.form
         }
 
         /// <summary>
-        /// The group is removed from every listed path before closing. A null or empty documents
-        /// list makes Cancel a plain close.
+        /// Nothing was written to the documents yet (only Add writes, and it hides the form), so
+        /// Cancel is a plain close.
         /// </summary>
         private void buttonCancel_Click(object sender, EventArgs e)
         {
-            if (this.documents != null)
-            {
-                if (this.documents.Count > 0)
-                {
-                    foreach (string path in this.documents)
-                    {
-                        webservice.propertyGroup.removePropertyGroup(path, groupName);
-                    }
-                }
-            }
             this.addMetadata = false;
             this.Close();
         }

@@ -26,6 +26,7 @@ namespace com.quasato.gui.form
         public AttachmentForm(AttachmentHandler attachmentHandler, DictionaryHelper dictionary, Dictionary<int, string> attachments)
         {
             InitializeComponent();
+            VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
             this.dictionary = dictionary;
             this.attachmentHandler = attachmentHandler;
             this.attachments = attachments;           

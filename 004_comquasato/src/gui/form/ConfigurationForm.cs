@@ -78,6 +78,7 @@ namespace com.quasato.gui.form
             this.languages = languages;
             InitializeComponent();
             this.FormClosed += new FormClosedEventHandler(ConfigurationForm_FormClosed);
+            VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
             treeForm = new TreeForm(this, dictionary, webservice, true);
             langRefresh();
         }

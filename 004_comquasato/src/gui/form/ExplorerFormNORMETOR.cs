@@ -55,7 +55,7 @@ namespace com.quasato.gui.form
         /// </summary>
         string extension = string.Empty;
         /// <summary>
-        /// Semicolon-separated, lower-case extensions with a leading dot, e.g. ".png;.jpg". They
+        /// Dash-separated, lower-case extensions with a leading dot, e.g. ".png-.jpg". They
         /// are compared with Path.GetExtension of the lower-cased path. Empty turns the check in
         /// buttonSelect off.
         /// </summary>
@@ -88,6 +88,7 @@ namespace com.quasato.gui.form
             tree.BeforeCollapse += new TreeViewCancelEventHandler(tree_expandOrCollapse);
             tree.BeforeExpand += new TreeViewCancelEventHandler(tree_expandOrCollapse);
             FormClosed += new FormClosedEventHandler(TreeForm_FormClosed);
+            VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
 
             // sourceApp stays 0 on this path, so the context list offers only the first three
             // roots and getRootFolder's index 3 cannot be chosen.
@@ -120,6 +121,7 @@ namespace com.quasato.gui.form
             tree.BeforeCollapse += new TreeViewCancelEventHandler(tree_expandOrCollapse);
             tree.BeforeExpand += new TreeViewCancelEventHandler(tree_expandOrCollapse);
             FormClosed += new FormClosedEventHandler(TreeForm_FormClosed);
+            VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
 
             langRefresh();
 
@@ -927,6 +929,9 @@ namespace com.quasato.gui.form
         private void context_SelectedIndexChanged(Object sender, EventArgs e)
         {
             refresh(context.SelectedIndex);
+            // ExpandAll inside refresh raises BeforeExpand, which sets expandOrCollapseFlag; it is
+            // cleared so the next node click loads that node (as TreeForm does after a refresh).
+            expandOrCollapseFlag = false;
             evaluateEnabledButton();
         }
 
@@ -963,10 +968,10 @@ namespace com.quasato.gui.form
         {
             //extract folder location(remove first / )
             string[] hierarchy = path.Substring(1).Split('/');
-            // "/normetor:root/a/b" becomes ["normetor:root", "a", "b"]. Element 0 stands for the root
-            // already at tree.Nodes[0], so matching starts at position 1. The path must lie under
-            // the root currently loaded.
-            tree.SelectedNode = recursive(hierarchy, 1, tree.Nodes[0]);//because first node is root folder
+            // "/normetor:root/a/b" becomes ["normetor:root", "a", "b"]. The segments of the root's
+            // own path stand for the root already at tree.Nodes[0], so matching starts after them
+            // (position 1 for "/normetor:root"). The path must lie under the root currently loaded.
+            tree.SelectedNode = recursive(hierarchy, ((Node)tree.Nodes[0].Tag).path.Split('/').Length - 1, tree.Nodes[0]);//because first node is root folder
             // Must come after SelectedNode is set. recursive leaves actualNode on the last node it
             // loaded, and refreshFolderDocuments resets it to the selection.
             refreshFolderDocuments();
@@ -1101,8 +1106,13 @@ namespace com.quasato.gui.form
 
         private void ExplorerFormNORMETOR_FormClosing_1(object sender, FormClosingEventArgs e)
         {
-            // Every close request is cancelled and turned into a cancel notice plus Hide, so the
-            // instance stays alive for reload.
+            // A close by the user is cancelled and turned into a cancel notice plus Hide, so the
+            // instance stays alive for reload. Other closes (application exit, shutdown) go ahead,
+            // as does the end of a ShowDialog the form already left by Hide (mono raises it).
+            if (e.CloseReason != CloseReason.UserClosing || !Visible)
+            {
+                return;
+            }
             e.Cancel = true;
             explorerHandler.explorerButtonCancelled();
             Hide();
@@ -1538,7 +1548,7 @@ namespace com.quasato.gui.form
             List<Document> ret = new List<Document>();
             foreach (Document doc in documentBeanArray)
             {
-                // A document is added once per matching entry: ".pdf;.pdf" lists every PDF twice.
+                // A document is added once per matching entry: ".pdf-.pdf" lists every PDF twice.
                 // Document order is kept.
                 foreach (String ext in getExtensionList(extension))
                 {
@@ -1575,9 +1585,9 @@ namespace com.quasato.gui.form
 
         private List<String> getExtensionList(String extension)
         {
-            // Split keeps empty entries and spaces. ".pdf;" yields ".pdf" and "", and "" matches
+            // Split keeps empty entries and spaces. ".pdf-" yields ".pdf" and "", and "" matches
             // files with no extension. An entry like " .doc" never matches.
-            List<String> list = new List<String>(extension.Split(';'));
+            List<String> list = new List<String>(extension.Split('-'));
             return list;
         }
 

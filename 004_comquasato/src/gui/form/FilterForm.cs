@@ -81,6 +81,7 @@ namespace com.quasato.gui.form
             tree.BeforeCollapse += new TreeViewCancelEventHandler(tree_expandOrCollapse);
             tree.BeforeExpand += new TreeViewCancelEventHandler(tree_expandOrCollapse);
             FormClosed += new FormClosedEventHandler(TreeForm_FormClosed);
+            VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
             langRefresh();
             tree.ImageList = imageList.get();
             // The Filter is created after langRefresh, which is why langRefresh checks for null.
@@ -702,7 +703,8 @@ namespace com.quasato.gui.form
                         dataGridView.Rows[row].Cells[4].Value = Image.FromStream(mStream);
                         dataGridView.Rows[row].Cells[5].Value = PathUtils.getDocumentName(folder.path);
                         dataGridView.Rows[row].Cells[6].Value = folder.author;
-                        dataGridView.Rows[row].Cells[7].Value = folder.actualVersion.name;
+                        // Folders have no version; the column stays blank as in ExplorerForm.
+                        dataGridView.Rows[row].Cells[7].Value = "";
                         dataGridView.Rows[row].Cells[8].Value = folder.created;
                         dataGridView.Rows[row].Tag = folder;
 
@@ -1214,8 +1216,13 @@ namespace com.quasato.gui.form
         /// <param name="e">Event</param>
         private void FilterForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Cancelling the close keeps the form and its state alive. The window is only hidden
-            // and is shown again through reload.
+            // Cancelling a close by the user keeps the form and its state alive. The window is
+            // only hidden and is shown again through reload. Other closes go ahead, as does the end
+            // of a ShowDialog the form already left by Hide (mono raises it).
+            if (e.CloseReason != CloseReason.UserClosing || !Visible)
+            {
+                return;
+            }
             e.Cancel = true;
             this.Hide();
         }

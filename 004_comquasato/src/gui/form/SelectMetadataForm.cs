@@ -33,6 +33,7 @@ namespace com.quasato.gui.form
             this.propertyGroup = new List<PropertyGroup>();
             this.message = string.Empty;
             InitializeComponent();
+            VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
         }
 
         public void langRefresh()

@@ -63,7 +63,7 @@ namespace com.quasato.gui.form {
 			InitializeComponent();
 			tree.BeforeCollapse += new TreeViewCancelEventHandler(tree_expandOrCollapse);
 			tree.BeforeExpand += new TreeViewCancelEventHandler(tree_expandOrCollapse);
-			FormClosed += new System.Windows.Forms.FormClosedEventHandler(TreeForm_FormClosed);
+			VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
 
 			langRefresh();
 			groupedCheckBox.Visible = mailVisible;
@@ -81,7 +81,7 @@ namespace com.quasato.gui.form {
 			InitializeComponent();
 			tree.BeforeCollapse += new TreeViewCancelEventHandler(tree_expandOrCollapse);
 			tree.BeforeExpand += new TreeViewCancelEventHandler(tree_expandOrCollapse);
-			FormClosed += new System.Windows.Forms.FormClosedEventHandler(TreeForm_FormClosed);
+			VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
 
 			// Must be set before langRefresh, which picks the "select" or "accept" caption from
 			// it.
@@ -325,16 +325,11 @@ namespace com.quasato.gui.form {
 		/// </summary>
 		private void selectTreeNode(string path) {
 			// Drops the leading slash and splits into segments, so "/A/B/C" becomes ["A", "B",
-			// "C"]. Segment 0 is taken as the root node itself, so the walk starts at segment 1.
-			// In the personal and mail contexts it starts at 2, so the first two segments are
-			// treated as covered by the root node.
+			// "C"]. The segments of the root node's own path are covered by the root node, so the
+			// walk starts after them: at 1 for "/A", at 2 for a root such as "/A/user".
 			string[] hierarchy = path.Substring(1).Split('/');
 			
-			if (context.SelectedIndex == 3 || context.SelectedIndex == 2) {
-				tree.SelectedNode = recursive(hierarchy, 2, tree.Nodes[0]);
-			} else {
-				tree.SelectedNode = recursive(hierarchy, 1, tree.Nodes[0]);
-			}
+			tree.SelectedNode = recursive(hierarchy, ((Node)tree.Nodes[0].Tag).path.Split('/').Length - 1, tree.Nodes[0]);
 
 			if (tree.SelectedNode.Tag is Folder) {
 				evaluateEnabledButtonByPermissions((Folder)tree.SelectedNode.Tag);
@@ -537,7 +532,7 @@ namespace com.quasato.gui.form {
 		/// CHECK WRITE PERMISSIONS FOR EACH OPERATION
 		/// </summary>
 		private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e) {
-			if (actualNode.Tag is Folder) {
+			if (tree.SelectedNode.Tag is Folder) {
 				// All three menu items share a single write-permission check on the selected node.
 				if (Util.hasWritePermission((Folder)tree.SelectedNode.Tag)) {
 					newFolderToolStripMenuItem.Enabled = true;

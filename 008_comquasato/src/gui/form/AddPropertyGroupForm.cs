@@ -16,7 +16,7 @@ namespace com.quasato.gui.form
     public class AddPropertyGroupForm : Form
     {
         DictionaryHelper dictionary = null;
-        private PaintControls paintControls = null;
+        private MetadatasPaint paintControls = null;
         private List<String> nodePathList = null;
         private String groupName = null;
         private Button buttonAdd;
@@ -27,7 +27,7 @@ namespace com.quasato.gui.form
 		{
 			this.InitializeComponent();
 			this.dictionary = dictionary;
-			this.paintControls = new PaintControls();
+			this.paintControls = new MetadatasPaint();
 			this.nodePathList = nodePathList;
 			this.groupName = groupName;
 		}

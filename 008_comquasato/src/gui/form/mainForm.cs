@@ -128,9 +128,10 @@ namespace com.quasato.gui.form {
                      
                     // With fileName "scan", lastID 7 and a prefix setting of "000", ToString gives
                     // "007" and the file is scan-007.png in the date folder. The prefix is a .NET
-                    // numeric format string.
+                    // numeric format string. Images are written and read through file streams:
+                    // GDI+ takes a file name as it is, without the backslash mapping.
                     String file = scanner.getFilepath() + folderName + @"\" + fileName + "-" + lastID.ToString(prefix) + "." + ext;
-                    image.GetImage().Save(file, imgfmt);
+                    using (FileStream output = new FileStream(file, FileMode.Create)) image.GetImage().Save(output, imgfmt);
                     saved = true;
                 }           
             }
@@ -157,7 +158,7 @@ namespace com.quasato.gui.form {
                 foreach (IScannedImage image in images){
                     lastID = scanner.findLastFile(scanner.getFilepath() + folderName);
                     String file = scanner.getFilepath() + folderName + @"\" + fileName + "-" + lastID.ToString(prefix) + "." + ext;
-                    image.GetImage().Save(file, imgFormat);
+                    using (FileStream output = new FileStream(file, FileMode.Create)) image.GetImage().Save(output, imgFormat);
                     listPaths.Add(file);
                 }
                 
@@ -303,6 +304,7 @@ namespace com.quasato.gui.form {
             toolTipMainForm.SetToolTip(labelPath, ObtaLor.Properties.Settings.Default.NORMETORPath);
             hideProgress();
             hideProgressConvert();
+            hideDownloadProgress();
             
             if (img != null){
                 panelOptionView.Visible = true;
@@ -353,6 +355,7 @@ namespace com.quasato.gui.form {
         public void reload() {
             dictionary = Program.dictionary;
             configurationServerForm.reload(this, dictionary, Program.normetorWebservice, Program.getActualConfigBean(), Program.getLanguages());
+            selectMetadataForm.reload(dictionary, Program.normetorWebservice);
             configScannerForm = new ConfigurationScanner(this, dictionary);
             treeForm = new TreeForm(this, dictionary, Program.normetorWebservice);
             explorerForm = new ExplorerForm(this, dictionary, Program.normetorWebservice, nodeType, multiSelect, extension);
@@ -751,6 +754,8 @@ namespace com.quasato.gui.form {
 
         public void showNavigatorTree() {
             try {
+                // The tree form loads its tree only on reload; shown without it, its Load fails.
+                treeForm.reload();
                 treeForm.setFirstTime(true);
                 treeForm.StartPosition = FormStartPosition.CenterScreen;
                 treeForm.ShowDialog();
@@ -829,7 +834,8 @@ namespace com.quasato.gui.form {
                 Logger.Instance.info("MainForm(loadFile)DestPath :" + destination);
                 FileStream fileStream = new FileStream(path, FileMode.Open);
                 // The target folder must already exist on the server. If it does not, the local
-                // stream is closed and an exception carrying a translated message is raised.
+                // stream is closed and an exception carrying a translated message is raised,
+                // which ends the worker and is shown when it completes.
                 if (Program.normetorWebservice.hasNode(destPath)){
 
                     if (!Program.normetorWebservice.hasNode(destination))
@@ -924,6 +930,12 @@ namespace com.quasato.gui.form {
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e){
             
             this.Cursor = Cursors.Default;
+            // An exception the worker does not catch, such as the missing server folder, ends it
+            // with e.Error: its message is shown and nothing of this run counts as uploaded.
+            if (e.Error != null){
+                loadOK = false;
+                MessageBox.Show(e.Error.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             if (loadOK){
                 
                 var metaGroup = Program.normetorWebservice.getAllGroups();
@@ -1068,7 +1080,7 @@ namespace com.quasato.gui.form {
             // selection message and changes nothing.
             if (pathPDFSelected.Count == 1){
                 PDFWrapper pdfWrapper = new PDFWrapper();
-                String pdf = destPath + path;
+                String pdf = pathPDFSelected[0];
                 pagesForm = new NumberPagesForm(dictionary, pdfWrapper.getTotalPages(pdf));
                 pagesForm.ShowDialog();
                 int from = pagesForm.getPageFrom();
@@ -1180,6 +1192,7 @@ namespace com.quasato.gui.form {
             }
             // Steps 2 and 3 are disabled each time the panel toggles, so the sequence always
             // starts again from step 1.
+            showButtonStep1(true);
             showButtonStep2(false);
             showButtonStep3(false);
             pictureBoxStep2.Visible = false;
@@ -1294,7 +1307,7 @@ namespace com.quasato.gui.form {
 
         private void buttonStep3_Click(object sender, EventArgs e) {
             try {
-                if (MessageBox.Show(dictionary.getTranslation("message.adding") + Path.GetFileName(PDFAddImges), "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
+                if (MessageBox.Show(dictionary.getTranslation("message.adding") + Path.GetFileName(PDFSelect), "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
                     PDFWrapper pdfWrapper = new PDFWrapper();
                     if (ObtaLor.Properties.Settings.Default.group4Compress) {
                         List<String> otherP = new List<String>();
@@ -1313,17 +1326,17 @@ namespace com.quasato.gui.form {
                         File.Delete(PDFSelect);
                         File.Delete(Path.GetDirectoryName(PDFSelect) + @"\tmpimg.pdf");
                         File.Copy(Path.GetDirectoryName(PDFSelect) + @"\tmppdf.pdf", pdfNew);
-                        File.Delete(Path.GetDirectoryName(PDFAddImges) + @"\tmppdf.pdf");
+                        File.Delete(Path.GetDirectoryName(PDFSelect) + @"\tmppdf.pdf");
                         MessageBox.Show(dictionary.getTranslation("message.adding.successfully"), "", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     else {
                         // Without Group 4 compression, the combined document is written to tmp.pdf
                         // in the same folder and then moved into place with the same
                         // delete-then-copy order.
-                        pdfWrapper.addAnImage(PDFSelect, Path.GetDirectoryName(PDFAddImges) + @"\tmp.pdf", ImageList);
-                        File.Delete(PDFAddImges);
-                        File.Copy(Path.GetDirectoryName(PDFAddImges) + @"\tmp.pdf", PDFAddImges);
-                        File.Delete(Path.GetDirectoryName(PDFAddImges) + @"\tmp.pdf");
+                        pdfWrapper.addAnImage(PDFSelect, Path.GetDirectoryName(PDFSelect) + @"\tmp.pdf", ImageList);
+                        File.Delete(PDFSelect);
+                        File.Copy(Path.GetDirectoryName(PDFSelect) + @"\tmp.pdf", PDFSelect);
+                        File.Delete(Path.GetDirectoryName(PDFSelect) + @"\tmp.pdf");
                         MessageBox.Show(dictionary.getTranslation("message.adding.successfully"), "", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     showButtonStep1(false);
@@ -1349,11 +1362,11 @@ namespace com.quasato.gui.form {
 
         private void showButtonStep1(bool show){
             if(show){
-                buttonStep2.Enabled = show;
-                buttonStep2.BackgroundImage = ObtaLor.Properties.Resources.step1;
-                buttonStep2.Cursor = Cursors.Hand;
+                buttonStep1.Enabled = show;
+                buttonStep1.BackgroundImage = ObtaLor.Properties.Resources.step1;
+                buttonStep1.Cursor = Cursors.Hand;
              }else{
-                buttonStep2.Enabled = show;
+                buttonStep1.Enabled = show;
             }
         }
 
@@ -1432,9 +1445,9 @@ namespace com.quasato.gui.form {
         private void RotateFlip(RotateFlipType rotateFlip)
         {
             ImageFormat imgFmt = ImageFormat.Png;
-            Bitmap bm = (Bitmap)Image.FromFile(imgRotate);
+            Bitmap bm = new Bitmap(new MemoryStream(File.ReadAllBytes(imgRotate)));
             bm.RotateFlip(rotateFlip);
-            bm.Save(imgRotate, imgFmt);
+            using (FileStream output = new FileStream(imgRotate, FileMode.Create)) bm.Save(output, imgFmt);
             bm.Dispose();
         }
 
@@ -1797,7 +1810,7 @@ namespace com.quasato.gui.form {
                 }  
                     lastID = scanner.findLastFile(scanner.getFilepath() + folderName);
                     String file = scanner.getFilepath() + folderName + @"\" + fileName + "-" + lastID.ToString(prefix) + "." + ext;
-                    scannedImage.GetImage().Save(file, imgFormat);
+                    using (FileStream output = new FileStream(file, FileMode.Create)) scannedImage.GetImage().Save(output, imgFormat);
                     listPaths.Add(file);
                
 
@@ -2013,11 +2026,11 @@ namespace com.quasato.gui.form {
                         Stream stream = Program.normetorWebservice.getContent(doc.uuid);
                         FileStream fileStreamDownload;
                         // PDF detection here ignores case. Every non-PDF document is written to
-                        // the Images date folder.
+                        // the Images date folder. A local file of the same name is replaced whole.
                         if (Path.GetExtension(PathUtils.getName(doc.path)).ToLower().Equals(".pdf")){
-                             fileStreamDownload = new FileStream(pathPdf + @"\" + currentDate + @"\" + PathUtils.getName(doc.path), FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                             fileStreamDownload = new FileStream(pathPdf + @"\" + currentDate + @"\" + PathUtils.getName(doc.path), FileMode.Create, FileAccess.ReadWrite);
                         }else{
-                             fileStreamDownload = new FileStream(pathImagen + @"\" + currentDate + @"\" + PathUtils.getName(doc.path), FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                             fileStreamDownload = new FileStream(pathImagen + @"\" + currentDate + @"\" + PathUtils.getName(doc.path), FileMode.Create, FileAccess.ReadWrite);
 
                         }
                         stream.CopyTo(fileStreamDownload);

@@ -89,6 +89,7 @@ namespace com.quasato.logic
 
                 // Directorio temporal donde almacenaremos los ficheros a tratar
                 string directory = (string)Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\Shell Folders\").GetValue("Personal") + @"\" + workDir;
+                Directory.CreateDirectory(directory);
 
                 int listSize = fileToSignList.Count;
                 int i = 1;
@@ -107,7 +108,7 @@ namespace com.quasato.logic
 		            fileToSignList.RemoveAt(0);
 					MemoryStream ms = SignPDF.signDocument(LogicalCertificateStore.getCertificateByName(certificateName), "QuasaTo Digital Signature Client", System.Globalization.CultureInfo.CurrentCulture.DisplayName, item);
 
-		            String destPath = dstPath + "/" + item.Substring(item.LastIndexOf("\\") + 1);
+		            String destPath = dstPath + "/" + Path.GetFileName(item);
 		            try {
 			            if (Program.mainForm.PDF) {
 				            Program.normetorWebservice.checkout(destPath);

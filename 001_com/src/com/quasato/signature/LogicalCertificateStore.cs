@@ -22,7 +22,7 @@ namespace com.quasato.signature
 
                         X509CertificateParser cp = new X509CertificateParser();
                         Org.BouncyCastle.X509.X509Certificate[] chain = new Org.BouncyCastle.X509.X509Certificate[] { cp.ReadCertificate(cert.RawData) };
-                        certificateList.Add(iTextSharp.text.pdf.PdfPKCS7.GetSubjectFields(chain[0]).GetField("CN"));
+                        certificateList.Add(iTextSharp.text.pdf.PdfPkcs7.GetSubjectFields(chain[0]).GetField("CN"));
                     }
                 }
 
@@ -44,7 +44,7 @@ namespace com.quasato.signature
 
 				chain = new Org.BouncyCastle.X509.X509Certificate[] { cp.ReadCertificate(cert.RawData) };
 
-				if (certificateName.Equals(iTextSharp.text.pdf.PdfPKCS7.GetSubjectFields(chain[0]).GetField("CN")))
+				if (certificateName.Equals(iTextSharp.text.pdf.PdfPkcs7.GetSubjectFields(chain[0]).GetField("CN")))
 				{
 					certificate = cert;
 				}

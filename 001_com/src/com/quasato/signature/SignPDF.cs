@@ -26,9 +26,9 @@ namespace com.quasato.signature
             appearance.Location = Location;
             appearance.Acro6Layers = true;
             appearance.Render = PdfSignatureAppearance.SignatureRender.Description;
-            PdfSignature pdfSignature = new PdfSignature(PdfName.ADOBE_PPKMS, PdfName.ADBE_PKCS7_SHA1);
+            PdfSignature pdfSignature = new PdfSignature(PdfName.AdobePpkms, PdfName.AdbePkcs7Sha1);
             pdfSignature.Date = new PdfDate(appearance.SignDate);
-            pdfSignature.Name = PdfPKCS7.GetSubjectFields(chain[0]).GetField("CN");
+            pdfSignature.Name = PdfPkcs7.GetSubjectFields(chain[0]).GetField("CN");
             if (appearance.Reason != null)
                 pdfSignature.Reason = appearance.Reason;
             if (appearance.Location != null)
@@ -40,8 +40,8 @@ namespace com.quasato.signature
 
             int contentEstimated = 4000;
 
-            Hashtable exc = new Hashtable();
-            exc[PdfName.CONTENTS] = contentEstimated * 2 + 2;
+            var exc = new System.util.NullValueDictionary<PdfName, int>();
+            exc[PdfName.Contents] = contentEstimated * 2 + 2;
             appearance.PreClose(exc);
 
 
@@ -64,7 +64,7 @@ namespace com.quasato.signature
 
             Array.Copy(pk, 0, outc, 0, pk.Length);//se pasa del arreglo de bytes pk al arreglo de bytes outc
 
-            dic2.Put(PdfName.CONTENTS, new PdfString(outc).SetHexWriting(true));
+            dic2.Put(PdfName.Contents, new PdfString(outc).SetHexWriting(true));
             appearance.Close(dic2);
             return ms;
         }

@@ -61,6 +61,7 @@ namespace com.quasato.helpers
                             Logger.Instance.info("ProcessorHelper (upload): The destination path does not exist");
                             Logger.Instance.info("ProcessorHelper (upload): Creating path = " + folder.fldPath);
                             TorlaRia.Program.normetorWebservice.folder.createMissingFolders(folder.fldPath);
+                            folder.fldUuid = TorlaRia.Program.normetorWebservice.repository.getNodeUuid(folder.fldPath);
                         }
 
                         string fileName = Path.GetFileName(localFile);

@@ -206,7 +206,7 @@ namespace com.quasato.gui.form
             }
             else
             {
-                if (iomh != null) iomh.StopMonitor();
+                stopMonitor();
                 Program.logout();
             }
         }

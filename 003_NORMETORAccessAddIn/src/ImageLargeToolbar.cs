@@ -1,0 +1,14 @@
+using com.quasato.util;
+
+namespace NORMETORAccessAddIn
+{
+    /// <summary>
+    /// The large toolbar image: the logo.
+    /// </summary>
+    public class ImageLargeToolbar : AddInToolbarImages
+    {
+        public ImageLargeToolbar() : base("logo")
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using com.quasato.util;
+
+namespace NORMETORProjectAddIn
+{
+    /// <summary>
+    /// The toolbar images, in the order of IconsMenu.
+    /// </summary>
+    public class ImageToolBar : AddInToolbarImages
+    {
+        public ImageToolBar() : base("quasato", "add_document", "edit", "checkin", "cancel_checkout", "add_document_disabled", "edit_disabled", "checkin_disabled", "cancel_checkout_disabled", "help")
+        {
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+[assembly: AssemblyTitle("ObtaLor")]
+[assembly: AssemblyProduct("ObtaLor")]
+[assembly: InternalsVisibleTo("NORMETOR.Tests")]
