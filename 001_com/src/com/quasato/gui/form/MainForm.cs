@@ -362,6 +362,7 @@ namespace com.quasato.gui.form {
          */
         public void showNavigatorTree() {
             try {
+                treeForm.reload();
                 treeForm.setFirstTime(true);
                 treeForm.ShowDialog();
             } catch (Exception ex) {
