@@ -1,109 +1,21 @@
 using System;
+using com.quasato.util;
 
 namespace CyvaLia
 {
-    /**
-     * CommandBarOption
-     */
-    public class CommandBarOption
+    /// <summary>
+    /// The buttons the active document allows (see AddInButtonOptions), and Compare, which Word
+    /// alone offers.
+    /// </summary>
+    public class CommandBarOption : AddInButtonOptions
     {
-        /// <summary>
-        /// Flags for the five toolbar actions. All start false, so an action stays off until its
-        /// setter turns it on. The setters take each flag alone, and nothing here keeps the five
-        /// consistent with one another.
-        /// </summary>
-        private bool edit = false;
-        private bool checkin = false;
-        private bool cancelCheckin = false;
-        private bool add = false;
         private bool compare = false;
 
-        public CommandBarOption()
-        {
-        }
-
-
-
-        /**
-         * setEdit
-         */
-        public void setEdit(Boolean edit)
-        {
-            this.edit = edit;
-        }
-
-        /**
-         * setCheckin
-         */
-        public void setCheckin(Boolean checkin)
-        {
-            this.checkin = checkin;
-        }
-
-        /**
-         * setCancelCheckin
-         */
-        public void setCancelCheckin(Boolean cancelCheckin)
-        {
-            this.cancelCheckin = cancelCheckin;
-        }
-
-        /**
-         * setAdd
-         */
-        public void setAdd(Boolean add)
-        {
-            this.add = add;
-        }
-
-        /**
-         * setCompare
-         */
         public void setCompare(Boolean compare)
         {
             this.compare = compare;
         }
 
-        /**
-         * isEdit
-         * @return
-         */
-        public Boolean isEdit()
-        {
-            return edit;
-        }
-
-        /**
-         * isCheckin
-         * @return
-         */
-        public Boolean isCheckin()
-        {
-            return checkin;
-        }
-
-        /**
-         * isCancelCheckin
-         * @return
-         */
-        public Boolean isCancelCheckin()
-        {
-            return cancelCheckin;
-        }
-
-        /**
-         * isAdd
-         * @return
-         */
-        public Boolean isAdd()
-        {
-            return add;
-        }
-
-        /**
-         * isCompare
-         * @return
-         */
         public Boolean isCompare()
         {
             return compare;
