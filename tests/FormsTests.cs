@@ -13,6 +13,7 @@ using com.quasato.sdk4csharp.bean;
 using com.quasato.sdk4csharp.bean.form;
 using com.quasato.util;
 using Xunit;
+using static NORMETOR.Tests.Dialogs;
 
 namespace NORMETOR.Tests
 {
@@ -410,58 +411,6 @@ namespace NORMETOR.Tests
             }
         }
 
-        /// <summary>
-        /// Runs the action while a timer hands each modal dialog it opens on this thread to answer
-        /// (once, from the dialog's own message loop, so the answer may open dialogs in turn).
-        /// Returns, per dialog, its title and labels joined by "|". A dialog whose answer throws is
-        /// closed and the exception rethrown afterwards.
-        /// </summary>
-        private static List<string> answering(Action action, Action<Form> answer)
-        {
-            List<string> dialogs = new List<string>();
-            HashSet<Form> answered = new HashSet<Form>();
-            Exception failure = null;
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.IsHandleCreated && !f.InvokeRequired && f.Modal && answered.Add(f)).ToList())
-                {
-                    dialogs.Add(string.Join("|", new[] { dialog.Text }.Concat(dialog.Controls.OfType<Label>().Select(l => l.Text))));
-                    dialog.BeginInvoke((Action)(() =>
-                    {
-                        try
-                        {
-                            answer(dialog);
-                        }
-                        catch (Exception ex)
-                        {
-                            failure = failure ?? ex;
-                            dialog.Close();
-                        }
-                    }));
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            if (failure != null)
-            {
-                throw new InvalidOperationException("answering a dialog failed", failure);
-            }
-            return dialogs;
-        }
-
-        private static void clickFirstButton(Form dialog)
-        {
-            dialog.Controls.OfType<Button>().First().PerformClick();
-        }
-
         /// <summary>Types the text into InputDialog's box and accepts.</summary>
         private static Action<Form> type(string text)
         {
@@ -484,13 +433,6 @@ namespace NORMETOR.Tests
             };
         }
 
-        /// <summary>A left click on a tree node: selects it and raises the form's NodeMouseClick handler.</summary>
-        private static void clickNode(Form form, TreeNode node)
-        {
-            node.TreeView.SelectedNode = node;
-            invoke(form, "tree_NodeMouseClick", node.TreeView, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0));
-        }
-
         private static void selectRow(DataGridView grid, int index)
         {
             grid.ClearSelection();
@@ -500,11 +442,6 @@ namespace NORMETOR.Tests
         private static void click(object form, string button)
         {
             get<Button>(form, button).PerformClick();
-        }
-
-        private static T get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
         /// <summary>A control the form painted at run time, by name.</summary>

@@ -15,6 +15,7 @@ using OfficeHost;
 using Xunit;
 using MSProject = Microsoft.Office.Interop.MSProject;
 using Visio = Microsoft.Office.Interop.Visio;
+using static NORMETOR.Tests.Dialogs;
 
 namespace NORMETOR.Tests
 {
@@ -161,80 +162,10 @@ namespace NORMETOR.Tests
             return dialogs.Select(d => d.Split('|')[0]);
         }
 
-        /// <summary>
-        /// Runs the action while a timer hands each modal dialog it opens on this thread to answer
-        /// (once, from the dialog's own message loop). Returns, per dialog, its title and labels
-        /// joined by "|".
-        /// </summary>
-        private static List<string> answering(Action action, Action<Form> answer)
-        {
-            List<string> dialogs = new List<string>();
-            HashSet<Form> answered = new HashSet<Form>();
-            Exception failure = null;
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && f.Modal && answered.Add(f)).ToList())
-                {
-                    dialogs.Add(string.Join("|", new[] { dialog.Text }.Concat(dialog.Controls.OfType<Label>().Select(l => l.Text))));
-                    dialog.BeginInvoke((Action)(() =>
-                    {
-                        try
-                        {
-                            answer(dialog);
-                        }
-                        catch (Exception ex)
-                        {
-                            failure = failure ?? ex;
-                            dialog.Close();
-                        }
-                    }));
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            if (failure != null)
-            {
-                throw new InvalidOperationException("answering a dialog failed", failure);
-            }
-            return dialogs;
-        }
-
-        private static void clickFirstButton(Form dialog)
-        {
-            dialog.Controls.OfType<Button>().First().PerformClick();
-        }
-
         private static Action<Form> click(string button)
         {
             return form => get<Button>(form, button).PerformClick();
         }
 
-        /// <summary>A left click on a tree node: selects it and raises the form's NodeMouseClick handler.</summary>
-        private static void clickNode(Form form, TreeNode node)
-        {
-            node.TreeView.SelectedNode = node;
-            MethodInfo handler = form.GetType().GetMethod("tree_NodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
-            try
-            {
-                handler.Invoke(form, new object[] { node.TreeView, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        private static T get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
     }
 }

@@ -14,6 +14,7 @@ using Microsoft.Win32;
 using OfficeHost;
 using Xunit;
 using Outlook = Microsoft.Office.Interop.Outlook;
+using static NORMETOR.Tests.Dialogs;
 
 namespace NORMETOR.Tests
 {
@@ -236,71 +237,10 @@ namespace NORMETOR.Tests
             return new MemoryStream(Encoding.UTF8.GetBytes(content));
         }
 
-        /// <summary>
-        /// Runs the action while a timer hands each modal dialog it opens on this thread to answer
-        /// (once, from the dialog's own message loop).
-        /// </summary>
-        private static void answering(Action action, Action<Form> answer)
-        {
-            HashSet<Form> answered = new HashSet<Form>();
-            Exception failure = null;
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && f.Modal && answered.Add(f)).ToList())
-                {
-                    dialog.BeginInvoke((Action)(() =>
-                    {
-                        try
-                        {
-                            answer(dialog);
-                        }
-                        catch (Exception ex)
-                        {
-                            failure = failure ?? ex;
-                            dialog.Close();
-                        }
-                    }));
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            if (failure != null)
-            {
-                throw new InvalidOperationException("answering a dialog failed", failure);
-            }
-        }
-
         private static void click(Form form, string button)
         {
             get<Button>(form, button).PerformClick();
         }
 
-        /// <summary>A left click on a tree node: selects it and raises the form's NodeMouseClick handler.</summary>
-        private static void clickNode(Form form, TreeNode node)
-        {
-            node.TreeView.SelectedNode = node;
-            MethodInfo handler = form.GetType().GetMethod("tree_NodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
-            try
-            {
-                handler.Invoke(form, new object[] { node.TreeView, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        private static T get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
     }
 }

@@ -14,6 +14,7 @@ using Microsoft.Win32;
 using OfficeHost;
 using Xunit;
 using PowerPoint = Microsoft.Office.Interop.PowerPoint;
+using static NORMETOR.Tests.Dialogs;
 
 namespace NORMETOR.Tests
 {
@@ -203,75 +204,9 @@ namespace NORMETOR.Tests
             return new MemoryStream(Encoding.UTF8.GetBytes(content));
         }
 
-        /// <summary>
-        /// Runs the action while a timer hands each modal dialog it opens on this thread to answer
-        /// (once, from the dialog's own message loop). Returns, per dialog, its title and labels
-        /// joined by "|".
-        /// </summary>
-        private static List<string> answering(Action action, Action<Form> answer)
-        {
-            List<string> dialogs = new List<string>();
-            HashSet<Form> answered = new HashSet<Form>();
-            Exception failure = null;
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired && f.Modal && answered.Add(f)).ToList())
-                {
-                    dialogs.Add(string.Join("|", new[] { dialog.Text }.Concat(dialog.Controls.OfType<Label>().Select(l => l.Text))));
-                    dialog.BeginInvoke((Action)(() =>
-                    {
-                        try
-                        {
-                            answer(dialog);
-                        }
-                        catch (Exception ex)
-                        {
-                            failure = failure ?? ex;
-                            dialog.Close();
-                        }
-                    }));
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            if (failure != null)
-            {
-                throw new InvalidOperationException("answering a dialog failed", failure);
-            }
-            return dialogs;
-        }
-
-        private static void clickFirstButton(Form dialog)
-        {
-            dialog.Controls.OfType<Button>().First().PerformClick();
-        }
-
         private static Action<Form> click(string button)
         {
             return form => get<Button>(form, button).PerformClick();
-        }
-
-        /// <summary>A left click on a tree node: selects it and raises the form's NodeMouseClick handler.</summary>
-        private static void clickNode(Form form, TreeNode node)
-        {
-            node.TreeView.SelectedNode = node;
-            MethodInfo handler = form.GetType().GetMethod("tree_NodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
-            try
-            {
-                handler.Invoke(form, new object[] { node.TreeView, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
         }
 
         private static void selectRow(DataGridView grid, int index)
@@ -280,9 +215,5 @@ namespace NORMETOR.Tests
             grid.Rows[index].Selected = true;
         }
 
-        private static T get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
     }
 }

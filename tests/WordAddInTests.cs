@@ -12,6 +12,7 @@ using com.quasato.util;
 using OfficeHost;
 using Xunit;
 using Word = Microsoft.Office.Interop.Word;
+using static NORMETOR.Tests.Dialogs;
 
 namespace NORMETOR.Tests
 {
@@ -220,64 +221,6 @@ namespace NORMETOR.Tests
             return ((Word._Application)host.Application).ActiveDocument.FullName;
         }
 
-        /// <summary>
-        /// Runs the action while a timer hands each modal dialog it opens to answer, from the
-        /// dialog's own message loop. Returns, per dialog, its title and labels joined by "|".
-        /// </summary>
-        private static List<string> answering(Action action, Action<Form> answer)
-        {
-            List<string> dialogs = new List<string>();
-            HashSet<Form> answered = new HashSet<Form>();
-            Exception failure = null;
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && answered.Add(f)).ToList())
-                {
-                    dialogs.Add(string.Join("|", new[] { dialog.Text }.Concat(dialog.Controls.OfType<Label>().Select(l => l.Text))));
-                    dialog.BeginInvoke((Action)(() =>
-                    {
-                        try
-                        {
-                            answer(dialog);
-                        }
-                        catch (Exception ex)
-                        {
-                            failure = failure ?? ex;
-                            dialog.Close();
-                        }
-                    }));
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            if (failure != null)
-            {
-                throw new InvalidOperationException("answering a dialog failed", failure);
-            }
-            return dialogs;
-        }
-
-        private static void clickFirstButton(Form dialog)
-        {
-            dialog.Controls.OfType<Button>().First().PerformClick();
-        }
-
-        /// <summary>A left click on a tree node: selects it and raises the form's NodeMouseClick handler.</summary>
-        private static void clickNode(Form form, TreeNode node)
-        {
-            node.TreeView.SelectedNode = node;
-            form.GetType().GetMethod("tree_NodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(form, new object[] { node.TreeView, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 1, 0, 0) });
-        }
-
         private static void click(object form, string button)
         {
             get<Button>(form, button).PerformClick();
@@ -287,11 +230,6 @@ namespace NORMETOR.Tests
         private static void raise(Control control, string method, EventArgs e)
         {
             control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
-        }
-
-        private static T get<T>(object owner, string field)
-        {
-            return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
         private static MemoryStream stream(string content)
