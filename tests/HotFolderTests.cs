@@ -146,13 +146,36 @@ namespace NORMETOR.Tests
         }
 
         [Fact]
-        public void ShutdownStopsEveryMonitorAndLogsOut()
+        public void ShutdownAfterFolderSettingsEndsTheProgramStopsEveryMonitorAndLogsOut()
         {
             string second = local + "-2";
             SavePairs(local, second);
-            MainForm closed = Program.mainForm;
-            closed.Show();
-            Click(closed, "shutdownMenuItem_Click_1");
+            Program.mainForm.stopMonitor();
+            MainForm closed = null;
+            // The program's loop, as Main runs it, watching both saved pairs.
+            Thread program = new Thread(() =>
+            {
+                closed = new MainForm(true, false, string.Empty, string.Empty, Program.dictionary);
+                Application.Run(closed);
+            });
+            program.SetApartmentState(ApartmentState.STA);
+            program.IsBackground = true;
+            program.Start();
+            while (closed == null || !closed.IsHandleCreated)
+            {
+                Thread.Sleep(50);
+            }
+
+            // Folder settings from the tray menu, closed with Cancel, then Shutdown.
+            SyncFoldersForm settings = Field<SyncFoldersForm>(closed, "syncFoldersForm");
+            closed.BeginInvoke((Action)(() => Click(closed, "folderSettingsMenuItem_Click")));
+            while (!(bool)closed.Invoke((Func<bool>)(() => settings.Visible)))
+            {
+                Thread.Sleep(50);
+            }
+            closed.Invoke((Action)(() => Click(settings, "buttonCancel_Click")));
+            closed.Invoke((Action)(() => Click(closed, "shutdownMenuItem_Click_1")));
+            Assert.True(program.Join(10000), "the program kept running");
             Program.mainForm = new MainForm(true, true, string.Empty, string.Empty, Program.dictionary);
 
             List<IOMonitorHelper> monitors = Field<List<IOMonitorHelper>>(closed, "iomhList");

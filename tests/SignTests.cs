@@ -46,6 +46,7 @@ namespace NORMETOR.Tests
         public readonly Dictionary<string, DialogResult> Answers = new Dictionary<string, DialogResult>();
         public readonly List<string> Asked = new List<string>();
         public Action<ConfigurationForm> OnConfiguration;
+        public Action<TreeForm> OnTree;
         public MainForm Form;
 
         private readonly X509Certificate2 certificate;
@@ -153,6 +154,11 @@ namespace NORMETOR.Tests
                     answered.Add(dialog);
                     dialog.BeginInvoke((Action)(() => OnConfiguration((ConfigurationForm)dialog)));
                 }
+                else if (dialog is TreeForm && OnTree != null)
+                {
+                    answered.Add(dialog);
+                    dialog.BeginInvoke((Action)(() => OnTree((TreeForm)dialog)));
+                }
                 else if (dialog.GetType().Name == "MessageBoxForm")
                 {
                     answered.Add(dialog);
@@ -241,6 +247,8 @@ namespace NORMETOR.Tests
         public SignTests(PriteVioFixture fixture)
         {
             this.fixture = fixture;
+            // Each test counts the rows of its own batches.
+            fixture.OnForm(() => { ((DataGridView)fixture.Form.Controls.Find("dataGridView", true)[0]).Rows.Clear(); return true; });
         }
 
         [Fact]
@@ -280,6 +288,36 @@ namespace NORMETOR.Tests
             Assert.Equal(fixture.Translation("table.file.added") + " " + FOLDER + "/c.pdf", rows[2]);
             Assert.Equal(1, server.getVersionHistorySize(FOLDER + "/b.pdf"));
             AssertSigned(server.getContent(FOLDER + "/c.pdf"));
+        }
+
+        [Fact]
+        public void LaterBatchesThroughTheFolderPickerAreSignedAndLeaveTheWindowEnabled()
+        {
+            NORMETORWebservice server = NORMETORWebservicesFactory.newInstance(fixture.Server.Host, ServerFixture.USER, ServerFixture.PASSWORD);
+            string folder = FOLDER + "-picked";
+            server.createFolderSimple(folder);
+            string local = Path.Combine(fixture.Documents.Documents, "toSignLater");
+            fixture.Answers[fixture.Translation("message.change.certificate")] = DialogResult.No;
+            fixture.Answers[fixture.Translation("message.change.path")] = DialogResult.Yes;
+            fixture.OnTree = tree =>
+            {
+                Dialogs.clickNode(tree, Dialogs.get<TreeView>(tree, "tree").Nodes[0].Nodes["Signed-picked"]);
+                Dialogs.get<Button>(tree, "buttonSign").PerformClick();
+            };
+            int rows = 0;
+
+            // Each batch asks for the folder in the same tree window, shown again.
+            foreach (string[] batch in new[] { new[] { "d.pdf", "e.pdf" }, new[] { "f.pdf", "g.pdf" } })
+            {
+                fixture.Drop(batch.Select(name => Pdf(local, name)).ToArray());
+                rows += batch.Length;
+                Assert.Equal(batch.Select(name => fixture.Translation("table.file.added") + " " + folder + "/" + name), fixture.Rows(rows).Skip(rows - batch.Length));
+                foreach (string name in batch)
+                {
+                    AssertSigned(server.getContent(folder + "/" + name));
+                }
+            }
+            Assert.True(fixture.OnForm(() => fixture.Form.Enabled));
         }
 
         [Fact]

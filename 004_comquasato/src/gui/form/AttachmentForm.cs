@@ -99,12 +99,12 @@ namespace com.quasato.gui.form
         }
 
         /// <summary>
-        /// Closing the window reports a cancel. Accept only hides the form, so it does not raise
-        /// this event.
+        /// Closing the window reports a cancel. Accept only hides the form; mono raises this event
+        /// for that too, when the hidden dialog ends, so only a close of the shown form cancels.
         /// </summary>
         private void AttachmentForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            attachmentHandler.attachmentButtonCancelled();
+            if (Visible) attachmentHandler.attachmentButtonCancelled();
             this.Hide();
         }
 

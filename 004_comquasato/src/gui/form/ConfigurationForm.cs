@@ -949,7 +949,9 @@ namespace com.quasato.gui.form
         /// hidden.
         /// </summary>
         private void ConfigurationForm_FormClosed(object sender, FormClosedEventArgs e) {
-            configurationHandler.configurationButtonCancelled();
+            // Mono also raises FormClosed when a dialog hidden by Accept ends; only a close of the
+            // shown form is a cancel.
+            if (Visible) configurationHandler.configurationButtonCancelled();
             this.Hide();
         }
 

@@ -300,7 +300,9 @@ namespace com.quasato.gui.form {
 		}
 
 		private void TreeForm_FormClosed(object sender, System.Windows.Forms.FormClosedEventArgs e) {
-			treeHandler.treeButtonCancelled();
+			// Mono also raises FormClosed when a dialog hidden by Accept ends; only a close of the
+			// shown form is a cancel.
+			if (Visible) treeHandler.treeButtonCancelled();
 			Hide();
 		}
 

@@ -18,6 +18,7 @@ namespace com.quasato.gui.form
         {
             InitializeComponent();
             FormClosed += new FormClosedEventHandler(this.CertificateSelectForm_FormClosed);
+            VisibleChanged += new EventHandler(com.quasato.util.Util.enableFormsDisabledByDialog);
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
             using_Navigator_Tree = true;
         }
@@ -82,7 +83,9 @@ namespace com.quasato.gui.form
 
         private void CertificateSelectForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            this.executeCancel();
+            // Mono also raises FormClosed when a dialog hidden by Accept ends; only a close of the
+            // shown form is a cancel.
+            if (this.Visible) this.executeCancel();
         }
 
         private void executeCancel()

@@ -34,6 +34,7 @@ namespace com.quasato.gui.form
         public SyncFoldersForm(NORMETORWebservices webservice, DictionaryHelper dictionary)
         {
             InitializeComponent();
+            VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
             this.dictionary = dictionary;
             this.webservice = webservice;
             // One tree window is created here and reused; reload passes it the new service and
