@@ -114,12 +114,14 @@ namespace NORMETOR.Tests
             Assert.Equal("first", File.ReadAllText(local));
             Assert.True(get<ADXRibbonButton>(host.Module, "rbCheckIn").Enabled);
             Assert.False(get<ADXRibbonButton>(host.Module, "rbAdd").Enabled);
+            File.WriteAllText(local, "second");
 
-            // Check in saves and closes it, uploads it as a new version and removes the local copy;
-            // the buttons follow the file active again.
+            // Check in saves and closes it, uploads it with the user's change as a new version and
+            // removes the local copy; the buttons follow the file active again.
             Assert.Equal(new[] { t("addins.status.checkin"), "" }, titles(answering(() => host.Click(t("addins.ribbon.button.cheking")), clickFirstButton)));
             Assert.False(ws.getDocumentProperties(document.uuid).checkedOut);
             Assert.Equal(2, ws.getVersionHistory(document.uuid).Count);
+            Assert.Equal("second", new StreamReader(ws.getContent(document.uuid)).ReadToEnd());
             Assert.Equal(own, active(host));
             Assert.False(File.Exists(local));
             Assert.False(get<ADXRibbonButton>(host.Module, "rbCheckIn").Enabled);
@@ -132,6 +134,21 @@ namespace NORMETOR.Tests
             Assert.Equal(own, active(host));
             Assert.False(File.Exists(local));
             Assert.False(new DocumentXML().isQuasaToDocument(local));
+        }
+
+        [Theory]
+        [InlineData(PROJECT, "schedule.mpp")]
+        [InlineData(VISIO, "diagram.vsdx")]
+        public void StartedWithNoDocumentEditOpensAServerDocument(string addin, string name)
+        {
+            Document document = ws.createDocumentSimple(folder.path + "/" + name, new MemoryStream(Encoding.UTF8.GetBytes("first")));
+            Host host = Host.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, addin), null);
+            Assert.True(get<ADXRibbonButton>(host.Module, "rbEdit").Enabled);
+            Assert.False(get<ADXRibbonButton>(host.Module, "rbCheckIn").Enabled);
+
+            edit(host, name);
+            Assert.Equal(Path.Combine(documents.Documents, "QuasaTo", name), active(host));
+            Assert.True(ws.getDocumentProperties(document.uuid).checkedOut);
         }
 
         /// <summary>Presses Edit and opens the document of that name from the test folder.</summary>

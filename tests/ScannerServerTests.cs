@@ -61,8 +61,8 @@ namespace NORMETOR.Tests
                 }, answer: Answer);
                 string first = Path.GetFileName(pdfs[0]), second = Path.GetFileName(pdfs[1]);
                 Assert.Equal(new[] { first, second }, ws.getDocumentChildren(folder.uuid).Select(d => PathUtils.getName(d.path)));
-                Assert.Equal(2, ws.getVersionHistorySize(folder.path + "/" + first));
-                Assert.Equal(1, ws.getVersionHistorySize(folder.path + "/" + second));
+                Assert.Equal(2, ws.getVersionHistory(folder.path + "/" + first).Count);
+                Assert.Single(ws.getVersionHistory(folder.path + "/" + second));
                 string success = Translation("message.successful.upload");
                 string question = string.Format(Translation("message.change.existing.document"), first);
                 Assert.Equal(new[] { success, question, success, question }, messages);

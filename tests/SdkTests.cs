@@ -100,7 +100,7 @@ namespace NORMETOR.Tests
             ws.checkin(path, "new scan", Stream("new"));
             Assert.Equal("old", Text(ws.getContentByVersion(path, "1.0")));
             Assert.Equal("new", Text(ws.getContent(path)));
-            Assert.Equal(2, ws.getVersionHistorySize(path));
+            Assert.Equal(2, ws.getVersionHistory(path).Count);
         }
 
         [Fact]

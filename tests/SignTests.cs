@@ -269,7 +269,7 @@ namespace NORMETOR.Tests
             // Again, with the new version accepted.
             fixture.Drop(a);
             Assert.Equal(fixture.Translation("table.file.update") + " " + FOLDER + "/a.pdf", fixture.Rows(2)[1]);
-            Assert.Equal(2, server.getVersionHistorySize(FOLDER + "/a.pdf"));
+            Assert.Equal(2, server.getVersionHistory(FOLDER + "/a.pdf").Count);
             AssertSigned(server.getContent(FOLDER + "/a.pdf"));
 
             // b.pdf is checked out by someone else: its row says error and c.pdf is still added.
@@ -278,7 +278,7 @@ namespace NORMETOR.Tests
             Assert.Equal(fixture.Translation("table.file.update") + " " + FOLDER + "/a.pdf", rows[0]);
             Assert.Equal(fixture.Translation("table.file.error") + " " + FOLDER + "/b.pdf", rows[1]);
             Assert.Equal(fixture.Translation("table.file.added") + " " + FOLDER + "/c.pdf", rows[2]);
-            Assert.Equal(1, server.getVersionHistorySize(FOLDER + "/b.pdf"));
+            Assert.Single(server.getVersionHistory(FOLDER + "/b.pdf"));
             AssertSigned(server.getContent(FOLDER + "/c.pdf"));
         }
 

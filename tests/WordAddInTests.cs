@@ -113,6 +113,28 @@ namespace NORMETOR.Tests
         }
 
         [Fact]
+        public void CheckInOfTheFirstOfTwoEditedDocumentsUploadsItsChangesAndReleasesIt()
+        {
+            Document first = ws.createDocumentSimple(folder.path + "/agenda.docx", stream("agenda"));
+            Document second = ws.createDocumentSimple(folder.path + "/budget.docx", stream("budget"));
+            // Word started with no document; the first one's window is closed before the second is
+            // edited, and its local copy reopened and changed afterwards.
+            Host host = start(null);
+            string local = edit(host, first);
+            object dontSave = Word.WdSaveOptions.wdDoNotSaveChanges, missing = Missing.Value;
+            ((Word._Application)host.Application).ActiveDocument.Close(ref dontSave, ref missing, ref missing);
+            edit(host, second);
+            host.Open(local);
+            File.WriteAllText(local, "agenda, changed");
+
+            Assert.Equal(2, answering(() => host.Click(caption("addins.ribbon.button.cheking")), clickFirstButton).Count);
+            Assert.Equal("agenda, changed", read(ws.getContent(first.path)));
+            Assert.False(ws.getDocumentProperties(first.path).checkedOut);
+            Assert.False(File.Exists(local));
+            Assert.True(ws.getDocumentProperties(second.path).checkedOut);
+        }
+
+        [Fact]
         public void CancelCheckoutReleasesTheDocumentWithoutANewVersion()
         {
             Document document = ws.createDocumentSimple(folder.path + "/draft.docx", stream("draft"));
@@ -153,6 +175,7 @@ namespace NORMETOR.Tests
             edit(host, document);
             Form pane = Application.OpenForms.Cast<Form>().Last(f => f.GetType().FullName == "CyvaLia.ADXWordTaskPane1" && f.Visible);
             Assert.Equal("invoice.docx", get<Label>(pane, "labelName").Text);
+            Assert.Equal("7 B", get<Label>(pane, "labelHistorySize").Text);
 
             // A keyword is added with Enter and removed from its row.
             TextBox keyword = get<TextBox>(pane, "textBoxKeyword");
@@ -178,8 +201,13 @@ namespace NORMETOR.Tests
             tabs.SelectedTab = (TabPage)number.Parent.Parent;
             Assert.Equal("42", number.Text);
             Assert.Equal("EUR", ((ComboBox)pane.Controls.Find("normetor:invoice.currency", true).Single()).SelectedValue);
-            number.Text = "43";
+            Label longest = number.Parent.Controls.OfType<Label>().Single(l => l.Text == "Billing e-mail");
+            Assert.True(longest.Width >= TextRenderer.MeasureText(longest.Text, longest.Font).Width);
             Button save = number.Parent.Controls.OfType<Button>().Single(b => b.Text == dictionary.getTranslation("adxwordtaskpane.tabpage.notes.button.edit"));
+            number.Text = "4x";
+            Assert.Single(answering(() => raise(save, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)), clickFirstButton));
+            Assert.Equal(dictionary.getTranslation("form.metadata.validator.numeric"), get<MetadatasPaint>(pane, "paintControls").errorProvider.GetError(number));
+            number.Text = "43";
             raise(save, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
             Dictionary<string, string> values = ws.getPropertyGroupProperties(document.path, "normetor:invoice").Where(e => e.value != null).ToDictionary(e => e.name, e => e.value);
             Assert.Equal("43", values["normetor:invoice.number"]);

@@ -569,6 +569,7 @@ namespace NORMETORProjectAddIn
            }
              
             // Buttons
+             refreshIcons(null);
              enabledButtons();
              instance = this;
         }

@@ -130,7 +130,7 @@ namespace com.quasato.sdk4csharp
         }
 
         /// <summary>
-        /// The number of versions of the document.
+        /// The size in bytes of all the versions of the document together.
         /// </summary>
         public long getVersionHistorySize(String docId)
         {

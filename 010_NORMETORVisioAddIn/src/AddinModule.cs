@@ -588,7 +588,9 @@ namespace NORMETORVisioAddIn
                 ribbonTabNORMETOR.Caption = "QuasaTo";
             }
 
-            // All toolbar buttons start enabled until the first window event runs refreshIcons.
+            refreshIcons(null);
+
+            // All toolbar buttons start enabled; refreshIcons sets only their images.
             enabledButtons();
             // Set last, so getInstance returns null until initialisation has finished.
             instance = this;

@@ -102,7 +102,7 @@ namespace CyvaLia
             findGroupSelectForm = new FindGroupSelectForm(this, dictionary, webservice);
             downloadForm = new DownloadForm(webservice, dictionary);
             langRefresh();
-            paintControls = new PaintControls();
+            paintControls = new PaintControls(dictionary);
             activeTabs = new List<TabPage>();
             docXML.refresh();
             // When no document is listed, docId and docUuid stay null and none of the tabs are
@@ -747,9 +747,9 @@ namespace CyvaLia
             BeanHelper beanHelper = new BeanHelper();
             List<com.quasato.sdk4csharp.bean.form.FormElement> lAllFormElement = webservice.getPropertyGroupProperties(uuid, groupName);
 
-            int controlPos = paintControls.getMaxLengthToLabel(lAllFormElement);
-            // The text measured is the number with the digit 5 appended as a string (e.g. 12
-            // becomes "125"), not the number plus 5.
+            string controlPos = paintControls.getMaxLengthToLabel(lAllFormElement);
+            // The text measured is the longest label with the digit 5 appended as a string (e.g.
+            // "Amount" becomes "Amount5"), as AddMetadataForm measures it.
             paintControls.setLableLength(TextRenderer.MeasureText((controlPos.ToString() + 5), new Font("Microsoft Sans Serif", 8)).Width);
 
             foreach (FormElementComplex fec in beanHelper.copyToFormElementComplexList(lAllFormElement).formElementsComplex)

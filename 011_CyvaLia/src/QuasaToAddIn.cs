@@ -19,7 +19,7 @@ namespace CyvaLia
 	/// <summary>
 	/// Controller behind the add-in's forms; it receives their callbacks as the tree,
 	/// configuration, explorer and version-history handler, and it keeps the state shared between
-	/// them: the target Word document, the UUID of the last opened repository document and the form
+	/// them: the target Word document, the UUID of the document being compared and the form
 	/// instances.
 	/// </summary>
 	public class QuasaToAddIn: TreeHandler, ConfigurationHandler, ExplorerHandler, VersionHistoryHandler
@@ -34,9 +34,9 @@ namespace CyvaLia
 		Word.Document document;
 		SelectMetadataForm selectMetadataForm;
 		/// <summary>
-		/// Set only when a document is opened from the explorer, and then reused by check-in,
-		/// cancel-checkout and version history, so those act on the most recently opened document
-		/// rather than on whichever one is active.
+		/// Set when a document is opened from the explorer, and to the registered uuid of the
+		/// active document when its version history is shown, for the version fetched to compare.
+		/// Check-in and cancel-checkout find the record of the active document by its file.
 		/// </summary>
 		private string actualUUid = string.Empty;
 		private int nodeType = 1;
@@ -152,7 +152,7 @@ namespace CyvaLia
 					
 					if (docXML.isQuasaToDocument(path)) {
 
-						XMLDocumentBean xmlDoc = docXML.getQuasaToDocument(path, actualUUid);
+						XMLDocumentBean xmlDoc = docXML.getQuasaToDocument(path);
 						
 						if (xmlDoc != null) {
 							// The tracking entry is removed before the upload. If the check-in
@@ -226,7 +226,7 @@ namespace CyvaLia
 					docXML.refresh();
 					
 					if (docXML.isQuasaToDocument(path)) {
-						XMLDocumentBean xmlDoc = docXML.getQuasaToDocument(path, actualUUid);
+						XMLDocumentBean xmlDoc = docXML.getQuasaToDocument(path);
 						
 						if (xmlDoc != null) {
 							docXML.remove(xmlDoc);
@@ -581,7 +581,7 @@ namespace CyvaLia
 		public void versionButtonCancelled(){}
 
 		/// <summary>
-		/// Fetches the chosen version of the document last opened from the explorer, saves it
+		/// Fetches the chosen version of the document whose history is shown, saves it
 		/// beside a name such as report_v1.2.docx, and compares the stored document against it.
 		/// </summary>
 		public void versionButtonAccepted(string versionId) 
@@ -608,8 +608,9 @@ namespace CyvaLia
 		{
 			try {
 				this.document = document;
-				// Gives the form the UUID of the last document opened from the explorer; it is not
-				// read from the document passed in.
+				// The uuid registered for the document passed in, so the history and the compared
+				// version are those of the active document.
+				actualUUid = docXML.getQuasaToDocument(document.FullName).getUUID();
 				versionHistoryForm.uuid = actualUUid;
 				versionHistoryForm.ShowDialog();
 			} catch (Exception e) {

@@ -70,7 +70,8 @@ namespace OfficeHost
         }
 
         /// <summary>Loads the add-in's module, hands it the stand-in application of its host, raises
-        /// AddinInitialize and AddinStartupComplete, then opens the file (if any) in the host.</summary>
+        /// AddinInitialize and AddinStartupComplete (and Word's DocumentChange), then opens the file
+        /// (if any) in the host.</summary>
         public static Host Start(string assemblyPath, string file)
         {
             // The add-ins take their folder as the parent of the application base, which Windows
@@ -83,6 +84,8 @@ namespace OfficeHost
             host.Application = NewApplication(host.Module.SupportedApps);
             host.Module.OnConnection(host.Application, host.Module.SupportedApps);
             host.Module.OnStartupComplete();
+            // Word raises DocumentChange once it has started, before a file is opened in it.
+            (host.Application as Word._Application)?.Activate(null);
             if (file != null)
                 host.Open(Path.GetFullPath(file));
             return host;

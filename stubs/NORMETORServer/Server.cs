@@ -97,7 +97,7 @@ namespace NORMETORServer
                 { "POST " + UriHelper.DOCUMENT_POST_CHECKIN, Checkin },
                 { "GET " + UriHelper.DOCUMENT_GET_IS_LOCKED, r => ((Document)repository.Find(r["nodeId"], "document").Node).locked },
                 { "PUT " + UriHelper.DOCUMENT_PUT_LOCK, r => Lock(r["docId"], false) },
-                { "GET " + UriHelper.DOCUMENT_GET_VERSION_HISTORY_SIZE, r => repository.Find(r["docId"], "document").Versions.Count },
+                { "GET " + UriHelper.DOCUMENT_GET_VERSION_HISTORY_SIZE, r => repository.Find(r["docId"], "document").Versions.Sum(v => v.size) },
                 { "GET " + UriHelper.DOCUMENT_GET_VERSION_HISTORY, r => repository.Find(r["docId"], "document").Versions },
                 { "GET " + UriHelper.DOCUMENT_GET_IS_VALID, r => IsValid(r["nodeId"], "document") },
                 { "PUT " + UriHelper.DOCUMENT_PUT_SET_PROPERTIES, SetProperties },

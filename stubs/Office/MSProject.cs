@@ -1,5 +1,5 @@
-// Stands in for Microsoft.Office.Interop.MSProject: Project holding real .mpp files. A project is
-// read into memory when opened and written back by FileSave, FileSaveAs and FileCloseEx; opening a
+// Stands in for Microsoft.Office.Interop.MSProject: Project holding real .mpp files. A project is its
+// file, which the user's edits change: FileSave leaves it so, FileSaveAs copies it; opening a
 // project activates its window (WindowActivate) and closing raises ProjectBeforeClose, as Project does.
 using System;
 using System.Collections.Generic;
@@ -34,10 +34,10 @@ namespace Microsoft.Office.Interop.MSProject
         public event Action<Project> WindowActivate;
         public event Action<Project> ProjectBeforeClose;
 
-        /// <summary>Reads the file into a new project and activates its window.</summary>
+        /// <summary>Opens the file as a new project and activates its window.</summary>
         public bool FileOpenEx(object Name)
         {
-            Project project = new Project((string)Name, File.ReadAllBytes((string)Name));
+            Project project = new Project((string)Name);
             list.Add(project);
             Activate(project);
             return true;
@@ -49,11 +49,12 @@ namespace Microsoft.Office.Interop.MSProject
             return true;
         }
 
-        /// <summary>Writes the active project to Name, which becomes its file.</summary>
+        /// <summary>Copies the active project's file to Name, which becomes its file.</summary>
         public bool FileSaveAs(object Name)
         {
+            if ((string)Name != ActiveProject.FullName)
+                File.Copy(ActiveProject.FullName, (string)Name, true);
             ActiveProject.FullName = (string)Name;
-            ActiveProject.Save();
             return true;
         }
 
@@ -95,12 +96,9 @@ namespace Microsoft.Office.Interop.MSProject
 
     public class Project
     {
-        private readonly byte[] content;
-
-        internal Project(string fullName, byte[] content)
+        internal Project(string fullName)
         {
             FullName = fullName;
-            this.content = content;
         }
 
         /// <summary>The path of the file on disk.</summary>
@@ -108,9 +106,9 @@ namespace Microsoft.Office.Interop.MSProject
 
         public string Name => Path.GetFileName(FullName);
 
+        /// <summary>The user's edits are in the file itself, which saving leaves as it is.</summary>
         internal void Save()
         {
-            File.WriteAllBytes(FullName, content);
         }
     }
 }

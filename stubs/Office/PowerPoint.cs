@@ -1,5 +1,5 @@
 // Stands in for Microsoft.Office.Interop.PowerPoint: PowerPoint holding real files. A presentation
-// is read into memory when it is opened and written back to disk by Save and SaveAs; opening one
+// is its file, which the user's edits change: Save leaves it so, SaveAs copies it; opening one
 // with a window raises WindowActivate, closing raises PresentationClose, as PowerPoint does.
 using System;
 using System.Collections.Generic;
@@ -66,10 +66,10 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public int Count => app.list.Count;
 
-        /// <summary>Reads the file into a new presentation; with a window, it becomes the active one.</summary>
+        /// <summary>Opens the file as a new presentation; with a window, it becomes the active one.</summary>
         public Presentation Open(string FileName, MsoTriState ReadOnly = MsoTriState.msoFalse, MsoTriState Untitled = MsoTriState.msoFalse, MsoTriState WithWindow = MsoTriState.msoTrue)
         {
-            Presentation pres = new Presentation(app, FileName, File.ReadAllBytes(FileName), WithWindow == MsoTriState.msoTrue);
+            Presentation pres = new Presentation(app, FileName, WithWindow == MsoTriState.msoTrue);
             app.list.Add(pres);
             if (pres.window != null)
                 app.Activate(pres);
@@ -80,13 +80,11 @@ namespace Microsoft.Office.Interop.PowerPoint
     public class _Presentation
     {
         private readonly _Application app;
-        private readonly byte[] content;
         internal readonly DocumentWindow window;
 
-        internal _Presentation(_Application app, string fullName, byte[] content, bool withWindow)
+        internal _Presentation(_Application app, string fullName, bool withWindow)
         {
             this.app = app;
-            this.content = content;
             FullName = fullName;
             window = withWindow ? new DocumentWindow() : null;
         }
@@ -96,17 +94,19 @@ namespace Microsoft.Office.Interop.PowerPoint
 
         public string Name => Path.GetFileName(FullName);
 
+        /// <summary>The user's edits are in the file itself, which saving leaves as it is.</summary>
         public void Save()
         {
-            File.WriteAllBytes(FullName, content);
         }
 
-        /// <summary>Writes the presentation to FileName, which becomes its file; with the default format
-        /// a name without extension gets the presentation's own.</summary>
+        /// <summary>Copies the presentation's file to FileName, which becomes its file; with the default
+        /// format a name without extension gets the presentation's own.</summary>
         public void SaveAs(string FileName, PpSaveAsFileType FileFormat = PpSaveAsFileType.ppSaveAsDefault, MsoTriState EmbedTrueTypeFonts = MsoTriState.msoFalse)
         {
-            FullName = Path.HasExtension(FileName) ? FileName : FileName + Path.GetExtension(FullName);
-            Save();
+            string name = Path.HasExtension(FileName) ? FileName : FileName + Path.GetExtension(FullName);
+            if (name != FullName)
+                File.Copy(FullName, name, true);
+            FullName = name;
         }
 
         /// <summary>Closes without saving, as PowerPoint's Close does.</summary>
@@ -118,7 +118,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public class Presentation : _Presentation
     {
-        internal Presentation(_Application app, string fullName, byte[] content, bool withWindow) : base(app, fullName, content, withWindow)
+        internal Presentation(_Application app, string fullName, bool withWindow) : base(app, fullName, withWindow)
         {
         }
     }

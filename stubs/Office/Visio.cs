@@ -1,6 +1,6 @@
-// Stands in for Microsoft.Office.Interop.Visio: Visio holding real drawing files. A document is read
-// into memory when opened and written back by Save and SaveAs; opening raises WindowOpened and
-// WindowActivated, closing raises BeforeDocumentClose, as Visio does.
+// Stands in for Microsoft.Office.Interop.Visio: Visio holding real drawing files. A document is its
+// file, which the user's edits change: Save leaves it so, SaveAs copies it; opening raises
+// WindowOpened and WindowActivated, closing raises BeforeDocumentClose, as Visio does.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,10 +61,10 @@ namespace Microsoft.Office.Interop.Visio
 
         public short Count => (short)list.Count;
 
-        /// <summary>Reads the file into a new document and opens its window.</summary>
+        /// <summary>Opens the file as a new document and opens its window.</summary>
         public Document Open(string FileName)
         {
-            Document doc = new Document(app, FileName, File.ReadAllBytes(FileName));
+            Document doc = new Document(app, FileName);
             app.Open(doc);
             return doc;
         }
@@ -73,12 +73,10 @@ namespace Microsoft.Office.Interop.Visio
     public class Document
     {
         private readonly Application app;
-        private readonly byte[] content;
 
-        internal Document(Application app, string fullName, byte[] content)
+        internal Document(Application app, string fullName)
         {
             this.app = app;
-            this.content = content;
             FullName = fullName;
         }
 
@@ -87,16 +85,17 @@ namespace Microsoft.Office.Interop.Visio
 
         public string Name => Path.GetFileName(FullName);
 
+        /// <summary>The user's edits are in the file itself, which saving leaves as it is.</summary>
         public void Save()
         {
-            File.WriteAllBytes(FullName, content);
         }
 
-        /// <summary>Writes the document to FileName, which becomes its file.</summary>
+        /// <summary>Copies the document's file to FileName, which becomes its file.</summary>
         public void SaveAs(string FileName)
         {
+            if (FileName != FullName)
+                File.Copy(FullName, FileName, true);
             FullName = FileName;
-            Save();
         }
 
         /// <summary>Closes the document without saving it.</summary>

@@ -1,10 +1,14 @@
-// Stands in for Microsoft.Office.Interop.Word: Word holding real files. A document is read into
-// memory when it is opened and written back to disk by Save, SaveAs and Close; opening and closing
+// Stands in for Microsoft.Office.Interop.Word: Word holding real files. A document is its file, which
+// the user's edits change: Save leaves it so, SaveAs copies it to the new name; opening and closing
 // raise the application events Word raises (DocumentChange, WindowActivate, DocumentBeforeClose).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
+
+// OfficeHost, doing Word's start, raises its DocumentChange.
+[assembly: InternalsVisibleTo("OfficeHost")]
 
 namespace Microsoft.Office.Interop.Word
 {
@@ -64,12 +68,12 @@ namespace Microsoft.Office.Interop.Word
 
         public int Count => list.Count;
 
-        /// <summary>Reads the file into a new document and makes it the active one.</summary>
+        /// <summary>Opens the file as a new document and makes it the active one.</summary>
         public Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly, ref object AddToRecentFiles,
             ref object PasswordDocument, ref object PasswordTemplate, ref object Revert, ref object WritePasswordDocument,
             ref object WritePasswordTemplate, ref object Format, ref object Encoding, ref object Visible)
         {
-            return Add(new Document(app, (string)FileName, File.ReadAllBytes((string)FileName)));
+            return Add(new Document(app, (string)FileName));
         }
 
         internal Document Add(Document doc)
@@ -83,12 +87,10 @@ namespace Microsoft.Office.Interop.Word
     public class _Document
     {
         private readonly _Application app;
-        private readonly byte[] content;
 
-        internal _Document(_Application app, string fullName, byte[] content)
+        internal _Document(_Application app, string fullName)
         {
             this.app = app;
-            this.content = content;
             FullName = fullName;
         }
 
@@ -99,18 +101,19 @@ namespace Microsoft.Office.Interop.Word
 
         public InlineShapes InlineShapes { get; } = new InlineShapes();
 
+        /// <summary>The user's edits are in the file itself, which saving leaves as it is.</summary>
         public void Save()
         {
-            File.WriteAllBytes(FullName, content);
         }
 
-        /// <summary>Writes the document to FileName, which becomes its file.</summary>
+        /// <summary>Copies the document's file to FileName, which becomes its file.</summary>
         public void SaveAs(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password,
             ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts,
             ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter)
         {
+            if ((string)FileName != FullName)
+                File.Copy(FullName, (string)FileName, true);
             FullName = (string)FileName;
-            Save();
         }
 
         /// <summary>Saves first when SaveChanges is wdSaveChanges, then closes the document.</summary>
@@ -121,16 +124,16 @@ namespace Microsoft.Office.Interop.Word
             app.Close((Document)this);
         }
 
-        /// <summary>Like Word, opens a new, unsaved "Compare Result" document holding the other version.</summary>
+        /// <summary>Like Word, opens a new, unsaved "Compare Result" document.</summary>
         public void Compare(string Name)
         {
-            app.Documents.Add(new Document(app, "Compare Result " + app.Documents.Count, File.ReadAllBytes(Name)));
+            app.Documents.Add(new Document(app, "Compare Result " + app.Documents.Count));
         }
     }
 
     public class Document : _Document
     {
-        internal Document(_Application app, string fullName, byte[] content) : base(app, fullName, content)
+        internal Document(_Application app, string fullName) : base(app, fullName)
         {
         }
     }

@@ -67,6 +67,14 @@ namespace com.quasato.util
         }
 
         /// <summary>
+        /// The entry of that local file, or null.
+        /// </summary>
+        public XMLDocumentBean getQuasaToDocument(string localFullPath)
+        {
+            return documents.Find(d => sameFile(d.getLocalFilename(), localFullPath));
+        }
+
+        /// <summary>
         /// Registers the document (replacing an entry of the same local file) and saves.
         /// </summary>
         public void add(XMLDocumentBean document)

@@ -56,8 +56,8 @@ namespace com.quasato.sdk4csharp.util
         // Document: ids are uuids or paths. getContent (docId) and getContentByVersion (docId,
         // versionId) answer the bytes; createSimple (docPath) and create (fldId, name) take the
         // file "content" and answer a Document; checkin (docId, comment, file) a Version;
-        // isLocked, isValid (nodeId) "true" or "false"; getVersionHistorySize a number;
-        // setProperties takes the Document as JSON body.
+        // isLocked, isValid (nodeId) "true" or "false"; getVersionHistorySize the size in bytes of
+        // all versions; setProperties takes the Document as JSON body.
         public static string DOCUMENT_GET_CHILDREN = "services/rest/document/getChildren";
         public static string DOCUMENT_GET_PROPERTIES = "services/rest/document/getProperties";
         public static string DOCUMENT_GET_CONTENT = "services/rest/document/getContent";

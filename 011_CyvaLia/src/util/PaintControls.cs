@@ -14,11 +14,14 @@ namespace CyvaLia.util
     /// </summary>
     public class PaintControls : MetadatasPaint
     {
-        public PaintControls()
+        /// <summary>
+        /// The dictionary translates the rule messages.
+        /// </summary>
+        public PaintControls(DictionaryHelper dictionary)
         {
             // For the server rules ("plugin" validators) and the suggest boxes.
             normetorWebservice = AddinModule.normetorWebservice;
-            language = new DictionaryHelper();
+            language = dictionary;
         }
 
         /// <summary>Control → group name of every painted field.</summary>
@@ -46,12 +49,6 @@ namespace CyvaLia.util
             }
         }
 
-        /// <summary>The length of the longest label, in characters.</summary>
-        public new int getMaxLengthToLabel(List<FormElement> fElements)
-        {
-            return base.getMaxLengthToLabel(fElements).Length;
-        }
-
         public new Dictionary<Control, string> getControlList()
         {
             return panelControlList;
@@ -76,7 +73,7 @@ namespace CyvaLia.util
             validateControls();
             foreach (KeyValuePair<Control, List<Validator>> keyPair in validationControls)
             {
-                if (errorProvider.GetError(keyPair.Key) == "form.metadata.validator.required")
+                if (errorProvider.GetError(keyPair.Key) == language.getTranslation("form.metadata.validator.required"))
                 {
                     errorProvider.SetError(keyPair.Key, message);
                 }
