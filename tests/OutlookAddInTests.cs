@@ -71,7 +71,9 @@ namespace NORMETOR.Tests
                 click(dialog, "buttonSign");
             });
 
-            Assert.Equal(new[] { "First mail" }, ws.mail.getMailChildren(mails.path + "/2024/03/05").Select(m => m.subject));
+            // Each is imported as a .msg, whose sender and date the explorer shows.
+            Assert.Equal(new[] { "First mail|Alice <alice@example.com>|" + new DateTime(2024, 3, 5, 12, 0, 0) },
+                ws.mail.getMailChildren(mails.path + "/2024/03/05").Select(m => m.subject + "|" + m.from + "|" + m.receivedDate));
             Assert.Equal(new[] { "Second mail" }, ws.mail.getMailChildren(mails.path + "/2024/04/10").Select(m => m.subject));
         }
 
@@ -161,16 +163,7 @@ namespace NORMETOR.Tests
         [Fact]
         public void CancellingASendWhoseLogFailsKeepsTheMailAndTheDocumentOfThatName()
         {
-            ConfigXML config = OutlookAddInTests.config();
-            config.setAttachment(folder.path);
-            config.setInterceptAttachment(2);
-            config.setAttachmentLog(true);
-            config.CreateConfigurationFile();
-            ws.folder.createMissingFolders(folder.path + "/" + today);
-            ws.createDocumentSimple(folder.path + "/" + today + "/contract.txt", text("old"));
-            Host host = Host.Start(ADDIN, null);
-            Outlook.MailItem mail = newMail(host, "contract.txt", "new");
-            mail.To = "bob@example.com";
+            Outlook.MailItem mail = clashingMail("contract.txt");
             string body = mail.HTMLBody;
 
             // Without the log table the insert fails: its error, then OK/Cancel, answered Cancel.
@@ -189,6 +182,37 @@ namespace NORMETOR.Tests
             Assert.Equal(body, mail.HTMLBody);
             Assert.Equal(new[] { "contract.txt" }, ws.getDocumentChildren(folder.path + "/" + today).Select(d => PathUtils.getDocumentName(d.path)));
             Assert.Equal("old", new StreamReader(ws.getContent(folder.path + "/" + today + "/contract.txt")).ReadToEnd());
+        }
+
+        [Fact]
+        public void ASendWhoseAttachmentNameIsTakenUploadsANumberedCopyKeepingTheExtension()
+        {
+            Outlook.MailItem mail = clashingMail("a.b.pdf");
+            mail.Send();
+
+            Assert.True(mail.Sent);
+            Document stored = ws.getDocumentProperties(folder.path + "/" + today + "/a.b(1).pdf");
+            Assert.Equal("new", new StreamReader(ws.getContent(stored.uuid)).ReadToEnd());
+            Assert.Contains("\">a.b(1).pdf</a>", mail.HTMLBody);
+        }
+
+        /// <summary>
+        /// Configured to intercept every send into the test folder with the attachment log, a
+        /// document "old" named like the attachment in today's folder, and a new mail to bob with
+        /// the attachment "new".
+        /// </summary>
+        private Outlook.MailItem clashingMail(string attachment)
+        {
+            ConfigXML config = OutlookAddInTests.config();
+            config.setAttachment(folder.path);
+            config.setInterceptAttachment(2);
+            config.setAttachmentLog(true);
+            config.CreateConfigurationFile();
+            ws.folder.createMissingFolders(folder.path + "/" + today);
+            ws.createDocumentSimple(folder.path + "/" + today + "/" + attachment, text("old"));
+            Outlook.MailItem mail = newMail(Host.Start(ADDIN, null), attachment, "new");
+            mail.To = "bob@example.com";
+            return mail;
         }
 
         /// <summary>A new mail with a file attached, open in an inspector.</summary>

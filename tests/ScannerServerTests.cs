@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using com.quasato.gui.form;
 using com.quasato.sdk4csharp;
 using com.quasato.sdk4csharp.bean;
+using com.quasato.sdk4csharp.exception;
 using com.quasato.util;
 using ObtaLor.Properties;
 using Xunit;
@@ -91,6 +92,31 @@ namespace NORMETOR.Tests
             }
             finally
             {
+                File.Delete(pdf);
+            }
+        }
+
+        [Fact]
+        public void UploadTheServerRefusesShowsItsErrorAloneAndNoMetadata()
+        {
+            string pdf = ScannerTests.Pdf("refused-1.png");
+            ws.folder.createFolder(folder.uuid, Path.GetFileName(pdf));
+            // As Program.Main sets it: every logged error is shown.
+            Logger.Instance.enableMessageBox(true);
+            try
+            {
+                ScannerTests.OnMainForm(form =>
+                {
+                    SetUp(form, true);
+                    Upload(form, pdf);
+                }, answer: Answer);
+                Assert.False(metadataAsked);
+                string refused = Assert.Throws<PathNotFoundException>(() => ws.isLocked(folder.path + "/" + Path.GetFileName(pdf))).Message;
+                Assert.Equal(new[] { string.Format(Translation("message.change.existing.document"), Path.GetFileName(pdf)), refused }, messages);
+            }
+            finally
+            {
+                Logger.Instance.enableMessageBox(false);
                 File.Delete(pdf);
             }
         }

@@ -179,24 +179,26 @@ namespace NORMETOR.Tests
         }
 
         [Fact]
-        public void RotatingTurnsTheImageOnDisk()
+        public void RotatingAScannedPageTurnsItOnDisk()
         {
-            string image = Picture("rotate.png", 300, 100);
+            List<string> pages = new List<string>();
             try
             {
                 OnMainForm(form =>
                 {
-                    ClickNode(form, "rotate.png");
+                    pages = NewFiles(Images, () => Click(form, "toolStripMenuItemScanToImg"));
+                    ClickNode(form, Path.GetFileName(pages[0]));
                     Click(form, "buttonRotateRight");
                 });
-                using (Image rotated = Image.FromFile(image))
+                using (Image rotated = Image.FromFile(pages[0]))
                 {
-                    Assert.Equal(new Size(100, 300), rotated.Size);
+                    // The A4 page at 100 dpi, on its side.
+                    Assert.Equal(new Size(1169, 826), rotated.Size);
                 }
             }
             finally
             {
-                File.Delete(image);
+                pages.ForEach(File.Delete);
             }
         }
 

@@ -157,7 +157,9 @@ namespace NORMETOR.Tests
             Assert.Equal("Orçamento 2026", mail.subject);
             Assert.Equal("Ana <ana@example.com>", mail.from);
             Assert.Equal(new DateTime(2026, 3, 3, 10, 20, 30, DateTimeKind.Utc), mail.receivedDate.Value.ToUniversalTime());
-            Assert.Equal("Minutes", ws.importMsg(folder.path, "Minutes", Stream("msg")).subject);
+            MemoryStream msg = new MemoryStream();
+            MsgKit.Converter.ConvertEmlToMsg(Stream(eml), msg);
+            Assert.Equal("Orçamento 2026", ws.importMsg(folder.path, "Minutes", new MemoryStream(msg.ToArray())).subject);
             Assert.Equal(2, ws.mail.getMailChildren(folder.uuid).Count);
         }
 

@@ -763,10 +763,7 @@ namespace NORMETOROutlookAddIn
                                             // exist, getIndex returns 2 and the upload goes to
                                             // "report(2).pdf".
                                             i = getIndex(uploadFilePath, tmpFileName, 1);
-                                            // The new name is built from the text before the first
-                                            // dot and the text after it.
-                                            string[] nameSplit = tmpFileName.Split('.');
-                                            changeFilName = nameSplit[0] + "(" + i + ")." + nameSplit[1];
+                                            changeFilName = numberedName(tmpFileName, i);
 
                                             uuid = upload(uploadFilePath + "/" + changeFilName, fileStream);
                                         }
@@ -786,8 +783,7 @@ namespace NORMETOROutlookAddIn
                                         {
                                             Logger.Instance.info("AddinModule(interceptAttachment): 3");
                                             i = getIndex(uploadFilePath, tmpFileName, 1);
-                                            string[] nameSplit = tmpFileName.Split('.');
-                                            changeFilName = nameSplit[0] + "(" + i + ")." + nameSplit[1];
+                                            changeFilName = numberedName(tmpFileName, i);
 
                                             uuid = upload(uploadFilePath + "/" + changeFilName, fileStream);
                                         }
@@ -810,8 +806,7 @@ namespace NORMETOROutlookAddIn
                                     {
                                         Logger.Instance.info("AddinModule(interceptAttachment): 5");
                                         i = getIndex(uploadFilePath, tmpFileName, 1);
-                                        string[] nameSplit = tmpFileName.Split('.');
-                                        changeFilName = nameSplit[0] + "(" + i + ")." + nameSplit[1];
+                                        changeFilName = numberedName(tmpFileName, i);
 
                                         uuid = upload(uploadFilePath + "/" + changeFilName, fileStream);
                                     }
@@ -836,8 +831,7 @@ namespace NORMETOROutlookAddIn
                                 {
                                     Logger.Instance.info("AddinModule(interceptAttachment): 7");
                                     i = getIndex(uploadFilePath, tmpFileName, 1);
-                                    string[] nameSplit = tmpFileName.Split('.');
-                                    changeFilName = nameSplit[0] + "(" + i + ")." + nameSplit[1];
+                                    changeFilName = numberedName(tmpFileName, i);
 
                                     uuid = upload(uploadFilePath + "/" + changeFilName, fileStream);
                                 }
@@ -968,8 +962,7 @@ namespace NORMETOROutlookAddIn
         private int getIndex(string path, string fileName, int index)
         {
             int index_ = index;
-            string[] nameSplit = fileName.Split('.');
-            string message = nameSplit[0] + "(" + index_ + ")." + nameSplit[1];
+            string message = numberedName(fileName, index_);
             if (normetorWebservice.hasNode(path + "/" + message))
             {
                 index_ += 1;
@@ -979,6 +972,15 @@ namespace NORMETOROutlookAddIn
             {
                 return index_;
             }
+        }
+
+        /// <summary>
+        /// The numbered copy's name: the index goes between the name and its extension, so
+        /// "Q3.report.pdf" gives "Q3.report(1).pdf" and "NOTES" gives "NOTES(1)".
+        /// </summary>
+        private static string numberedName(string fileName, int index)
+        {
+            return Path.GetFileNameWithoutExtension(fileName) + "(" + index + ")" + Path.GetExtension(fileName);
         }
 
         /// <summary>

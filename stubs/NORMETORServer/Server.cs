@@ -8,6 +8,7 @@ using com.quasato.sdk4csharp.bean.form;
 using com.quasato.sdk4csharp.bean.ws;
 using com.quasato.sdk4csharp.util;
 using Mono.Data.Sqlite;
+using MsgReader.Outlook;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -359,8 +360,9 @@ namespace NORMETORServer
         }
 
         /// <summary>
-        /// Stores a mail: an .eml gives its Subject, From and Date headers, a .msg keeps the given
-        /// title as subject. It is named by the title, else the subject, else the file name.
+        /// Stores a mail: an .eml gives its Subject, From and Date headers, a .msg (read by MsgReader)
+        /// its subject, sender and sent time. It is named by the title, else the subject, else the
+        /// file name.
         /// </summary>
         private object ImportMail(Request r, bool eml)
         {
@@ -378,6 +380,15 @@ namespace NORMETORServer
                     mail.receivedDate = date.LocalDateTime;
                 }
                 mail.hasAttachments = Regex.IsMatch(text, "^Content-Disposition:\\s*attachment", RegexOptions.Multiline | RegexOptions.IgnoreCase);
+            }
+            else
+            {
+                using (Storage.Message msg = new Storage.Message(new MemoryStream(r.File)))
+                {
+                    mail.subject = msg.Subject ?? string.Empty;
+                    mail.from = msg.GetEmailSender(false, false);
+                    mail.receivedDate = msg.SentOn.HasValue ? msg.SentOn.Value.LocalDateTime : mail.receivedDate;
+                }
             }
             string name = r["title"] != string.Empty ? r["title"] : mail.subject != string.Empty ? mail.subject : r.FileName;
             return repository.Create(r["fldId"], (name ?? string.Empty).Replace('/', '_'), mail).Node;

@@ -455,7 +455,8 @@ namespace com.quasato.gui.form {
                 if (imageExtent(Path.GetExtension(path))){
                     pictureBox1.SizeMode = PictureBoxSizeMode.Zoom;
                     fileStream = new FileStream(destPath+path,FileMode.Open);
-                    img = new Bitmap(fileStream);
+                    // A 32-bit copy is shown: libgdiplus aborts when a drawn 24-bit bitmap is rotated.
+                    using (Bitmap loaded = new Bitmap(fileStream)) img = new Bitmap(loaded);
                     // The disk path is kept so that the rotate buttons can write the turned image
                     // back to this file.
                     imgRotate = destPath + path;
@@ -818,8 +819,8 @@ namespace com.quasato.gui.form {
         }
 
         /// <summary>
-        /// Returns "0" when the user declines to replace an existing server document, and ""
-        /// otherwise.
+        /// Returns "0" when the user declines to replace an existing server document or the server
+        /// refuses the file, and "" otherwise.
         /// </summary>
         private String loadFile(string path, string destPath,string fileName){
             Logger.Instance.info("MainForm(loadFile): start");
@@ -848,7 +849,9 @@ namespace com.quasato.gui.form {
                                                                 "", MessageBoxButtons.YesNo, MessageBoxIcon.Question)) {
                             // An existing document is replaced through check-in rather than
                             // created again.
-                            checkin(fileStream, destination);
+                            if (!checkin(fileStream, destination)){
+                                result = "0";
+                            }
                         }else{
                             // A "0" result means the server copy was kept. The worker leaves such
                             // files out of the list passed to metadata entry.
@@ -866,7 +869,7 @@ namespace com.quasato.gui.form {
             }catch (WebserviceException ex){
                 loadOK = false;
                 Logger.Instance.error(ex.Message);
-                return result;
+                return "0";
             }
             
         }//loadFile
@@ -1463,6 +1466,7 @@ namespace com.quasato.gui.form {
 
         private void backgroundWorkerConvertPdf_DoWork(object sender, DoWorkEventArgs e)
         {
+            convertOK = false;
             try
             {   
                 BackgroundWorker worker = sender as BackgroundWorker;
@@ -2046,7 +2050,10 @@ namespace com.quasato.gui.form {
 
             }
         }//download
-        public void checkin(FileStream localPath, string destPath){
+        /// <summary>
+        /// Returns false when the server refuses the check-in, after logging the error.
+        /// </summary>
+        public bool checkin(FileStream localPath, string destPath){
             try{
 
                 String newName = "";
@@ -2060,9 +2067,10 @@ namespace com.quasato.gui.form {
                     Program.normetorWebservice.lockDocument(destPath);
                 }
                 Program.normetorWebservice.checkin(destPath, newName, localPath);
-                
+                return true;
             }catch (Exception ex){
                 Logger.Instance.error(ex.Message, ex);
+                return false;
             }
         }
 
