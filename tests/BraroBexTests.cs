@@ -8,6 +8,8 @@ namespace NORMETOR.Tests
         [Fact]
         public void InstallWritesTheRunValue()
         {
+            // Mono keeps the machine's registry between runs: a value left by an earlier one must not pass.
+            Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").DeleteValue("TorlaRia", false);
             BraroBexHost.Program.Main(new[] { @"C:\Apps\TorlaRia\\" });
             RegistryKey run = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run");
             Assert.Equal(@"C:\Apps\TorlaRia\TorlaRia.exe -silent", run.GetValue("TorlaRia"));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -183,6 +184,34 @@ namespace NORMETOR.Tests
             Assert.All(monitors, monitor => Assert.False(Field<FileSystemWatcher>(monitor, "fsw").EnableRaisingEvents));
             Assert.Null(ws.auth.getSessionId());
             Directory.Delete(second, true);
+        }
+
+        [Fact]
+        public void UsageReportGoesToTheUpdateHostThatAppPropertiesNames()
+        {
+            string posted = null;
+            string appPath = local + "-app";
+            Directory.CreateDirectory(appPath);
+            File.WriteAllText(Path.Combine(appPath, "app.properties"), "normetor.update.host=http://127.0.0.1:18420/\n");
+            using (HttpListener update = new HttpListener())
+            {
+                update.Prefixes.Add("http://127.0.0.1:18420/");
+                update.Start();
+                Thread service = new Thread(() =>
+                {
+                    HttpListenerContext context = update.GetContext();
+                    posted = context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
+                    context.Response.Close();
+                }) { IsBackground = true };
+                service.Start();
+                Program.appPath = appPath;
+                Program.NORMETORUpdate();
+                Program.appPath = null;
+                Assert.True(service.Join(10000), "nothing was posted");
+            }
+            Assert.StartsWith("POST /module ", posted);
+            Assert.Contains("mod_name=hot-folder", posted);
+            Directory.Delete(appPath, true);
         }
 
         /// <summary>

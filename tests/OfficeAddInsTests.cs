@@ -45,6 +45,7 @@ namespace NORMETOR.Tests
             config.setHost(server.Host);
             config.setUser(ServerFixture.USER);
             config.setPassword(ServerFixture.PASSWORD);
+            config.setAddMetadata(false);
             config.CreateConfigurationFile();
         }
 
@@ -94,6 +95,24 @@ namespace NORMETOR.Tests
             Assert.Equal(folder.path + "/" + name, uploaded.path);
             Assert.Equal(name, new StreamReader(ws.getContent(uploaded.uuid)).ReadToEnd());
             Assert.False(File.Exists(file + "_TEMP"));
+        }
+
+        [Fact]
+        public void ConfigureWritesTheAcceptedSettingsToConfigXml()
+        {
+            string file = Path.Combine(documents.Documents, "settings.accdb");
+            File.WriteAllText(file, "settings");
+            Host host = Host.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ACCESS), file);
+            answering(() => host.Click(t("addins.ribbon.button.configure")), dialog =>
+            {
+                Assert.True(get<CheckBox>(dialog, "checkBoxAddMetadata").Visible);
+                get<CheckBox>(dialog, "checkBoxAddMetadata").Checked = true;
+                click("buttonAccept")(dialog);
+            });
+            ConfigXML config = new ConfigXML(Registry.CurrentUser.OpenSubKey(DocumentsFolderFixture.USER_SHELL_FOLDERS), "Personal", "6.4");
+            Assert.True(config.getAddMetadata());
+            Assert.Equal(ws.getConfiguration("application.url").value, config.getHost());
+            Assert.Equal(ServerFixture.USER, config.getUser());
         }
 
         [Theory]

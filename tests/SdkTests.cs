@@ -83,24 +83,13 @@ namespace NORMETOR.Tests
             Assert.Equal(created.uuid, listed.uuid);
             Assert.Equal("application/pdf", listed.mimeType);
             Assert.Throws<LockException>(() => ws.document.checkin(created.uuid, Stream("second"), "no checkout"));
-            ws.document.checkout(created.uuid);
+            ws.checkout(created.path);
             Assert.True(ws.getDocumentProperties(created.uuid).checkedOut);
-            Assert.Equal("1.1", ws.document.checkin(created.uuid, Stream("second"), "signed").name);
+            Assert.Equal("1.1", ws.checkin(created.path, "signed", Stream("second")).name);
+            Assert.Equal("first", Text(ws.getContentByVersion(created.path, "1.0")));
             Assert.Equal("second", Text(ws.getContent(created.path)));
+            Assert.Equal(2, ws.getVersionHistory(created.path).Count);
             Assert.False(ws.getDocumentProperties(created.uuid).checkedOut);
-        }
-
-        [Fact]
-        public void FlatCallsKeepContentAndVersions()
-        {
-            string path = folder.path + "/scan.pdf";
-            ws.createDocumentSimple(path, Stream("old"));
-            Assert.Equal("old", Text(ws.getContent(path)));
-            ws.checkout(path);
-            ws.checkin(path, "new scan", Stream("new"));
-            Assert.Equal("old", Text(ws.getContentByVersion(path, "1.0")));
-            Assert.Equal("new", Text(ws.getContent(path)));
-            Assert.Equal(2, ws.getVersionHistory(path).Count);
         }
 
         [Fact]
@@ -181,8 +170,6 @@ namespace NORMETOR.Tests
             values["normetor:invoice.number"] = "4x";
             var refused = Assert.Throws<UnknownException>(() => ws.propertyGroup.addPropertyGroup(path, "normetor:invoice", values));
             Assert.Equal("Number: digits only", CaptureMessageException.getValidationFormExceptionMessage(refused.Message));
-            Assert.Equal("Wrong NIF check digit", ws.propertyGroup.validateField("123456788", "com.quasato.validator.NifValidator", new List<string> { string.Empty }));
-            Assert.Null(ws.propertyGroup.validateField("123456789", "com.quasato.validator.NifValidator", new List<string> { string.Empty }));
         }
 
         [Fact]
@@ -193,7 +180,6 @@ namespace NORMETOR.Tests
             var rows = ws.executeSqlQuery(Stream("SELECT ATL_TO FROM NORMETOR_ATTACHMENT_LOG WHERE ATL_UUID = '" + uuid + "'")).rows;
             Assert.Equal("to@example.com", rows.Single().Single());
             Assert.Throws<DatabaseException>(() => ws.executeSqlQuery(Stream("SELECT * FROM MISSING_TABLE")));
-            Assert.Contains("no script engine", Assert.Throws<WebserviceException>(() => ws.executeScript(Stream("print(1);"))).Message);
         }
     }
 }

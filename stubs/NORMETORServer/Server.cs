@@ -1,7 +1,8 @@
 // Stand-in for the NORMETOR server: serves the SDK's REST calls (the paths of the SDK's
 // UriHelper) on 127.0.0.1 over a repository it keeps in memory, an embedded SQLite database for
 // the SQL callers send, property group definitions from propertyGroups.json and configuration
-// values from normetor.properties.
+// values from normetor.properties. It also takes the update service's usage report (POST /module),
+// printing the posted fields.
 using com.quasato.sdk4csharp.bean;
 using com.quasato.sdk4csharp.bean.conf;
 using com.quasato.sdk4csharp.bean.form;
@@ -31,6 +32,8 @@ namespace NORMETORServer
     public class Server
     {
         private static readonly string[] KINDS = { "document", "folder", "mail", "record" };
+        /// <summary>The update service's usage report (com.quasato.update), which needs no login.</summary>
+        private const string POST_MODULE = "POST /module";
         private readonly string user;
         private readonly string password;
         private readonly string repositoryUuid = Guid.NewGuid().ToString();
@@ -68,6 +71,7 @@ namespace NORMETORServer
             routes = new Dictionary<string, Func<Request, object>>
             {
                 { "POST " + UriHelper.AUTH_POST_LOGIN, Login },
+                { POST_MODULE, r => { Console.WriteLine("module: " + string.Join(", ", r.Params.AllKeys.Select(k => k + "=" + r.Params[k]))); return null; } },
                 { "POST " + UriHelper.AUTH_POST_LOGOUT, r => { tokens.Remove(r.Authorization); return null; } },
                 { "GET " + UriHelper.AUTH_GET_NAME, r => r["user"] == user ? user : Fail("PrincipalAdapterException", "Unknown user '" + r["user"] + "'") },
 
@@ -188,7 +192,7 @@ namespace NORMETORServer
                 lock (repository)
                 {
                     Request request = new Request(context.Request);
-                    if (key != "POST " + UriHelper.AUTH_POST_LOGIN && !tokens.Contains(request.Authorization))
+                    if (key != "POST " + UriHelper.AUTH_POST_LOGIN && key != POST_MODULE && !tokens.Contains(request.Authorization))
                     {
                         throw new ServerException(401, "AuthenticationException", "Not logged in");
                     }

@@ -345,7 +345,9 @@ namespace TorlaRia
         {
             try
             {
-                NORMETOR_Update = new NORMETORUpdate();
+                // app.properties can name the update service (normetor.update.host); else the default.
+                string updateHost = getAppProperty("normetor.update.host");
+                NORMETOR_Update = string.IsNullOrEmpty(updateHost) ? new NORMETORUpdate() : new NORMETORUpdate(updateHost);
                 String uuid = normetorWebservice.repository.getRepositoryUuid();
                 Logger.Instance.info("Program (NORMETORUpdate): getRepositoryUuid= OK.");
                 if (uuid != string.Empty)
