@@ -170,10 +170,11 @@ namespace NORMETOR.Tests
             string report = Path.Combine(quasaTo, "report.docx");
             Assert.True(reloaded.isQuasaToDocument(report));
             Assert.False(reloaded.isQuasaToDocument(Path.Combine(quasaTo, "other.docx")));
-            XMLDocumentBean found = reloaded.getQuasaToDocument(report, "uuid-1");
+            XMLDocumentBean found = reloaded.getQuasaToDocument(report);
             Assert.Equal("/normetor:root/a/report.docx", found.getPath());
             Assert.Equal(report, found.getLocalFilename());
-            Assert.Null(reloaded.getQuasaToDocument(report, "uuid-2"));
+            Assert.Equal("uuid-1", found.getUUID());
+            Assert.Null(reloaded.getQuasaToDocument(Path.Combine(quasaTo, "other.docx")));
             Assert.Equal("uuid-2", reloaded.getDocumentList()[reloaded.getDocumentList().Count - 1].getUUID());
 
             reloaded.remove(found);

@@ -189,26 +189,12 @@ namespace NORMETOR.Tests
         [Fact]
         public void UsageReportGoesToTheUpdateHostThatAppPropertiesNames()
         {
-            string posted = null;
             string appPath = local + "-app";
             Directory.CreateDirectory(appPath);
             File.WriteAllText(Path.Combine(appPath, "app.properties"), "normetor.update.host=http://127.0.0.1:18420/\n");
-            using (HttpListener update = new HttpListener())
-            {
-                update.Prefixes.Add("http://127.0.0.1:18420/");
-                update.Start();
-                Thread service = new Thread(() =>
-                {
-                    HttpListenerContext context = update.GetContext();
-                    posted = context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
-                    context.Response.Close();
-                }) { IsBackground = true };
-                service.Start();
-                Program.appPath = appPath;
-                Program.NORMETORUpdate();
-                Program.appPath = null;
-                Assert.True(service.Join(10000), "nothing was posted");
-            }
+            Program.appPath = appPath;
+            string posted = UpdateTests.Serve(18420, HttpStatusCode.OK, () => Program.NORMETORUpdate());
+            Program.appPath = null;
             Assert.StartsWith("POST /module ", posted);
             Assert.Contains("mod_name=hot-folder", posted);
             Directory.Delete(appPath, true);

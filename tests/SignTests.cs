@@ -195,13 +195,16 @@ namespace NORMETOR.Tests
             Form.BeginInvoke((Action)(() => onDragDrop.Invoke(Form, new object[] { drop })));
         }
 
+        /// <summary>The window's grid of files.</summary>
+        public DataGridView Grid => (DataGridView)Form.Controls.Find("dataGridView", true)[0];
+
         /// <summary>The file column of the grid once count rows are there and none says adding.</summary>
         public List<string> Rows(int count)
         {
             DateTime end = DateTime.Now.AddMinutes(1);
             while (true)
             {
-                List<string> rows = OnForm(() => ((DataGridView)Form.Controls.Find("dataGridView", true)[0]).Rows.Cast<DataGridViewRow>()
+                List<string> rows = OnForm(() => Grid.Rows.Cast<DataGridViewRow>()
                     .Select(row => (string)row.Cells[0].Value).ToList());
                 if (rows.Count == count && !rows.Any(row => row.StartsWith(Translation("table.file.adding"))) && !Program.signManager.isBusy())
                 {
@@ -248,7 +251,7 @@ namespace NORMETOR.Tests
         {
             this.fixture = fixture;
             // Each test counts the rows of its own batches.
-            fixture.OnForm(() => { ((DataGridView)fixture.Form.Controls.Find("dataGridView", true)[0]).Rows.Clear(); return true; });
+            fixture.OnForm(() => { fixture.Grid.Rows.Clear(); return true; });
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Net;
 using System.Threading;
 using com.quasato.update;
@@ -18,6 +20,18 @@ namespace NORMETOR.Tests
         private static bool Post(HttpStatusCode status)
         {
             int port = 18000 + (int)status;
+            bool result = false;
+            Serve(port, status, () => result = new NORMETORUpdate("http://127.0.0.1:" + port + "/").postInfo("u", "TorlaRia", "m", "s", "1", null));
+            return result;
+        }
+
+        /// <summary>
+        /// Runs call while one request to the port is answered with status. Returns that request's
+        /// method, path and body, or null when none came within 10 s.
+        /// </summary>
+        internal static string Serve(int port, HttpStatusCode status, Action call)
+        {
+            string received = null;
             using (var listener = new HttpListener())
             {
                 listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
@@ -25,14 +39,15 @@ namespace NORMETOR.Tests
                 var server = new Thread(() =>
                 {
                     var context = listener.GetContext();
+                    received = context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
                     context.Response.StatusCode = (int)status;
                     context.Response.Close();
-                });
+                }) { IsBackground = true };
                 server.Start();
-                bool result = new NORMETORUpdate("http://127.0.0.1:" + port + "/").postInfo("u", "TorlaRia", "m", "s", "1", null);
-                server.Join();
-                return result;
+                call();
+                server.Join(10000);
             }
+            return received;
         }
     }
 }

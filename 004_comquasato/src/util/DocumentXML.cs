@@ -55,15 +55,7 @@ namespace com.quasato.util
         /// </summary>
         public bool isQuasaToDocument(string localFullPath)
         {
-            return documents.Exists(d => sameFile(d.getLocalFilename(), localFullPath));
-        }
-
-        /// <summary>
-        /// The entry of that local file and document uuid, or null.
-        /// </summary>
-        public XMLDocumentBean getQuasaToDocument(string localFullPath, string uuid)
-        {
-            return documents.Find(d => sameFile(d.getLocalFilename(), localFullPath) && d.getUUID() == uuid);
+            return getQuasaToDocument(localFullPath) != null;
         }
 
         /// <summary>
