@@ -392,6 +392,7 @@ namespace NORMETORServer
                     mail.subject = msg.Subject ?? string.Empty;
                     mail.from = msg.GetEmailSender(false, false);
                     mail.receivedDate = msg.SentOn.HasValue ? msg.SentOn.Value.LocalDateTime : mail.receivedDate;
+                    mail.hasAttachments = msg.Attachments.Count > 0;
                 }
             }
             string name = r["title"] != string.Empty ? r["title"] : mail.subject != string.Empty ? mail.subject : r.FileName;
