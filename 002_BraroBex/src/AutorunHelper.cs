@@ -20,8 +20,9 @@ namespace BraroBex
             LogHelper.Log("Targetdir=" + path);
 
             // The executable name is appended directly, so the path needs its trailing backslash.
-            // The -silent switch is passed on every logon start.
-            rkApp.SetValue("TorlaRia", path + "TorlaRia.exe -silent", RegistryValueKind.String);
+            // The path is quoted, as it may hold spaces; the -silent switch is passed on every logon start.
+            rkApp.SetValue("TorlaRia", "\"" + path + "TorlaRia.exe\" -silent", RegistryValueKind.String);
+            rkApp.Close();
 
 
         }
