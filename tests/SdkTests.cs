@@ -173,6 +173,23 @@ namespace NORMETOR.Tests
         }
 
         [Fact]
+        public void ServerErrorsKeepTheirTypeAndMessage()
+        {
+            const string error = "{\"simpleName\":\"AccessDeniedException\",\"message\":\"not yours\"}";
+            Exception thrown = null;
+            UpdateTests.Serve(18401, System.Net.HttpStatusCode.InternalServerError, () => thrown = Xunit.Record.Exception(() => new com.quasato.sdk4csharp.impl.ActivityImpl("http://127.0.0.1:18401/").getActivityActions()), error);
+            Assert.IsType<AccessDeniedException>(thrown);
+            string file = Path.GetTempFileName();
+            using (var content = new FileStream(file, FileMode.Open))
+            {
+                UpdateTests.Serve(18402, System.Net.HttpStatusCode.BadRequest, () => thrown = Xunit.Record.Exception(() => new com.quasato.sdk4csharp.impl.ConversionImpl("http://127.0.0.1:18402/").doc2pdf(content, "a.doc")), error.Replace("AccessDenied", "Conversion"));
+            }
+            File.Delete(file);
+            Assert.IsType<ConversionException>(thrown);
+            Assert.Contains("not yours", thrown.Message);
+        }
+
+        [Fact]
         public void SqlQueriesRunOnTheServerDatabase()
         {
             string uuid = Guid.NewGuid().ToString();

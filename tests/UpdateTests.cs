@@ -17,6 +17,15 @@ namespace NORMETOR.Tests
             Assert.False(new NORMETORUpdate("http://127.0.0.1:1/").postInfo("u", "TorlaRia", "m", "s", "1", null));
         }
 
+        [Fact]
+        public void PostedValuesArriveAsGiven()
+        {
+            string received = Serve(18300, HttpStatusCode.OK, () => new NORMETORUpdate("http://127.0.0.1:18300/").postInfo("u 1", "Hot Folder", "m", "My Server", "1.0", null));
+            string fields = WebUtility.UrlDecode(received);
+            Assert.Contains("mod_name=hot folder", fields);
+            Assert.Contains("source_name=My Server", fields);
+        }
+
         private static bool Post(HttpStatusCode status)
         {
             int port = 18000 + (int)status;
@@ -26,10 +35,10 @@ namespace NORMETOR.Tests
         }
 
         /// <summary>
-        /// Runs call while one request to the port is answered with status. Returns that request's
-        /// method, path and body, or null when none came within 10 s.
+        /// Runs call while one request to the port is answered with status and body. Returns that
+        /// request's method, path and body, or null when none came within 10 s.
         /// </summary>
-        internal static string Serve(int port, HttpStatusCode status, Action call)
+        internal static string Serve(int port, HttpStatusCode status, Action call, string body = "")
         {
             string received = null;
             using (var listener = new HttpListener())
@@ -41,7 +50,7 @@ namespace NORMETOR.Tests
                     var context = listener.GetContext();
                     received = context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
                     context.Response.StatusCode = (int)status;
-                    context.Response.Close();
+                    context.Response.Close(System.Text.Encoding.UTF8.GetBytes(body), false);
                 }) { IsBackground = true };
                 server.Start();
                 call();

@@ -89,6 +89,8 @@ namespace com.quasato.sdk4csharp.impl {
                 }
 
                 return activityList;
+            } catch (WebserviceException) {
+                throw;
             } catch (Exception ie) {
                 String msg = "ActivityImpl (findActivityLog)\n" + ie.Message + "\n\n" + ie.ToString();
                 throw new WebserviceException(msg);
@@ -140,6 +142,8 @@ namespace com.quasato.sdk4csharp.impl {
                 }
 
                 return actions;
+            } catch (WebserviceException) {
+                throw;
             } catch (Exception ie) {
                 String msg = "ActivityImpl (getActivityActions)\n" + ie.Message + "\n\n" + ie.ToString();
                 throw new WebserviceException(msg);

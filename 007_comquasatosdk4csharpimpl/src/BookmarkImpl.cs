@@ -40,8 +40,8 @@ namespace com.quasato.sdk4csharp.impl
         /// <returns>Bookmark list</returns>
         public List<Bookmark> getUserBookmarks()
         {
-            // The catch below wraps every exception, so callers only ever see a
-            // WebserviceException whose message holds the original exception text.
+            // The typed exceptions leave as they are; the catch below wraps every other exception
+            // in a WebserviceException whose message holds the original exception text.
             try
             {
                 var request = new RestRequest(UriHelper.BOOKMARK_GET_ALL_BY_USER, Method.GET);//GET
@@ -114,6 +114,10 @@ namespace com.quasato.sdk4csharp.impl
                 }
 
                 return user;
+            }
+            catch (WebserviceException)
+            {
+                throw;
             }
             catch (Exception exc)
             {
@@ -201,9 +205,13 @@ namespace com.quasato.sdk4csharp.impl
                     }
                 }
             }
+            catch (WebserviceException)
+            {
+                throw;
+            }
             catch (Exception exc)
             {
-                // Wraps every failure, including the typed exceptions thrown above.
+                // Wraps every failure other than the typed exceptions thrown above.
                 string msg = "BookmarkImpl (createBookmark)\n" + exc.Message + "\n\n" + exc.ToString();
                 throw new WebserviceException(msg);
             }
@@ -275,6 +283,10 @@ namespace com.quasato.sdk4csharp.impl
                     }
                 }
             }
+            catch (WebserviceException)
+            {
+                throw;
+            }
             catch (Exception exc)
             {
                 // Any failure is rethrown as a WebserviceException that names this method.
@@ -344,6 +356,10 @@ namespace com.quasato.sdk4csharp.impl
                         throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + exc + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace);
                     }
                 }
+            }
+            catch (WebserviceException)
+            {
+                throw;
             }
             catch (Exception exc)
             {

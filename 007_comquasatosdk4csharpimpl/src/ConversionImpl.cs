@@ -61,7 +61,8 @@ namespace com.quasato.sdk4csharp.impl
 
 					// RestSharp calls this with the raw response body, so the converted PDF
 					// streams straight to the temp file instead of being held in memory. On a
-					// non-OK status the body is written too, and that temp file is left on disk.
+					// non-OK status the body is written too; it is read back as the error body
+					// and the temp file is deleted.
 					restRequest.ResponseWriter = (responseStream) => responseStream.CopyTo(writer);
 					response = client.Execute(restRequest);
 					
@@ -76,6 +77,8 @@ namespace com.quasato.sdk4csharp.impl
 					// disposed, so the caller owns that stream.
 					ioStream = new System.IO.FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
 				} else {
+					response.Content = File.ReadAllText(tempFileName);
+					File.Delete(tempFileName);
 							 RestException restException = BeanHelper.getRestException(response);
 					// Only 500 and 400 carry a server error body that is mapped to a typed
 					// exception; every other non-OK status becomes UnknownException.
@@ -104,10 +107,11 @@ namespace com.quasato.sdk4csharp.impl
 				
 
 				return ioStream;
+			} catch (WebserviceException) {
+				throw;
 			} catch (Exception e) {
-				// Every failure, including the typed exceptions thrown above, ends up wrapped
-				// here, so callers see only WebserviceException with the original type and message
-				// kept in the text.
+				// The typed exceptions thrown above leave as they are; every other failure is wrapped
+				// here in a WebserviceException, with the original type and message kept in the text.
 				String message = "ConversionImpl (doc2pdf)\n" + e.Message + "\n\n" + e;
 				throw new WebserviceException(message);
 			}
@@ -147,6 +151,8 @@ namespace com.quasato.sdk4csharp.impl
 				if (response.StatusCode == HttpStatusCode.OK) {
 					ioStream = new System.IO.FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
 				} else {
+					response.Content = File.ReadAllText(tempFileName);
+					File.Delete(tempFileName);
 					RestException restException = BeanHelper.getRestException(response);
 					if (response.StatusCode == HttpStatusCode.InternalServerError || response.StatusCode == HttpStatusCode.BadRequest) {
 						if (restException.simpleName != String.Empty) {
@@ -167,6 +173,8 @@ namespace com.quasato.sdk4csharp.impl
 				}
 
 				return ioStream;
+			} catch (WebserviceException) {
+				throw;
 			} catch (Exception e) {
 				String message = "ConversionImpl (imageConvert)\n" + e.Message + "\n\n" + e;
 				throw new WebserviceException(message);
@@ -204,6 +212,8 @@ namespace com.quasato.sdk4csharp.impl
 					ioStream = new System.IO.FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
 				}
 				else {
+					response.Content = File.ReadAllText(tempFileName);
+					File.Delete(tempFileName);
 					RestException restException = BeanHelper.getRestException(response);
 					if (response.StatusCode == HttpStatusCode.InternalServerError || response.StatusCode == HttpStatusCode.BadRequest) {
 						if (restException.simpleName != String.Empty) {
@@ -226,6 +236,8 @@ namespace com.quasato.sdk4csharp.impl
 				}
 
 				return ioStream;
+			} catch (WebserviceException) {
+				throw;
 			} catch (Exception e) {
 				String message = "ConversionImpl (html2pdf)\n" + e.Message + "\n\n" + e;
 				throw new WebserviceException(message);
@@ -331,11 +343,14 @@ namespace com.quasato.sdk4csharp.impl
 								}
 							}
 						}
+						catch (WebserviceException)
+						{
+							throw;
+						}
 						catch (Exception ex)
 						{
-							// This also catches the typed exceptions thrown in the switch above,
-							// so they reach the outer handler as UnknownException, which keeps
-							// only the message.
+							// Any other failure reaches the outer handler as UnknownException,
+							// which keeps only the message.
 							throw new UnknownException(ex.Message);
 						}
 						finally
@@ -349,6 +364,8 @@ namespace com.quasato.sdk4csharp.impl
 
 				return responseMessage;
 
+			} catch (WebserviceException) {
+				throw;
 			} catch (Exception ex) {
 				String message = "ConversionImpl (doc2txt)\n" + ex.Message + "\n\n" + ex;
 				throw new WebserviceException(message);
@@ -407,6 +424,8 @@ namespace com.quasato.sdk4csharp.impl
 				}
 
 				return restResult;
+			} catch (WebserviceException) {
+				throw;
 			} catch (Exception ex) {
 				String message = "ConversionImpl (img2txt)\n" + ex.Message + "\n\n" + ex;
 				throw new WebserviceException(message);
@@ -467,6 +486,8 @@ namespace com.quasato.sdk4csharp.impl
 				}
 
 				return restResult;
+			} catch (WebserviceException) {
+				throw;
 			} catch (Exception ex) {
 				String message = "ConversionImpl (barcode2txt)\n" + ex.Message + "\n\n" + ex;
 				throw new WebserviceException(message);

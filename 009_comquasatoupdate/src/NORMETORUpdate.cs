@@ -38,18 +38,18 @@ namespace com.quasato.update
                 IRestRequest request = new RestRequest(UriHelper.NORMETOR_POST_INFO, Method.POST);
                 request.RequestFormat = DataFormat.Json;
 
-                // Post values
-                request.AddParameter("normetor_uuid", HttpUtility.UrlEncode(normetor_uuid, Encoding.UTF8));
+                // Post values, which RestSharp form-encodes
+                request.AddParameter("normetor_uuid", normetor_uuid);
                 // Calling ToLower on a null mod_name throws, which the catch turns into false.
-                request.AddParameter("mod_name", HttpUtility.UrlEncode(mod_name.ToLower(), Encoding.UTF8));
-                request.AddParameter("mod_uuid", HttpUtility.UrlEncode(mod_uuid, Encoding.UTF8));
-                request.AddParameter("source_name", HttpUtility.UrlEncode(server_name, Encoding.UTF8));
-                request.AddParameter("ins_version", HttpUtility.UrlEncode(mod_version, Encoding.UTF8));
+                request.AddParameter("mod_name", mod_name.ToLower());
+                request.AddParameter("mod_uuid", mod_uuid);
+                request.AddParameter("source_name", server_name);
+                request.AddParameter("ins_version", mod_version);
 
                 // The dialect is optional: null or empty leaves the parameter out entirely.
                 if (hbm_dialect != null && !hbm_dialect.Equals(string.Empty))
                 {
-                    request.AddParameter("hbm_dialect", HttpUtility.UrlEncode(hbm_dialect, Encoding.UTF8));
+                    request.AddParameter("hbm_dialect", hbm_dialect);
                 }
 
                 // A transport failure gives no OK status, so it also yields false.
