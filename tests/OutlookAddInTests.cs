@@ -196,6 +196,79 @@ namespace NORMETOR.Tests
             Assert.Contains("\">a.b(1).pdf</a>", mail.HTMLBody);
         }
 
+        [Fact]
+        public void ASendKeepsAnInlineImageAndStripsTheAttachmentsAfterIt()
+        {
+            intercept(false);
+            Outlook.MailItem mail = newMail(Host.Start(ADDIN, null), "Logo.png", "image");
+            mail.HTMLBody = "<p>Hello</p><img src=\"cid:Logo.png\">";
+            attach(mail, "contract.txt", "signed");
+            mail.Send();
+
+            Assert.True(mail.Sent);
+            Assert.Equal(new[] { "Logo.png" }, mail.Attachments.Cast<Outlook.Attachment>().Select(a => a.FileName));
+            Assert.Equal(new[] { "contract.txt" }, ws.getDocumentChildren(folder.path + "/" + today).Select(d => PathUtils.getDocumentName(d.path)));
+        }
+
+        [Fact]
+        public void ASendThatFailsRemovesTheDocumentsItUploadedAndKeepsTheMail()
+        {
+            // A forwarded mail is stored under its subject, which a mail of today already has.
+            intercept(false);
+            ws.folder.createMissingFolders(folder.path + "/" + today);
+            ws.importEml(folder.path + "/" + today, "", text("Subject: Minutes\r\n\r\nSee you.\r\n"));
+            Outlook.MailItem mail = newMail(Host.Start(ADDIN, null), "contract.txt", "signed");
+            attach(mail, "minutes.eml", "Subject: Minutes\r\n\r\nSee you.\r\n");
+            string body = mail.HTMLBody;
+
+            answering(mail.Send, clickFirstButton);
+
+            Assert.False(mail.Sent);
+            Assert.Equal(2, mail.Attachments.Count);
+            Assert.Equal(body, mail.HTMLBody);
+            Assert.Empty(ws.getDocumentChildren(folder.path + "/" + today));
+        }
+
+        [Fact]
+        public void CancellingASendAtItsSecondAttachmentRemovesTheFirstOnesDocument()
+        {
+            intercept(true);
+            Outlook.MailItem mail = newMail(Host.Start(ADDIN, null), "contract.txt", "signed");
+            attach(mail, "annex.txt", "annex");
+            mail.To = "bob@example.com";
+
+            // Without the log table each insert fails: OK goes on after the first, Cancel stops at the second.
+            ws.executeSqlQuery(text("ALTER TABLE NORMETOR_ATTACHMENT_LOG RENAME TO NORMETOR_ATTACHMENT_LOG_OFF"));
+            int asked = 0;
+            try
+            {
+                answering(mail.Send, dialog =>
+                {
+                    Button cancel = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.Cancel);
+                    (cancel != null && ++asked == 2 ? cancel : dialog.Controls.OfType<Button>().First(b => b != cancel)).PerformClick();
+                });
+            }
+            finally
+            {
+                ws.executeSqlQuery(text("ALTER TABLE NORMETOR_ATTACHMENT_LOG_OFF RENAME TO NORMETOR_ATTACHMENT_LOG"));
+            }
+
+            Assert.Equal(2, asked);
+            Assert.False(mail.Sent);
+            Assert.Equal(2, mail.Attachments.Count);
+            Assert.Empty(ws.getDocumentChildren(folder.path + "/" + today));
+        }
+
+        /// <summary>Configured to intercept every send into the test folder, with or without the attachment log.</summary>
+        private void intercept(bool log)
+        {
+            ConfigXML config = OutlookAddInTests.config();
+            config.setAttachment(folder.path);
+            config.setInterceptAttachment(2);
+            config.setAttachmentLog(log);
+            config.CreateConfigurationFile();
+        }
+
         /// <summary>
         /// Configured to intercept every send into the test folder with the attachment log, a
         /// document "old" named like the attachment in today's folder, and a new mail to bob with
@@ -203,11 +276,7 @@ namespace NORMETOR.Tests
         /// </summary>
         private Outlook.MailItem clashingMail(string attachment)
         {
-            ConfigXML config = OutlookAddInTests.config();
-            config.setAttachment(folder.path);
-            config.setInterceptAttachment(2);
-            config.setAttachmentLog(true);
-            config.CreateConfigurationFile();
+            intercept(true);
             ws.folder.createMissingFolders(folder.path + "/" + today);
             ws.createDocumentSimple(folder.path + "/" + today + "/" + attachment, text("old"));
             Outlook.MailItem mail = newMail(Host.Start(ADDIN, null), attachment, "new");
@@ -221,11 +290,16 @@ namespace NORMETOR.Tests
             Outlook.MailItem mail = (Outlook.MailItem)((Outlook._Application)host.Application).CreateItem(Outlook.OlItemType.olMailItem);
             mail.Subject = "Contract";
             mail.Body = "Hello";
+            attach(mail, attachment, content);
+            mail.Display();
+            return mail;
+        }
+
+        private void attach(Outlook.MailItem mail, string attachment, string content)
+        {
             string file = Path.Combine(documents.Documents, attachment);
             File.WriteAllText(file, content);
             mail.Attachments.Add(file);
-            mail.Display();
-            return mail;
         }
 
         /// <summary>A received mail as an .eml file, each attachment holding "content of" its name.</summary>

@@ -667,8 +667,8 @@ namespace NORMETOROutlookAddIn
         /// <summary>
         /// Uploads every non-embedded attachment to a dated folder on the server, appends a
         /// download link for each one to the HTML body, optionally logs each recipient, and then
-        /// strips those attachments from the mail. Any exception cancels the send and removes the
-        /// temporary file and the document just uploaded.
+        /// strips those attachments from the mail. Any exception cancels the send, removes the
+        /// temporary file and the documents uploaded in this run, and puts the body back.
         /// </summary>
         private void interceptAttachment(AddinExpress.MSO.ADXOlItemSendEventArgs e)
         {
@@ -677,6 +677,10 @@ namespace NORMETOROutlookAddIn
             string tmpFileName = string.Empty;
             string uploadFilePath = string.Empty;
             string uuid = string.Empty;
+            // The documents uploaded in this run, removed again when the send is cancelled.
+            List<string> uploaded = new List<string>();
+            string htmlBody = null;
+            FileStream fileStream = null;
             bool enableIntercept = true;
 
             try
@@ -684,7 +688,7 @@ namespace NORMETOROutlookAddIn
                 Outlook.MailItem item = e.Item as Outlook.MailItem;
                 if (item != null)
                 {
-                    string htmlBody = item.HTMLBody;
+                    htmlBody = item.HTMLBody;
                     string REGISTRY_KEY = "Personal";
                     string DEFAULT_FOLDER_NAME = "QuasaTo";
                     // The local constants shadow the static fields of the same names and hold the
@@ -742,7 +746,7 @@ namespace NORMETOROutlookAddIn
                             att.SaveAsFile(tmpPath + "\\" + tmpFileName);
                             string changeFilName = string.Empty;
                             // Get input stream
-                            FileStream fileStream = new FileStream(tmpPath + "\\" + tmpFileName, FileMode.Open);
+                            fileStream = new FileStream(tmpPath + "\\" + tmpFileName, FileMode.Open);
 
                             // The year, month and day folders are each created only where they are
                             // missing. Once a parent has been created, its children cannot exist
@@ -844,6 +848,7 @@ namespace NORMETOROutlookAddIn
                             }
 
                             Logger.Instance.info("AddinModule(interceptAttachment): attached uploaded");
+                            uploaded.Add(uuid);
                             fileStream.Close();
 
                             Logger.Instance.info("AddinModule(interceptAttachment): insert links to attachments");
@@ -888,18 +893,21 @@ namespace NORMETOROutlookAddIn
                                 {
                                     Logger.Instance.info("AddinModule(interceptAttachment): " + dictionary.getTranslation("addins.message.notFoundLogTable"));
                                     DialogResult dr = MessageBox.Show(dictionary.getTranslation("addins.message.notFoundLogTable"), "", MessageBoxButtons.OKCancel, MessageBoxIcon.Exclamation);
-                                    // Cancel stops the send, removes the document just uploaded,
-                                    // puts the body back and leaves the attachment loop. The
-                                    // attachments are then kept.
+                                    // Cancel stops the send, removes the documents uploaded in
+                                    // this run, puts the body back and leaves the attachment loop.
+                                    // The attachments are then kept.
                                     if (dr == DialogResult.Cancel)
                                     {
                                         Logger.Instance.info("AddinModule(interceptAttachment): " + dictionary.getTranslation("addins.message.notFoundLogTable") + ",press CANCEL  e.Cancel = true");
                                         e.Cancel = true;
                                         item.HTMLBody = htmlBody;
-                                        if (normetorWebservice.isValidDocument(uuid))
+                                        foreach (string done in uploaded)
                                         {
-                                            normetorWebservice.deleteDocument(uuid);
-                                            Logger.Instance.info("AddinModule(interceptAttachment) :delete attachment in to quasato");
+                                            if (normetorWebservice.isValidDocument(done))
+                                            {
+                                                normetorWebservice.deleteDocument(done);
+                                                Logger.Instance.info("AddinModule(interceptAttachment) :delete attachment in to quasato");
+                                            }
                                         }
                                         break;
                                     }
@@ -909,18 +917,18 @@ namespace NORMETOROutlookAddIn
                         }
                     }
 
-                    // The count is taken once before deleting. Each Delete shifts the remaining
-                    // attachments down, which is why index 1 is always the one examined.
+                    // The count is taken once before deleting. The attachments are examined from the
+                    // last one back, so a Delete never shifts one still to be examined.
                     int count = e.Cancel ? 0 : item.Attachments.Count;
                     Logger.Instance.info("AddinModule(interceptAttachment): count =" + count);
-                    for (int j = 1; j <= count; j++)
+                    for (int j = count; j >= 1; j--)
                     {
                         try
                         {
                             Logger.Instance.info("AddinModule(interceptAttachment):start delete mail attachment-" + j);
-                            if (!isEmbedded(item, item.Attachments[1]))
+                            if (!isEmbedded(item, item.Attachments[j]))
                             {
-                                item.Attachments[1].Delete();
+                                item.Attachments[j].Delete();
                             }
 
                             Logger.Instance.info("AddinModule(interceptAttachment):finish delete mail attachment-" + j);
@@ -936,6 +944,10 @@ namespace NORMETOROutlookAddIn
             }
             catch (Exception exc)
             {
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                }
                 if (System.IO.File.Exists(tmpPath + "\\" + tmpFileName))
                 {
                     System.IO.File.Delete(tmpPath + "\\" + tmpFileName);
@@ -943,11 +955,18 @@ namespace NORMETOROutlookAddIn
                 // Any failure above cancels the send, so the mail never leaves half-converted.
                 e.Cancel = true;
                 Logger.Instance.error("AddinModule(interceptAttachment):" + exc.Message);
-                // Only the document uploaded for the failing attachment is removed, under whichever
-                // name it was stored.
-                if (uuid != string.Empty && normetorWebservice.isValidDocument(uuid))
+                // The documents uploaded in this run are removed, under whichever names they were
+                // stored, and the body loses their links.
+                foreach (string done in uploaded)
                 {
-                    normetorWebservice.deleteDocument(uuid);
+                    if (normetorWebservice.isValidDocument(done))
+                    {
+                        normetorWebservice.deleteDocument(done);
+                    }
+                }
+                if (htmlBody != null)
+                {
+                    ((Outlook.MailItem)e.Item).HTMLBody = htmlBody;
                 }
 
                 MessageBox.Show(exc.Message, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -1100,12 +1119,12 @@ namespace NORMETOROutlookAddIn
         }
 
         /// <summary>
-        /// An attachment counts as embedded when the lowercased HTML body contains "cid:" followed
-        /// by its file name. Embedded attachments are neither uploaded nor stripped.
+        /// An attachment counts as embedded when the HTML body contains "cid:" followed by its file
+        /// name, in any case. Embedded attachments are neither uploaded nor stripped.
         /// </summary>
         private bool isEmbedded(Outlook.MailItem mail, Outlook.Attachment attachment)
         {
-            if (mail.HTMLBody.ToLower().Contains("cid:" + attachment.FileName))
+            if (mail.HTMLBody.ToLower().Contains(("cid:" + attachment.FileName).ToLower()))
             {
                 return true;
             }
@@ -1325,8 +1344,10 @@ namespace NORMETOROutlookAddIn
                 {
                     file = "NORMETOROutlookAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
                     Logger.Instance.info("Load dictionary from resources =" + file);
-                    System.IO.Stream dictStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(file);
-                    dictionary = new DictionaryHelper(dictStream, iso_8859_1);
+                    using (System.IO.Stream dictStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(file))
+                    {
+                        dictionary = new DictionaryHelper(dictStream, iso_8859_1);
+                    }
                 }
                 catch (Exception exc)
                 {
