@@ -528,8 +528,10 @@ namespace NORMETORAccessAddIn
                 {
                     String resource = "NORMETORAccessAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
                     Logger.Instance.info("Load dictionary from resources =" + resource);
-                    Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resource);
-                    dictionary = new DictionaryHelper(stream, iso_8859_1);
+                    using (Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resource))
+                    {
+                        dictionary = new DictionaryHelper(stream, iso_8859_1);
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -485,8 +485,9 @@ namespace NORMETORProjectAddIn
                  try {
                      string resources = "NORMETORProjectAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
                      Logger.Instance.info("Load dictionary from resources =" + resources);
-                     Stream st = Assembly.GetExecutingAssembly().GetManifestResourceStream(resources);
-                     dictionary = new DictionaryHelper(st, iso_8859_1);
+                     using (Stream st = Assembly.GetExecutingAssembly().GetManifestResourceStream(resources)) {
+                         dictionary = new DictionaryHelper(st, iso_8859_1);
+                     }
                  } catch (Exception ex) {
                      Logger.Instance.error("Error loading resource dictionary", ex);
                  }

@@ -488,9 +488,11 @@ namespace NORMETORVisioAddIn
                 {
                     string file = "NORMETORVisioAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
                     Logger.Instance.info("Load dictionary from resources =" + file);
-                    Stream stream = System.Reflection.Assembly.GetExecutingAssembly().
-                        GetManifestResourceStream(file);
-                    dictionary = new DictionaryHelper(stream, iso_8859_1);
+                    using (Stream stream = System.Reflection.Assembly.GetExecutingAssembly().
+                        GetManifestResourceStream(file))
+                    {
+                        dictionary = new DictionaryHelper(stream, iso_8859_1);
+                    }
                 }
                 catch (Exception ex)
                 {
