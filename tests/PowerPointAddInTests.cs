@@ -78,7 +78,7 @@ namespace NORMETOR.Tests
         {
             string file = presentation("talk.pptx", "slides");
             Host host = Host.Start(ADDIN, file);
-            List<string> dialogs = answering(() => host.Click(t("addins.ribbon.button.add")), dialog =>
+            Action<Form> toFolder = dialog =>
             {
                 if (dialog is TreeForm)
                 {
@@ -89,12 +89,19 @@ namespace NORMETOR.Tests
                 {
                     clickFirstButton(dialog);
                 }
-            });
+            };
+            List<string> dialogs = answering(() => host.Click(t("addins.ribbon.button.add")), toFolder);
             Assert.Equal(new[] { t("form.tree.title"), "|" + t("addins.status.document.send") }, dialogs);
             Document uploaded = ws.getDocumentChildren(folder.path).Single();
             Assert.Equal(folder.path + "/talk.pptx", uploaded.path);
             Assert.Equal("slides", new StreamReader(ws.getContent(uploaded.uuid)).ReadToEnd());
             Assert.False(File.Exists(file + "_TEMP"));
+
+            // A name too long to take the _TEMP suffix: the copy fails, the presentation stays.
+            string longName = presentation(new string('t', 250) + ".pptx", "long");
+            host.Open(longName);
+            Assert.Equal(2, answering(() => host.Click(t("addins.ribbon.button.add")), toFolder).Count);
+            Assert.Equal("long", File.ReadAllText(longName));
         }
 
         [Fact]
@@ -143,6 +150,26 @@ namespace NORMETOR.Tests
             Assert.Equal(0, app.Presentations.Count);
             Assert.False(File.Exists(firstFile));
             Assert.False(new DocumentXML().isQuasaToDocument(firstFile));
+        }
+
+        [Fact]
+        public void CheckInThatCannotReachTheServerKeepsThePresentationToCheckInAgain()
+        {
+            Document deck = ws.createDocumentSimple(folder.path + "/plan.pptx", text("plan"));
+            Host host = Host.Start(ADDIN, null);
+            edit(host, "plan.pptx");
+            string local = ((PowerPoint._Application)host.Application).ActivePresentation.FullName;
+            NORMETORPowerPointAddIn.AddinModule.normetorWebservice.refreshConfiguration("http://127.0.0.1:1/");
+            Assert.Equal(2, answering(() => host.Click(t("addins.ribbon.button.cheking")), clickFirstButton).Count);
+            Assert.True(ws.getDocumentProperties(deck.uuid).checkedOut);
+
+            // Once the server is reached again, the reopened file is checked in.
+            NORMETORPowerPointAddIn.AddinModule.normetorWebservice.refreshConfiguration(server.Host);
+            host.Open(local);
+            Assert.Equal(2, answering(() => host.Click(t("addins.ribbon.button.cheking")), clickFirstButton).Count);
+            Assert.False(ws.getDocumentProperties(deck.uuid).checkedOut);
+            Assert.Equal(2, ws.getVersionHistory(deck.uuid).Count);
+            Assert.False(File.Exists(local));
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace NORMETOR.Tests
             string file = Path.Combine(documents, "minutes.docx");
             File.WriteAllText(file, "minutes");
             Host host = start(file);
-            List<string> dialogs = answering(() => host.Click(caption("addins.ribbon.button.add")), dialog =>
+            Action<Form> toFolder = dialog =>
             {
                 if (dialog is TreeForm)
                 {
@@ -71,11 +71,19 @@ namespace NORMETOR.Tests
                     return;
                 }
                 clickFirstButton(dialog);
-            });
+            };
+            List<string> dialogs = answering(() => host.Click(caption("addins.ribbon.button.add")), toFolder);
             Assert.Equal(2, dialogs.Count);
             Assert.EndsWith("|" + dictionary.getTranslation("addins.status.document.send"), dialogs[1]);
             Assert.Equal("minutes", read(ws.getContent(folder.path + "/minutes.docx")));
             Assert.False(File.Exists(file + "_TEMP"));
+
+            // A name too long to take the _TEMP suffix: the copy fails, the document stays.
+            string longName = Path.Combine(documents, new string('m', 250) + ".docx");
+            File.WriteAllText(longName, "long");
+            host.Open(longName);
+            Assert.Equal(2, answering(() => host.Click(caption("addins.ribbon.button.add")), toFolder).Count);
+            Assert.Equal("long", File.ReadAllText(longName));
         }
 
         [Fact]
@@ -132,6 +140,25 @@ namespace NORMETOR.Tests
             Assert.False(ws.getDocumentProperties(first.path).checkedOut);
             Assert.False(File.Exists(local));
             Assert.True(ws.getDocumentProperties(second.path).checkedOut);
+        }
+
+        [Fact]
+        public void CheckInThatCannotReachTheServerKeepsTheDocumentToCheckInAgain()
+        {
+            Document document = ws.createDocumentSimple(folder.path + "/memo.docx", stream("memo"));
+            Host host = start(blank());
+            string local = edit(host, document);
+            CyvaLia.AddinModule.normetorWebservice.refreshConfiguration("http://127.0.0.1:1/");
+            Assert.Equal(2, answering(() => host.Click(caption("addins.ribbon.button.cheking")), clickFirstButton).Count);
+            Assert.True(ws.getDocumentProperties(document.path).checkedOut);
+
+            // Once the server is reached again, the reopened file is checked in.
+            CyvaLia.AddinModule.normetorWebservice.refreshConfiguration(new ConfigXML(quasaTo, "6.4").getHost());
+            host.Open(local);
+            Assert.Equal(2, answering(() => host.Click(caption("addins.ribbon.button.cheking")), clickFirstButton).Count);
+            Assert.False(ws.getDocumentProperties(document.path).checkedOut);
+            Assert.Equal(2, ws.getVersionHistory(document.path).Count);
+            Assert.False(File.Exists(local));
         }
 
         [Fact]

@@ -155,10 +155,6 @@ namespace CyvaLia
 						XMLDocumentBean xmlDoc = docXML.getQuasaToDocument(path);
 						
 						if (xmlDoc != null) {
-							// The tracking entry is removed before the upload. If the check-in
-							// call throws, the document stays checked out in the repository but is
-							// no longer tracked locally.
-							docXML.remove(xmlDoc);
 							string comment = "";
 							
 							Logger.Instance.info("QuasaTo[Office Word] checkin: profile");
@@ -167,12 +163,18 @@ namespace CyvaLia
 							// Reads the local filename recorded at checkout, while the file
 							// deleted afterwards is Word's FullName path.
 							FileStream istream = File.Open(xmlDoc.getLocalFilename(), FileMode.Open);
-							Logger.Instance.info("QuasaTo[Office Word] start checkin");
-							
-							AddinModule.normetorWebservice.checkin(xmlDoc.getPath(), comment, istream);
-							Logger.Instance.info("QuasaTo[Office Word] end checkin");
-							istream.Close();
+							try {
+								Logger.Instance.info("QuasaTo[Office Word] start checkin");
+
+								AddinModule.normetorWebservice.checkin(xmlDoc.getPath(), comment, istream);
+								Logger.Instance.info("QuasaTo[Office Word] end checkin");
+							} finally {
+								istream.Close();
+							}
 							Logger.Instance.info("QuasaTo[Office Word] checkin: close file");
+							// The tracking entry goes only once the upload succeeded, so after a
+							// failed check-in the reopened file can be checked in again.
+							docXML.remove(xmlDoc);
 							List<string> filePath = new List<string>();
 							filePath.Add(xmlDoc.getPath());
 							
@@ -229,8 +231,8 @@ namespace CyvaLia
 						XMLDocumentBean xmlDoc = docXML.getQuasaToDocument(path);
 						
 						if (xmlDoc != null) {
-							docXML.remove(xmlDoc);
 							AddinModule.normetorWebservice.cancelCheckout(xmlDoc.getPath());
+							docXML.remove(xmlDoc);
 							
 							if (File.Exists(path)) {
 								File.Delete(path);
@@ -318,8 +320,9 @@ namespace CyvaLia
 				if (istream != null) {
 					istream.Close();
 				}
-				// The copy may not exist yet if the failure happened before File.Copy.
-				if (!localFileName.Equals("") && File.Exists(localFileName)) {
+				// Before File.Copy succeeded localFileName still names the user's document, which
+				// stays; only the _TEMP copy is deleted.
+				if (localFileName.EndsWith("_TEMP") && File.Exists(localFileName)) {
 					File.Delete(localFileName);
 				}
 				Logger.Instance.error(e.Message, e);
@@ -400,8 +403,11 @@ namespace CyvaLia
 					// The name is chosen to avoid overwriting an existing local file, and it is
 					// recorded so checkin can find the file for this repository path.
 					string localFilename = FileUtil.getFilenameWithoutCollision(docPath);
-					FileUtil.dumpFile(istream, localFilename);
-					istream.Close();
+					try {
+						FileUtil.dumpFile(istream, localFilename);
+					} finally {
+						istream.Close();
+					}
 					
 					Logger.Instance.info("QuasaToAddIn(explorerButtonAccepted): Saving file=" + localFilename);
 					XMLDocumentBean xmlDoc = new XMLDocumentBean();
@@ -594,8 +600,11 @@ namespace CyvaLia
 				string fileName = System.IO.Path.GetFileNameWithoutExtension(currentDoc.FullName);
 				string LocalFileName = fileName + "_v" + versionId + Ext;
 				string LocalFileName2 = FileUtil.getFilenameWithoutCollision(LocalFileName);
-				FileUtil.dumpFile(istream, LocalFileName2);
-				istream.Close();
+				try {
+					FileUtil.dumpFile(istream, LocalFileName2);
+				} finally {
+					istream.Close();
+				}
 				
 				currentDoc.Compare(LocalFileName2);
 				Logger.Instance.info("QuasaToAddIn(versionButtonAccepted): LocalFileName= " + LocalFileName2);
@@ -645,11 +654,11 @@ namespace CyvaLia
 				{
 					// The name of the file is taken from its path in the repository
 					string nameImage = System.IO.Path.Combine(path,PathUtils.getDocumentName(document.path));
-					Stream istream = AddinModule.normetorWebservice.getContent(document.uuid);
-					FileStream stream = new FileStream (nameImage,FileMode.Create);
-					istream.CopyTo(stream);
-					stream .Close ();
-					istream.Close();
+					using (Stream istream = AddinModule.normetorWebservice.getContent(document.uuid))
+					using (FileStream stream = new FileStream (nameImage,FileMode.Create))
+					{
+						istream.CopyTo(stream);
+					}
 					
 					documentsPath.Add(nameImage);
 					Logger.Instance.info("QuasaToAddIn(downloadImages):" + nameImage);

@@ -183,15 +183,20 @@ namespace NORMETORPowerPointAddIn
                     {
                         XMLDocumentBean docXMLBean = docXML.getDocumentList().Find(d => d.getLocalFilename().Equals(fileName, StringComparison.OrdinalIgnoreCase));
 
-                        // The record is removed before the upload. If checkin throws, the record
-                        // is already gone and the error is only logged.
-                        docXML.remove(docXMLBean);
-
                         string comment = "";
 
                         FileStream fis = File.Open(docXMLBean.getLocalFilename(),FileMode.Open);
-                        AddinModule.normetorWebservice.checkin(docXMLBean.getPath(), comment, fis);
-                        fis.Close();
+                        try
+                        {
+                            AddinModule.normetorWebservice.checkin(docXMLBean.getPath(), comment, fis);
+                        }
+                        finally
+                        {
+                            fis.Close();
+                        }
+                        // The record is removed only after the upload. If checkin throws, it stays,
+                        // so the reopened file can be checked in again.
+                        docXML.remove(docXMLBean);
 
                         // addMetadata reads only the first entry, so a single path is passed.
                         List<string> documents = new List<string>();
@@ -247,9 +252,9 @@ namespace NORMETORPowerPointAddIn
                     {
                         XMLDocumentBean docXMLBean = docXML.getDocumentList().Find(d => d.getLocalFilename().Equals(fileName, StringComparison.OrdinalIgnoreCase));
 
-                        docXML.remove(docXMLBean);
-
                         AddinModule.normetorWebservice.cancelCheckout(docXMLBean.getPath());
+
+                        docXML.remove(docXMLBean);
 
                         if (File.Exists(fileName)) {
                             File.Delete(fileName);
@@ -358,7 +363,9 @@ namespace NORMETORPowerPointAddIn
                 if (fis!=null) {
                     fis.Close();
                 }
-                if (!localFileName.Equals("") && File.Exists(localFileName)) {
+                // Before File.Copy succeeded localFileName still names the user's presentation,
+                // which stays; only the _TEMP copy is deleted.
+                if (localFileName.EndsWith("_TEMP") && File.Exists(localFileName)) {
                     File.Delete(localFileName);
                 }
                 Logger.Instance.error(ex.Message, ex);
@@ -472,8 +479,14 @@ namespace NORMETORPowerPointAddIn
                     Stream fis = AddinModule.normetorWebservice.getContent(docPath);
                     // Stored in the record below, so checkin later reads this same file.
                     string tmpPath = FileUtil.getFilenameWithoutCollision(docPath);
-                    FileUtil.dumpFile(fis, tmpPath);
-                    fis.Close();
+                    try
+                    {
+                        FileUtil.dumpFile(fis, tmpPath);
+                    }
+                    finally
+                    {
+                        fis.Close();
+                    }
 
                     // Saving document info
                     XMLDocumentBean docXMLBean = new XMLDocumentBean();
@@ -726,11 +739,11 @@ namespace NORMETORPowerPointAddIn
                     // write the same file, since FileMode.Create truncates, and that path is
                     // listed twice.
                     String filename = Path.Combine(path, PathUtils.getDocumentName(document.path));
-                    Stream download = AddinModule.normetorWebservice.getContent(document.uuid);
-                    FileStream jout = new FileStream(filename, FileMode.Create);
-                    download.CopyTo(jout);
-                    jout.Close();
-                    download.Close();
+                    using (Stream download = AddinModule.normetorWebservice.getContent(document.uuid))
+                    using (FileStream jout = new FileStream(filename, FileMode.Create))
+                    {
+                        download.CopyTo(jout);
+                    }
                     paths.Add(filename);
 
                     Logger.Instance.info("QuasaToAddIn(downloadImages):" + filename);
