@@ -91,11 +91,10 @@ namespace CyvaLia
             InitializeComponent();
             docXML = new DocumentXML();
             appPath = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory);
-            loadDictionary();
-            // loadDictionary already called configXML.getLanguage() before this line, so the
-            // language comes from whatever state the static config held beforehand. On the very
-            // first construction that state has not yet been read from file.
+            // Read first, so loadDictionary takes the language saved now and not the one the
+            // shared static config held when it was last read.
             configXML.ReadConfig();
+            loadDictionary();
             webservice = com.quasato.sdk4csharp.NORMETORWebservicesFactory.newInstance(configXML.getHost(), configXML.getUser(), configXML.getPassword());
             categoryForm = new CategoriesForm(this, webservice, configXML, dictionary);
             filterForm = new FilterForm(this, dictionary, webservice);
@@ -310,9 +309,11 @@ namespace CyvaLia
         {
             Logger.Instance.info("Show document properties");
             Document document = webservice.getDocumentProperties(uuid);
-            // Only the author's display name is resolved. Both the Created and Last modified lines
-            // show this one name.
+            // Created shows the author; Last modified the author of the current version; the
+            // status the configured user, who checked this document out to open it here.
             String name = webservice.getName(document.author);
+            String modifier = webservice.getName(document.actualVersion.author);
+            String holder = webservice.getName(configXML.getUser());
             labelUuid.Text = document.uuid;
             labelName.Text = PathUtils.getDocumentName(document.path);
             labelTitle.Visible = true;
@@ -325,19 +326,19 @@ namespace CyvaLia
             // Maps the document language code to a Spanish display name.
             labelLanguage.Text = ISO639_1(document.language);
             labelCreated.Text = document.created.ToString() + " " + dictionary.getTranslation("adxwordtaskpane.tabpage.properties.msg.status.by") + " " + name;
-            labelLastModified.Text = document.lastModified.ToString() + " " + dictionary.getTranslation("adxwordtaskpane.tabpage.properties.msg.status.by") + " " + name;
+            labelLastModified.Text = document.lastModified.ToString() + " " + dictionary.getTranslation("adxwordtaskpane.tabpage.properties.msg.status.by") + " " + modifier;
 
             labelMimeType.Text = document.mimeType;
             // Checked-out takes precedence over locked when the status line is chosen.
             if (document.checkedOut)
             {
-                labelStatus.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.properties.msg.status.edit") + " " + name;
+                labelStatus.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.properties.msg.status.edit") + " " + holder;
             }
             else
             {
                 if (document.locked)
                 {
-                    labelStatus.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.properties.msg.status.locked") + " " + name;
+                    labelStatus.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.properties.msg.status.locked") + " " + holder;
                 }
                 else
                 {
@@ -641,12 +642,11 @@ namespace CyvaLia
             // out before this indexer runs.
             if (dataGridViewCategories.Columns[e.ColumnIndex].Name == "ColumnAction")
             {
-                // This reads the displayed, stripped text, not the tooltip that holds the full
-                // path.
-                String category = dataGridViewCategories.Rows[e.RowIndex].Cells["ColumnCategory"].Value.ToString();
+                // This reads the tooltip that holds the full path, not the displayed text that
+                // is stripped and may be shortened.
+                String category = dataGridViewCategories.Rows[e.RowIndex].Cells["ColumnCategory"].ToolTipText;
                 // The first five chars of the root are "/normetor:". Values that already look absolute
-                // are sent as-is; anything else gets the root prefixed back on. A value shortened
-                // by shortenPath is not restored to its full path.
+                // are sent as-is; anything else gets the root prefixed back on.
                 if (category.StartsWith(rootFolderCategories.Substring(0, 5)))
                 {
                     webservice.removeCategory(docId, category);
