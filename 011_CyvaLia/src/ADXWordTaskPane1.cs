@@ -156,8 +156,10 @@ namespace CyvaLia
                     // no resource matches, GetManifestResourceStream returns null and any failure
                     // from the constructor is caught below.
                     String resourcePath = "CyvaLia.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
-                    System.IO.Stream resource = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourcePath);
-                    dictionary = new com.quasato.util.DictionaryHelper(resource, iso_8859_1);
+                    using (System.IO.Stream resource = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourcePath))
+                    {
+                        dictionary = new com.quasato.util.DictionaryHelper(resource, iso_8859_1);
+                    }
                 }
                 catch (Exception e)
                 {

@@ -887,8 +887,10 @@ namespace CyvaLia
                     Logger.Instance.info("Load dictionary from resources =" + resource);
                     // GetManifestResourceStream returns null when no resource has that name. The
                     // DictionaryHelper error is then caught and logged.
-                    Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resource);
-                    dictionary = new DictionaryHelper(stream, iso_8859_1);
+                    using (Stream stream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resource))
+                    {
+                        dictionary = new DictionaryHelper(stream, iso_8859_1);
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -860,8 +860,10 @@ namespace NORMETORPowerPointAddIn
                     // lookup.
                     string manifestResourceStream = "NORMETORPowerPointAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
                     Logger.Instance.info("Load dictionary from resources =" + manifestResourceStream);
-                    Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(manifestResourceStream);
-                    dictionary = new DictionaryHelper(stream, AddinModule.iso_8859_1);
+                    using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(manifestResourceStream))
+                    {
+                        dictionary = new DictionaryHelper(stream, AddinModule.iso_8859_1);
+                    }
                 }
                 catch (System.Exception exc)
                 { // Logger
