@@ -109,6 +109,64 @@ namespace NORMETOR.Tests
         }
 
         [Fact]
+        public void TreeFormLoadsTheNodeClickedAfterAContextChangeAndKeepsFolderItemsOffRecords()
+        {
+            Folder personal = ws.folder.createFolder(ws.repository.getPersonalFolder().uuid, "mine-" + Guid.NewGuid().ToString("N"));
+            ws.folder.createFolder(personal.uuid, "inner");
+            server.CreateRecord(folder.uuid, "case");
+            TreeForm form = new TreeForm(handler, dictionary, ws);
+            form.reload();
+            form.Show();
+            TreeView tree = get<TreeView>(form, "tree");
+            ToolStripMenuItem[] items = { get<ToolStripMenuItem>(form, "newFolderToolStripMenuItem"), get<ToolStripMenuItem>(form, "renamefolderToolStripMenuItem"), get<ToolStripMenuItem>(form, "deleteFolderToolStripMenuItem") };
+
+            // The menu opens on the tree before any node is selected, and offers nothing.
+            Assert.Null(tree.SelectedNode);
+            System.ComponentModel.CancelEventArgs opening = new System.ComponentModel.CancelEventArgs();
+            invoke(form, "contextMenuStrip1_Opening", null, opening);
+            Assert.True(opening.Cancel);
+
+            // A writable record takes new folders, but is no folder to rename or delete.
+            TreeNode node = tree.Nodes[0].Nodes[PathUtils.getDocumentName(folder.path)];
+            clickNode(form, node);
+            clickNode(form, node.Nodes["case"]);
+            invoke(form, "contextMenuStrip1_Opening", null, new System.ComponentModel.CancelEventArgs());
+            Assert.Equal(new[] { true, false, false }, items.Select(i => i.Enabled));
+
+            // The first click after another context is chosen loads the node clicked.
+            get<ComboBox>(form, "context").SelectedIndex = 2;
+            node = tree.Nodes[0].Nodes[PathUtils.getDocumentName(personal.path)];
+            clickNode(form, node);
+            Assert.Equal(new[] { "inner" }, node.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void RecordModeListsTheRecordsOfAClickedRecord()
+        {
+            com.quasato.sdk4csharp.bean.Record outer = server.CreateRecord(folder.uuid, "outer");
+            com.quasato.sdk4csharp.bean.Record inner = server.CreateRecord(outer.uuid, "inner");
+            ExplorerForm explorer = new ExplorerForm(handler, dictionary, ws, 3, false, "", 1);
+            explorer.Show();
+            explorer.showTaxonomy(true);
+            FilterForm filter = new FilterForm(handler, dictionary, ws);
+            filter.filter = new Filter { showRecord = true };
+            filter.reload(handler, dictionary, ws);
+            filter.Show();
+            foreach (Form form in new Form[] { explorer, filter })
+            {
+                TreeNode node = get<TreeView>(form, "tree").Nodes[0].Nodes[PathUtils.getDocumentName(folder.path)];
+                clickNode(form, node);
+                clickNode(form, node.Nodes["outer"]);
+                Assert.Equal(new object[] { "inner" }, get<DataGridView>(form, "dataGridView").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[5].Value));
+                handler.selected = null;
+                click(form, "bSelect");
+                Assert.Equal(new[] { inner.uuid }, handler.selected.Select(n => n.uuid));
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void ExplorerListsDocumentsAndSelectsOnlyAllowedExtensions()
         {
             Document photo = ws.createDocumentSimple(folder.path + "/photo.png", text("png"));

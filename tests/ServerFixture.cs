@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using NORMETORServer;
 using Xunit;
 
@@ -30,6 +31,19 @@ namespace NORMETOR.Tests
         public string Host
         {
             get { return server.Host; }
+        }
+
+        /// <summary>
+        /// Adds a record under the folder or record parentId. The SDK has no call that creates
+        /// one, so it goes straight into the stand-in's repository.
+        /// </summary>
+        public com.quasato.sdk4csharp.bean.Record CreateRecord(string parentId, string name)
+        {
+            Repository repository = (Repository)typeof(Server).GetField("repository", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server);
+            lock (repository)
+            {
+                return (com.quasato.sdk4csharp.bean.Record)repository.Create(parentId, name, new com.quasato.sdk4csharp.bean.Record { title = name }).Node;
+            }
         }
 
         public void Dispose()

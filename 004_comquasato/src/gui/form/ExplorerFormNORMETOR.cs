@@ -273,6 +273,7 @@ namespace com.quasato.gui.form
             }
             catch (Exception e)
             {
+                tree.EndUpdate();
                 Logger.Instance.error("refresh", e);
             }
         }
@@ -363,7 +364,8 @@ namespace com.quasato.gui.form
         }
 
         /// <summary>
-        /// Same rule as the Folder overload, with a record as the container.
+        /// Same rule as the Folder overload, with a record as the container. In record mode the
+        /// rows are records, which Edit does not take, so it stays off for them.
         /// </summary>
         private void evaluateEnabledButtonByPermissions(Record rec)
         {
@@ -373,7 +375,7 @@ namespace com.quasato.gui.form
                 if (dataGridView.RowCount > 0 && dataGridView.SelectedRows.Count > 0)
                 {
                     Node node = (Node)dataGridView.Rows[dataGridView.SelectedRows[0].Index].Tag;
-                    if (Util.hasWritePermission((Document)(node)))
+                    if (node is Document && Util.hasWritePermission((Document)(node)))
                     {
                         bEdit.Enabled = true;
                     }
@@ -887,6 +889,10 @@ namespace com.quasato.gui.form
                             {
                                 evaluateEnabledButtonByPermissions((Folder)actualNode.Tag);
                             }
+                            else
+                            {
+                                evaluateEnabledButtonByPermissions((Record)actualNode.Tag);
+                            }
                             evaluateEnabledButton();
                             break;
                         case 2:
@@ -972,6 +978,8 @@ namespace com.quasato.gui.form
             // own path stand for the root already at tree.Nodes[0], so matching starts after them
             // (position 1 for "/normetor:root"). The path must lie under the root currently loaded.
             tree.SelectedNode = recursive(hierarchy, ((Node)tree.Nodes[0].Tag).path.Split('/').Length - 1, tree.Nodes[0]);//because first node is root folder
+            // ExpandAll in recursive raised BeforeExpand; cleared so the next node click loads.
+            expandOrCollapseFlag = false;
             // Must come after SelectedNode is set. recursive leaves actualNode on the last node it
             // loaded, and refreshFolderDocuments resets it to the selection.
             refreshFolderDocuments();
@@ -1131,6 +1139,7 @@ namespace com.quasato.gui.form
             try
             {
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {
@@ -1143,6 +1152,7 @@ namespace com.quasato.gui.form
             try
             {
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {
@@ -1156,6 +1166,7 @@ namespace com.quasato.gui.form
             try
             {
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {
@@ -1169,6 +1180,7 @@ namespace com.quasato.gui.form
             try
             {
                 frm.ShowDialog();
+                frm.Dispose();
             }
             catch (Exception ex)
             {

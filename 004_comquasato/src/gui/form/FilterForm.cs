@@ -228,7 +228,9 @@ namespace com.quasato.gui.form
             }
             catch (Exception ex)
             {
-                // Failures are only logged. The tree or grid may be left partly filled.
+                // Failures are only logged. The tree or grid may be left partly filled, but the
+                // tree draws again.
+                tree.EndUpdate();
                 Logger.Instance.error("FilterForm (refresh): ", ex);
             }
         }
@@ -839,12 +841,13 @@ namespace com.quasato.gui.form
             if (Util.hasWritePermission(rec))
             {
                 // Same rule as the folder overload. The parent record and the selected document
-                // must both be writable, and the grid must hold Document rows.
+                // must both be writable. A record row (record mode) leaves Select off here, and
+                // evaluateEnabledButton decides it afterwards.
                 if (dataGridView.RowCount > 0 && dataGridView.SelectedRows.Count > 0)
                 {
-                    Document document = ((Document)dataGridView.Rows[dataGridView.SelectedRows[0].Index].Tag);
+                    Document document = dataGridView.Rows[dataGridView.SelectedRows[0].Index].Tag as Document;
 
-                    if (Util.hasWritePermission(document))
+                    if (document != null && Util.hasWritePermission(document))
                     {
                         bSelect.Enabled = true;
                     }
@@ -875,6 +878,8 @@ namespace com.quasato.gui.form
             // position 1.
             string[] hierarchy = path.Substring(1).Split(new Char[] { '/' });
             tree.SelectedNode = recursive(hierarchy, 1, tree.Nodes[0]);
+            // ExpandAll in recursive raised BeforeExpand; cleared so the next node click loads.
+            expandOrCollapseFlag = false;
             refreshFolderDocuments();
 
             if (filter.showDocument)
@@ -1126,8 +1131,7 @@ namespace com.quasato.gui.form
                     // Expand it
                     actualNode.ExpandAll();
 
-                    // In document mode, permissions are only evaluated when the clicked node is a
-                    // Folder.
+                    // In document mode, permissions are evaluated for the clicked folder or record.
                     if (filter.showDocument)
                     {
                         getDocumentChilds();
@@ -1135,6 +1139,10 @@ namespace com.quasato.gui.form
                         if (actualNode.Tag is Folder)
                         {
                             evaluateEnabledButtonByPermissions((Folder)actualNode.Tag);
+                        }
+                        else
+                        {
+                            evaluateEnabledButtonByPermissions((Record)actualNode.Tag);
                         }
                     }
 
@@ -1376,6 +1384,7 @@ namespace com.quasato.gui.form
                 // The dialog is modal and gets this form as its SearchHandler. The searchSelected*
                 // callbacks therefore run while it is open, before ShowDialog returns.
                 search.ShowDialog();
+                search.Dispose();
             }
             catch (Exception ex)
             {

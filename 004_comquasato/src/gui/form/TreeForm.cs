@@ -177,6 +177,7 @@ namespace com.quasato.gui.form {
 				// The accept button starts out following the write permission of the context root.
 				evaluateEnabledButtonByPermissions((Folder)actualNode.Tag);
 			} catch (Exception e) {
+				tree.EndUpdate();
 				throw new bean.NORMETORFormException("refresh", e);
 			}
 		}
@@ -308,6 +309,8 @@ namespace com.quasato.gui.form {
 
 		private void context_SelectedIndexChanged(object sender, EventArgs e) {
 			refresh(context.SelectedIndex);
+			// Same reason as after a manual refresh: clear the flag raised by ExpandAll.
+			expandOrCollapseFlag = false;
 		}
 
 		private void bsearch_Click(object sender, EventArgs e) {
@@ -316,6 +319,7 @@ namespace com.quasato.gui.form {
 			SearchForm sform = new SearchForm(context.SelectedIndex, 10, this, dictionary, webservice);
 			try {
 				sform.ShowDialog();
+				sform.Dispose();
 				buttonSign.Focus();
 			} catch (Exception ex) {
 				throw new bean.NORMETORFormException("search", ex);
@@ -532,8 +536,13 @@ namespace com.quasato.gui.form {
 		/// <summary>
 		/// Context menu
 		/// CHECK WRITE PERMISSIONS FOR EACH OPERATION
+		/// The items act on the selected node, so with none selected the menu does not open.
 		/// </summary>
 		private void contextMenuStrip1_Opening(object sender, System.ComponentModel.CancelEventArgs e) {
+			if (tree.SelectedNode == null) {
+				e.Cancel = true;
+				return;
+			}
 			if (tree.SelectedNode.Tag is Folder) {
 				// All three menu items share a single write-permission check on the selected node.
 				if (Util.hasWritePermission((Folder)tree.SelectedNode.Tag)) {
@@ -546,10 +555,11 @@ namespace com.quasato.gui.form {
 					deleteFolderToolStripMenuItem.Enabled = false;
 				}
 			} else {
+				// A record takes new folders, but rename and delete act on folders only.
 				if (Util.hasWritePermission((Record)tree.SelectedNode.Tag)) {
 					newFolderToolStripMenuItem.Enabled = true;
-					renamefolderToolStripMenuItem.Enabled = true;
-					deleteFolderToolStripMenuItem.Enabled = true;
+					renamefolderToolStripMenuItem.Enabled = false;
+					deleteFolderToolStripMenuItem.Enabled = false;
 				} else {
 					newFolderToolStripMenuItem.Enabled = false;
 					renamefolderToolStripMenuItem.Enabled = false;
@@ -607,6 +617,8 @@ namespace com.quasato.gui.form {
 					// selectTreeNode changes SelectedNode, and AfterSelect then fills selectedPath
 					// and selectedUuid.
 					selectTreeNode(nodePath);
+					// ExpandAll in recursive raised BeforeExpand; cleared so the next node click loads.
+					expandOrCollapseFlag = false;
 					labelPath.Text = string.Empty;
 					toolTip.SetToolTip(labelPath, string.Empty);
 				}
