@@ -308,6 +308,64 @@ namespace NORMETOR.Tests
         }
 
         [Fact]
+        public void AddMetadataAddedAgainAfterADocumentFailedWritesTheValuesToTheRest()
+        {
+            Document first = ws.createDocumentSimple(folder.path + "/first.pdf", text("1"));
+            Document second = ws.createDocumentSimple(folder.path + "/second.pdf", text("2"));
+            AddMetadataForm form = new AddMetadataForm(dictionary, ws);
+            form.groupName = "normetor:invoice";
+            form.documents = new List<string> { first.path, second.path };
+            form.Show();
+            find<TextBox>(form, "normetor:invoice.number").Text = "42";
+            find<ComboBox>(form, "normetor:invoice.currency").SelectedValue = "EUR";
+            find<TextBox>(form, "normetor:invoice.amount").Text = "7";
+
+            // The second document is gone when Add writes; it is back when Add is clicked again.
+            ws.deleteDocument(second.uuid);
+            click(form, "buttonAdd");
+            Assert.False(form.getAddMetadata());
+            ws.createDocumentSimple(second.path, text("2"));
+            click(form, "buttonAdd");
+            Assert.True(form.getAddMetadata());
+            Dictionary<string, string> values = ws.getPropertyGroupProperties(second.path, "normetor:invoice").Where(e => e.value != null).ToDictionary(e => e.name, e => e.value);
+            Assert.Equal("42", values["normetor:invoice.number"]);
+            Assert.Equal("7", values["normetor:invoice.amount"]);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void DependentSelectsAreAllRefilledWhenTheirParentChanges()
+        {
+            Func<string, string, Option[], FormElementComplex> select = (name, parent, options) => new FormElementComplex
+                { objClass = "com.quasato.bean.form.Select", type = "simple", name = name, label = name, width = "150px", height = "25px", parentElement = parent, options = options.ToList() };
+            FormElementComplex[] elements =
+            {
+                select("country", "", new[] { new Option { label = "Portugal", value = "PT" }, new Option { label = "Spain", value = "ES" } }),
+                select("region", "country", new[] { new Option { label = "Lisboa", value = "LIS", parentValue = "PT" }, new Option { label = "Madrid", value = "MAD", parentValue = "ES" } }),
+                select("office", "country", new[] { new Option { label = "Porto", value = "OPO", parentValue = "PT" }, new Option { label = "Sevilla", value = "SVQ", parentValue = "ES" } }),
+            };
+            // Painted on a form, as the add-metadata dialog does, and on a panel, as Word's pane does.
+            Form form = new Form();
+            Panel panel = new Panel();
+            form.Controls.Add(panel);
+            form.Show();
+            MetadatasPaint onForm = new MetadatasPaint { language = dictionary };
+            MetadatasPaint onPanel = new MetadatasPaint { language = dictionary };
+            foreach (FormElementComplex element in elements)
+            {
+                onForm.paint(element, form, 0, 0);
+                onPanel.paint(element, panel, 0, 0, "group");
+            }
+            foreach (Control parent in new Control[] { form, panel })
+            {
+                ((ComboBox)parent.Controls["country"]).SelectedValue = "PT";
+                Assert.Equal(new[] { "", "Lisboa" }, ((ComboBox)parent.Controls["region"]).Items.Cast<ComboboxItem>().Select(i => i.Text));
+                Assert.Equal(new[] { "", "Porto" }, ((ComboBox)parent.Controls["office"]).Items.Cast<ComboboxItem>().Select(i => i.Text));
+            }
+            form.Dispose();
+        }
+
+        [Fact]
         public void AddMetadataFormOffersServerSuggestionsAndChecksServerRules()
         {
             Document contract = ws.createDocumentSimple(folder.path + "/contract.pdf", text("c"));
@@ -360,6 +418,12 @@ namespace NORMETOR.Tests
             Assert.NotNull(check(Validator.TYPE_LESSTHAN, "5", "5"));
             Assert.Null(check(Validator.TYPE_GREATERTHAN, "5", ""));
             Assert.NotNull(check(Validator.TYPE_REQUIRED, "", " "));
+            Assert.Null(check(Validator.TYPE_EMAIL, "", "ana.lopes@example.com"));
+            Assert.NotNull(check(Validator.TYPE_EMAIL, "", "write to ana.lopes@example.com today"));
+
+            // A value the server's rule refuses stays refused when a later rule passes it.
+            paint.normetorWebservice = ws;
+            Assert.NotNull(paint.getMessage(new List<Validator> { new Validator { type = "plugin", parameter = "com.quasato.validator.NifValidator" }, new Validator { type = Validator.TYPE_MAXLENGTH, parameter = "9" } }, "123456780"));
 
             // A required check box: its mark goes once it is ticked.
             Form form = new Form();

@@ -200,7 +200,11 @@ namespace com.quasato.util
                         cb_0.Name = obj.name;
 
                         //Calcula o tamanho do maior item da lista a partir da String
-                        int maxWidth = TextRenderer.MeasureText((getMaxLengthToComboBoxOption(obj.options) + 5), new Font("Microsoft Sans Serif", 8.0f)).Width;
+                        int maxWidth;
+                        using (Font font = new Font("Microsoft Sans Serif", 8.0f))
+                        {
+                            maxWidth = TextRenderer.MeasureText((getMaxLengthToComboBoxOption(obj.options) + 5), font).Width;
+                        }
                         // The combo takes the larger of the definition width and the measured
                         // widest label, so no option text is cut off.
                         if (int.Parse(getNumberFromString(obj.width)) > maxWidth)
@@ -516,7 +520,11 @@ namespace com.quasato.util
                         cb_0.Name = obj.name;
 
                         //Calcula o tamanho do maior item da lista a partir da String
-                        int maxWidth = TextRenderer.MeasureText((getMaxLengthToComboBoxOption(obj.options) + 5), new Font("Microsoft Sans Serif", 8.0f)).Width;
+                        int maxWidth;
+                        using (Font font = new Font("Microsoft Sans Serif", 8.0f))
+                        {
+                            maxWidth = TextRenderer.MeasureText((getMaxLengthToComboBoxOption(obj.options) + 5), font).Width;
+                        }
                         if (int.Parse(getNumberFromString(obj.width)) > maxWidth)
                         {
                             cb_0.Width = int.Parse(getNumberFromString(obj.width));
@@ -1052,7 +1060,7 @@ namespace com.quasato.util
         /// <summary>
         /// Refills the dependent combo(s) of a form-painted parent combo. Only options whose
         /// parentValue equals the parent's selected value are kept, after a leading blank item.
-        /// Only the first child bound to this parent is refilled, because of the break.
+        /// Every child bound to this parent is refilled.
         /// </summary>
         private void cbbSelectedValueChanged(object sender, EventArgs e)
         {
@@ -1089,8 +1097,6 @@ namespace com.quasato.util
                     childtb.DisplayMember = "Text";
                     childtb.ValueMember = "Value";
                     childtb.DropDownStyle = ComboBoxStyle.DropDownList;
-
-                    break;
                 }
             }
         }
@@ -1129,8 +1135,6 @@ namespace com.quasato.util
                     childtb.DisplayMember = "Text";
                     childtb.ValueMember = "Value";
                     childtb.DropDownStyle = ComboBoxStyle.DropDownList;
-
-                    break;
                 }
             }
         }
@@ -1503,6 +1507,11 @@ namespace com.quasato.util
                         catch (Exception e)
                         {
                             errorMesage = e.Message;
+                        }
+                        // A refused value ends the checks, as the other rules do.
+                        if (errorMesage != null)
+                        {
+                            break;
                         }
                     }
                     else

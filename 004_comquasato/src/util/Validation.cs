@@ -125,7 +125,7 @@ namespace com.quasato.util {
 		}
 
 		private static bool validateEmail(string email) {
-			string patron = @"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*";
+			string patron = @"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$";
 			if (Regex.IsMatch(email, patron)) {
 				return true;
 			} else {
@@ -136,7 +136,7 @@ namespace com.quasato.util {
 
 		public static void url(object sender, EventArgs e) {
 			if (!Regex.IsMatch(((Control) sender).Text,
-					"^(http|http(s)?://)?([\\w-]+\\.)+[\\w-]+[.com|.in|.org]+(\\[\\?%&=]*)?")) {
+					"^(http|http(s)?://)?([\\w-]+\\.)+(com|in|org)(/[\\w./?%&=-]*)?$")) {
 				errorProvider.SetError((Control) sender, "Field is not valid url");
 			} else {
 				errorProvider.SetError((Control) sender, "");
@@ -182,7 +182,7 @@ namespace com.quasato.util {
 		}
 
 		public static bool isEmail(string email) {
-			string patron = @"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*";
+			string patron = @"^\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$";
 			if (Regex.IsMatch(email, patron)) {
 				return true;
 			} else {

@@ -73,7 +73,10 @@ namespace com.quasato.gui.form
             formElements = webservice.propertyGroup.getPropertyGroupFormDefinition(groupName);
             // The label column width is measured in pixels using an 8 pt Microsoft Sans Serif
             // font.
-            paintControls.setLableLength(TextRenderer.MeasureText(paintControls.getMaxLengthToLabel(formElements) + 5.ToString(), new System.Drawing.Font("Microsoft Sans Serif", 8)).Width);
+            using (System.Drawing.Font font = new System.Drawing.Font("Microsoft Sans Serif", 8))
+            {
+                paintControls.setLableLength(TextRenderer.MeasureText(paintControls.getMaxLengthToLabel(formElements) + 5.ToString(), font).Width);
+            }
 
             paintControls.groupName = groupName;
             paintControls.normetorWebservice = webservice;
@@ -144,10 +147,10 @@ namespace com.quasato.gui.form
                             foreach (string path in this.documents)
                             {
                                 webservice.propertyGroup.addPropertyGroup(path, groupName, groupValues);
-                                // groupValues was filled before this loop, so clearing here does
-                                // not change what later documents receive.
-                                paintControls.clearAllList();
                             }
+                            // Cleared only once every document has the values: after a failure
+                            // the fields still count, and Add again writes them to every document.
+                            paintControls.clearAllList();
                             addMetadata = true;
                         }
                     }

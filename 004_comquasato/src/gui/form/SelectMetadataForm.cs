@@ -79,6 +79,8 @@ namespace com.quasato.gui.form
                 // here and ends in the catch below.
                 if (documentList.Count > 0)
                 {
+                    // The form shown before is replaced; Close does not release a dialog.
+                    addMetadataForm.Dispose();
                     addMetadataForm = new AddMetadataForm(dictionary, webservice);
                     // SelectedValue is the group name bound as ValueMember; with no groups loaded
                     // it is null and the call throws.
