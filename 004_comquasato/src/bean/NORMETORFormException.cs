@@ -32,7 +32,7 @@ namespace com.quasato.bean
         /**
          * Parameter initialization
          */
-        protected NORMETORFormException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        protected NORMETORFormException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
         {
         }
     }

@@ -54,9 +54,12 @@ namespace com.quasato.util {
 			try {
 				NORMETORWebservices ws = NORMETORWebservicesFactory.newInstance(host);
 				ws.login(user, password);
-				AppVersion av = ws.repository.getAppVersion();
-				// Logout runs only when the earlier calls succeed.
-				ws.logout();
+				try {
+					AppVersion av = ws.repository.getAppVersion();
+				} finally {
+					// Logout runs once the login succeeded, also when reading the version fails.
+					ws.logout();
+				}
 				return true;
 			} catch (Exception) {
 				return false;

@@ -923,10 +923,14 @@ namespace com.quasato.gui.form
                     NORMETORWebservices webservices = NORMETORWebservicesFactory.newInstance(configBean.Host);
                     webservices.login(configBean.User, configBean.Password);
                     // Fetching the version makes a real request, so a login that is accepted but
-                    // cannot be used still fails the test.
-                    sdk4csharp.bean.AppVersion appVersion = webservices.repository.getAppVersion();
+                    // cannot be used still fails the test. The session is closed either way.
+                    sdk4csharp.bean.AppVersion appVersion;
+                    try {
+                        appVersion = webservices.repository.getAppVersion();
+                    } finally {
+                        webservices.logout();
+                    }
                     string info = " - QuasaTo " + appVersion.major + "." + appVersion.minor + " " + appVersion.extension + " build (" + appVersion.build + ")";
-                    webservices.logout();
                     MessageForm messageForm = new MessageForm(dictionary, dictionary.getTranslation("form.configuration.test.ok"), dictionary.getTranslation("message.successful"), 0);
                     messageForm.ShowDialog();
                 }
@@ -1030,8 +1034,10 @@ namespace com.quasato.gui.form
             // For example, a translation measuring 120 px moves the panel 35 px right and widens
             // the form by 35 px. A short label moves it left. The shift is relative to the current
             // location, so repeated calls add up unless defaulSize runs first.
-            panelMoveOption.Location = new Point(x + (TextRenderer.MeasureText(labelAddMetadata.Text, new Font("Microsoft Sans Serif", 8, FontStyle.Regular)).Width - 85), y);
-            Size = new Size(mainX + (TextRenderer.MeasureText(labelAddMetadata.Text, new Font("Microsoft Sans Serif", 8, FontStyle.Regular)).Width - 85), mainY);
+            using (Font font = new Font("Microsoft Sans Serif", 8, FontStyle.Regular)) {
+                panelMoveOption.Location = new Point(x + (TextRenderer.MeasureText(labelAddMetadata.Text, font).Width - 85), y);
+                Size = new Size(mainX + (TextRenderer.MeasureText(labelAddMetadata.Text, font).Width - 85), mainY);
+            }
         }
 
         private void movePanelOutlookOptions(int mainX, int mainY) {
@@ -1257,7 +1263,9 @@ namespace com.quasato.gui.form
             lstControl.Add(labelAttachmentLog);
             // The label with the most characters is measured, not the one with the most pixels. "+
             // 5" appends the character '5' to that text, so the measure comes out one glyph wider.
-            return TextRenderer.MeasureText(getMaxLengthToLabel(lstControl) + 5, new Font("Microsoft Sans Serif", 8, FontStyle.Regular)).Width;
+            using (Font font = new Font("Microsoft Sans Serif", 8, FontStyle.Regular)) {
+                return TextRenderer.MeasureText(getMaxLengthToLabel(lstControl) + 5, font).Width;
+            }
         }
         #endregion
 
