@@ -109,6 +109,64 @@ namespace NORMETOR.Tests
         }
 
         [Fact]
+        public void TreeFormLoadsTheNodeClickedAfterAContextChangeAndKeepsFolderItemsOffRecords()
+        {
+            Folder personal = ws.folder.createFolder(ws.repository.getPersonalFolder().uuid, "mine-" + Guid.NewGuid().ToString("N"));
+            ws.folder.createFolder(personal.uuid, "inner");
+            server.CreateRecord(folder.uuid, "case");
+            TreeForm form = new TreeForm(handler, dictionary, ws);
+            form.reload();
+            form.Show();
+            TreeView tree = get<TreeView>(form, "tree");
+            ToolStripMenuItem[] items = { get<ToolStripMenuItem>(form, "newFolderToolStripMenuItem"), get<ToolStripMenuItem>(form, "renamefolderToolStripMenuItem"), get<ToolStripMenuItem>(form, "deleteFolderToolStripMenuItem") };
+
+            // The menu opens on the tree before any node is selected, and offers nothing.
+            Assert.Null(tree.SelectedNode);
+            System.ComponentModel.CancelEventArgs opening = new System.ComponentModel.CancelEventArgs();
+            invoke(form, "contextMenuStrip1_Opening", null, opening);
+            Assert.True(opening.Cancel);
+
+            // A writable record takes new folders, but is no folder to rename or delete.
+            TreeNode node = tree.Nodes[0].Nodes[PathUtils.getDocumentName(folder.path)];
+            clickNode(form, node);
+            clickNode(form, node.Nodes["case"]);
+            invoke(form, "contextMenuStrip1_Opening", null, new System.ComponentModel.CancelEventArgs());
+            Assert.Equal(new[] { true, false, false }, items.Select(i => i.Enabled));
+
+            // The first click after another context is chosen loads the node clicked.
+            get<ComboBox>(form, "context").SelectedIndex = 2;
+            node = tree.Nodes[0].Nodes[PathUtils.getDocumentName(personal.path)];
+            clickNode(form, node);
+            Assert.Equal(new[] { "inner" }, node.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            form.Dispose();
+        }
+
+        [Fact]
+        public void RecordModeListsTheRecordsOfAClickedRecord()
+        {
+            com.quasato.sdk4csharp.bean.Record outer = server.CreateRecord(folder.uuid, "outer");
+            com.quasato.sdk4csharp.bean.Record inner = server.CreateRecord(outer.uuid, "inner");
+            ExplorerForm explorer = new ExplorerForm(handler, dictionary, ws, 3, false, "", 1);
+            explorer.Show();
+            explorer.showTaxonomy(true);
+            FilterForm filter = new FilterForm(handler, dictionary, ws);
+            filter.filter = new Filter { showRecord = true };
+            filter.reload(handler, dictionary, ws);
+            filter.Show();
+            foreach (Form form in new Form[] { explorer, filter })
+            {
+                TreeNode node = get<TreeView>(form, "tree").Nodes[0].Nodes[PathUtils.getDocumentName(folder.path)];
+                clickNode(form, node);
+                clickNode(form, node.Nodes["outer"]);
+                Assert.Equal(new object[] { "inner" }, get<DataGridView>(form, "dataGridView").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[5].Value));
+                handler.selected = null;
+                click(form, "bSelect");
+                Assert.Equal(new[] { inner.uuid }, handler.selected.Select(n => n.uuid));
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void ExplorerListsDocumentsAndSelectsOnlyAllowedExtensions()
         {
             Document photo = ws.createDocumentSimple(folder.path + "/photo.png", text("png"));
@@ -250,6 +308,64 @@ namespace NORMETOR.Tests
         }
 
         [Fact]
+        public void AddMetadataAddedAgainAfterADocumentFailedWritesTheValuesToTheRest()
+        {
+            Document first = ws.createDocumentSimple(folder.path + "/first.pdf", text("1"));
+            Document second = ws.createDocumentSimple(folder.path + "/second.pdf", text("2"));
+            AddMetadataForm form = new AddMetadataForm(dictionary, ws);
+            form.groupName = "normetor:invoice";
+            form.documents = new List<string> { first.path, second.path };
+            form.Show();
+            find<TextBox>(form, "normetor:invoice.number").Text = "42";
+            find<ComboBox>(form, "normetor:invoice.currency").SelectedValue = "EUR";
+            find<TextBox>(form, "normetor:invoice.amount").Text = "7";
+
+            // The second document is gone when Add writes; it is back when Add is clicked again.
+            ws.deleteDocument(second.uuid);
+            click(form, "buttonAdd");
+            Assert.False(form.getAddMetadata());
+            ws.createDocumentSimple(second.path, text("2"));
+            click(form, "buttonAdd");
+            Assert.True(form.getAddMetadata());
+            Dictionary<string, string> values = ws.getPropertyGroupProperties(second.path, "normetor:invoice").Where(e => e.value != null).ToDictionary(e => e.name, e => e.value);
+            Assert.Equal("42", values["normetor:invoice.number"]);
+            Assert.Equal("7", values["normetor:invoice.amount"]);
+            form.Dispose();
+        }
+
+        [Fact]
+        public void DependentSelectsAreAllRefilledWhenTheirParentChanges()
+        {
+            Func<string, string, Option[], FormElementComplex> select = (name, parent, options) => new FormElementComplex
+                { objClass = "com.quasato.bean.form.Select", type = "simple", name = name, label = name, width = "150px", height = "25px", parentElement = parent, options = options.ToList() };
+            FormElementComplex[] elements =
+            {
+                select("country", "", new[] { new Option { label = "Portugal", value = "PT" }, new Option { label = "Spain", value = "ES" } }),
+                select("region", "country", new[] { new Option { label = "Lisboa", value = "LIS", parentValue = "PT" }, new Option { label = "Madrid", value = "MAD", parentValue = "ES" } }),
+                select("office", "country", new[] { new Option { label = "Porto", value = "OPO", parentValue = "PT" }, new Option { label = "Sevilla", value = "SVQ", parentValue = "ES" } }),
+            };
+            // Painted on a form, as the add-metadata dialog does, and on a panel, as Word's pane does.
+            Form form = new Form();
+            Panel panel = new Panel();
+            form.Controls.Add(panel);
+            form.Show();
+            MetadatasPaint onForm = new MetadatasPaint { language = dictionary };
+            MetadatasPaint onPanel = new MetadatasPaint { language = dictionary };
+            foreach (FormElementComplex element in elements)
+            {
+                onForm.paint(element, form, 0, 0);
+                onPanel.paint(element, panel, 0, 0, "group");
+            }
+            foreach (Control parent in new Control[] { form, panel })
+            {
+                ((ComboBox)parent.Controls["country"]).SelectedValue = "PT";
+                Assert.Equal(new[] { "", "Lisboa" }, ((ComboBox)parent.Controls["region"]).Items.Cast<ComboboxItem>().Select(i => i.Text));
+                Assert.Equal(new[] { "", "Porto" }, ((ComboBox)parent.Controls["office"]).Items.Cast<ComboboxItem>().Select(i => i.Text));
+            }
+            form.Dispose();
+        }
+
+        [Fact]
         public void AddMetadataFormOffersServerSuggestionsAndChecksServerRules()
         {
             Document contract = ws.createDocumentSimple(folder.path + "/contract.pdf", text("c"));
@@ -302,6 +418,12 @@ namespace NORMETOR.Tests
             Assert.NotNull(check(Validator.TYPE_LESSTHAN, "5", "5"));
             Assert.Null(check(Validator.TYPE_GREATERTHAN, "5", ""));
             Assert.NotNull(check(Validator.TYPE_REQUIRED, "", " "));
+            Assert.Null(check(Validator.TYPE_EMAIL, "", "ana.lopes@example.com"));
+            Assert.NotNull(check(Validator.TYPE_EMAIL, "", "write to ana.lopes@example.com today"));
+
+            // A value the server's rule refuses stays refused when a later rule passes it.
+            paint.normetorWebservice = ws;
+            Assert.NotNull(paint.getMessage(new List<Validator> { new Validator { type = "plugin", parameter = "com.quasato.validator.NifValidator" }, new Validator { type = Validator.TYPE_MAXLENGTH, parameter = "9" } }, "123456780"));
 
             // A required check box: its mark goes once it is ticked.
             Form form = new Form();
