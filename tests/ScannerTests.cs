@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -178,28 +179,42 @@ namespace NORMETOR.Tests
             }
         }
 
-        [Fact]
-        public void RotatingAScannedPageTurnsItOnDisk()
+        [Theory]
+        [InlineData("PNG")]
+        [InlineData("JPEG")]
+        public void RotatingAScannedPageTurnsItOnDisk(string format)
         {
             List<string> pages = new List<string>();
             try
             {
                 OnMainForm(form =>
                 {
+                    Settings.Default.imageFormat = format;
                     pages = NewFiles(Images, () => Click(form, "toolStripMenuItemScanToImg"));
                     ClickNode(form, Path.GetFileName(pages[0]));
                     Click(form, "buttonRotateRight");
                 });
                 using (Image rotated = Image.FromFile(pages[0]))
                 {
-                    // The A4 page at 100 dpi, on its side.
+                    // The A4 page at 100 dpi, on its side, still in the format of its file.
                     Assert.Equal(new Size(1169, 826), rotated.Size);
+                    Assert.Equal(format == "PNG" ? ImageFormat.Png : ImageFormat.Jpeg, rotated.RawFormat);
                 }
             }
             finally
             {
                 pages.ForEach(File.Delete);
             }
+        }
+
+        [Fact]
+        public void OnlyAnAttachedScannerCanHaveAFeeder()
+        {
+            Scanner scanner = new Scanner();
+            Assert.True(scanner.selectScanner());
+            Assert.True(scanner.existsFeeder());
+            scanner.setDeviceID("unplugged");
+            Assert.False(scanner.existsFeeder());
         }
 
         /// <summary>

@@ -343,9 +343,13 @@ namespace com.quasato.wia
 
         public Boolean existsFeeder()
         {
-            // connect() may return null. In that case reading d.Properties throws a
-            // NullReferenceException instead of returning false.
+            // connect() returns null when the scanner is not attached or cannot be reached: it
+            // has no feeder then.
             Device d = connect();
+            if (d == null)
+            {
+                return false;
+            }
 
             foreach (Property prop in d.Properties)
             {

@@ -1442,13 +1442,13 @@ namespace com.quasato.gui.form {
         }
 
         /// <summary>
-        /// The rotation is written back to the file so it survives a reload. The on-screen copy has
-        /// already been rotated by the caller.
+        /// The rotation is written back to the file, in the format it was read in, so it survives
+        /// a reload. The on-screen copy has already been rotated by the caller.
         /// </summary>
         private void RotateFlip(RotateFlipType rotateFlip)
         {
-            ImageFormat imgFmt = ImageFormat.Png;
             Bitmap bm = new Bitmap(new MemoryStream(File.ReadAllBytes(imgRotate)));
+            ImageFormat imgFmt = bm.RawFormat;
             bm.RotateFlip(rotateFlip);
             using (FileStream output = new FileStream(imgRotate, FileMode.Create)) bm.Save(output, imgFmt);
             bm.Dispose();
