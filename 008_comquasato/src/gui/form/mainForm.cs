@@ -750,7 +750,7 @@ namespace com.quasato.gui.form {
 
         private void treeView1_KeyPress(object sender, KeyPressEventArgs e)
         {
-            Directory.Delete(treeView1.SelectedNode.FullPath);
+            Directory.Delete(System.IO.Path.Combine(destPath, treeView1.SelectedNode.FullPath));
         }
 
         public void showNavigatorTree() {
