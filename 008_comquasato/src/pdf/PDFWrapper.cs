@@ -46,10 +46,10 @@ namespace com.quasato.pdf
             int num = 0;
             if (pathList != null)
             {
+                FileStream pdfStream = null;
                 try
                 {
                     Document document = new Document(PageSize.A4);
-                    FileStream pdfStream = null;
                     if (!existFolder(destPath + folderRoot, folderName))
                     {
                         createFolder(destPath + folderRoot, folderName);
@@ -107,9 +107,8 @@ namespace com.quasato.pdf
                     // savePath is set only after a successful write. On a caught DocumentException
                     // or IOException it keeps its earlier value, or "". Other exceptions,
                     // including those from Magick.NET, propagate. Closing the document leaves
-                    // the writer's file open, so it is closed here.
+                    // the writer's file open, so it is closed below, after a failure too.
                     document.Close();
-                    if (pdfStream != null) pdfStream.Close();
                     savePath = destPath + folderRoot + folderName + "\\" + fileName + "-" + num.ToString(prefix) + ".pdf";
                 }
                 catch (DocumentException ex)
@@ -119,6 +118,10 @@ namespace com.quasato.pdf
                 catch (IOException ex2)
                 {
                     Logger.Instance.error(ex2.Message, ex2);
+                }
+                finally
+                {
+                    if (pdfStream != null) pdfStream.Close();
                 }
             }
             else

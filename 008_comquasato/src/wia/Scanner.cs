@@ -256,7 +256,7 @@ namespace com.quasato.wia
         public int findLastFile(string path)
         {
             // The number comes from every digit in the name, so "Scanned12.jpg" yields 12. A
-            // matching name with no digits makes Int32.Parse throw. If nothing matches, the result
+            // matching name with no digits counts as no number. If nothing matches, the result
             // is 1.
             DirectoryInfo directory = new DirectoryInfo(path);
             int value = 0;
@@ -264,7 +264,7 @@ namespace com.quasato.wia
 
             foreach (FileInfo file in directory.GetFiles())
             {
-                if (file.Name.Contains(this.fileName))
+                if (file.Name.Contains(this.fileName) && getNumberFromString(file.Name) != "")
                 {
                     value = Int32.Parse(getNumberFromString(file.Name));
                     // Because >= is used, equal numbers keep the same maximum. The method returns

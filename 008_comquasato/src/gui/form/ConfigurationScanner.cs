@@ -82,6 +82,8 @@ namespace com.quasato.gui.form
 
         private void button2_Click(object sender, EventArgs e)
         {
+            // Cancel drops what the dialog already changed in memory (the native UI choice).
+            Properties.Settings.Default.Reload();
             Close();
         }
 
@@ -817,7 +819,7 @@ namespace com.quasato.gui.form
         }
 
         /// <summary>
-        /// This changes only the in-memory setting. It reaches storage only when Accept calls Save.
+        /// This changes only the in-memory setting. Accept saves it; Cancel reloads the stored one.
         /// </summary>
         private void radioButtonNativeUI_CheckedChanged(object sender, EventArgs e)
         {
