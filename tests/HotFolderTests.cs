@@ -33,10 +33,12 @@ namespace NORMETOR.Tests
         private readonly string local = Path.Combine(Path.GetTempPath(), "torlaria-" + Guid.NewGuid().ToString("N"));
         private readonly string fldPath = "/normetor:root/hot-" + Guid.NewGuid().ToString("N");
         private readonly string fldUuid;
+        private readonly string log;
 
         public HotFolderTests(ServerFixture server, DocumentsFolderFixture documents)
         {
             this.server = server;
+            log = Path.Combine(documents.Documents, "QuasaTo", "QuasaTo.log");
             Logger.Instance.enableMessageBox(false);
             ws = NORMETORWebservicesFactory.newInstance(server.Host, ServerFixture.USER, ServerFixture.PASSWORD);
             Program.normetorWebservice = ws;
@@ -108,6 +110,27 @@ namespace NORMETOR.Tests
         }
 
         [Fact]
+        public void FolderSettingsWindowEditsAndDeletesOnlyTheClickedOfTwoPairsWithOneServerFolder()
+        {
+            string second = local + "-2", moved = local + "-moved";
+            SavePairs(local, second);
+            SyncFoldersForm form = new SyncFoldersForm(ws, Program.dictionary);
+            form.Show();
+            Click(form, "dataGridViewFolders_CellClick", new DataGridViewCellEventArgs(3, 1));
+            Field<TextBox>(form, "textBoxLocalFolder").Text = moved;
+            Click(form, "buttonUpdate_Click");
+            Click(form, "buttonSave_Click");
+            Assert.Equal(new[] { local, moved }, JsonConvert.DeserializeObject<List<FolderSync>>(Settings.Default.FolderSettings).Select(pair => pair.localPath));
+
+            Click(form, "dataGridViewFolders_CellClick", new DataGridViewCellEventArgs(4, 1));
+            Click(form, "buttonSave_Click");
+            Assert.Equal(local, JsonConvert.DeserializeObject<List<FolderSync>>(Settings.Default.FolderSettings).Single().localPath);
+            form.Dispose();
+            Directory.Delete(second, true);
+            Directory.Delete(moved, true);
+        }
+
+        [Fact]
         public void FilesAlreadyThereAreUploadedAtStart()
         {
             // Written while the program is not running, then the program starts again.
@@ -136,6 +159,40 @@ namespace NORMETOR.Tests
             string docId = ws.repository.getNodeUuid(fldPath + "/plan.txt");
             Assert.Equal(2, ws.getVersionHistory(docId).Count);
             Assert.Equal("final", Content(docId));
+        }
+
+        [Fact]
+        public void AFileTheServerRefusesStaysInTheFolder()
+        {
+            Drop("plan.txt", "draft");
+            // Someone has the document checked out, so its new version is refused.
+            ws.document.checkout(ws.repository.getNodeUuid(fldPath + "/plan.txt"));
+            string file = Path.Combine(local, "plan.txt");
+            File.WriteAllText(local + "-plan.txt", "final");
+            File.Move(local + "-plan.txt", file);
+            Thread.Sleep(1500);
+            Assert.Equal("final", File.ReadAllText(file));
+            Assert.Equal("draft", Content(fldPath + "/plan.txt"));
+        }
+
+        [Fact]
+        public void AFileRemovedWhileItsWriterHoldsItIsNoLongerWaitedFor()
+        {
+            string file = Path.Combine(local, "scratch.txt");
+            int start = Log().Length;
+            using (new FileStream(file, FileMode.CreateNew, FileAccess.Write, FileShare.Delete))
+            {
+                // Until the watcher logs that it waits for this writer.
+                for (int i = 0; i < 100 && Log().IndexOf("Locked", start) < 0; i++)
+                {
+                    Thread.Sleep(50);
+                }
+                File.Delete(file);
+            }
+            Thread.Sleep(500);
+            start = Log().Length;
+            Thread.Sleep(500);
+            Assert.Equal(-1, Log().IndexOf("Locked", start));
         }
 
         [Fact]
@@ -231,6 +288,15 @@ namespace NORMETOR.Tests
                 Thread.Sleep(50);
             }
             Assert.False(File.Exists(file), name + " was not taken");
+        }
+
+        /// <summary>TorlaRia's log, read beside its writer.</summary>
+        private string Log()
+        {
+            using (StreamReader reader = new StreamReader(new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                return reader.ReadToEnd();
+            }
         }
 
         private string Content(string pathOrUuid)

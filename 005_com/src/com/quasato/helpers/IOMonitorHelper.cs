@@ -77,12 +77,14 @@ namespace com.quasato.helpers
                     case WatcherChangeTypes.Created:
 
                         // Waits until the writer releases the file; a file held open forever keeps
-                        // this loop running.
-                        while (IsFileLocked(e.FullPath))
+                        // this loop running, and a file removed meanwhile ends it with nothing done.
+                        while (File.Exists(e.FullPath) && IsFileLocked(e.FullPath))
                         {
                             Logger.Instance.info("Locked...Sleeping...");
                             Thread.Sleep(SLEEPTIME);
                         }
+                        if (!File.Exists(e.FullPath))
+                            break;
                         Logger.Instance.info(string.Format("Created: {0}", e.FullPath));
 
                         ProcessorHelper.Process(e.FullPath);
@@ -98,8 +100,8 @@ namespace com.quasato.helpers
 
             try
             {
-                //Not used only to check if the file status
-                fileStream = fileInfo.Open(FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+                //Not used only to check if the file status; reading alone also opens a read-only file
+                fileStream = fileInfo.Open(FileMode.Open, FileAccess.Read, FileShare.None);
             }
             catch (IOException)
             {

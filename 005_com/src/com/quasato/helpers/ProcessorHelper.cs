@@ -17,17 +17,17 @@ namespace com.quasato.helpers
         {
             if (Util.testConfiguration(TorlaRia.Program.normetorWebservice))
             {
-                upload(localFilename);
-                // The local file is deleted even when upload logged an error or matched no folder.
-                deleteFile(localFilename);
+                // The local file is deleted only once upload has put it on the server.
+                if (upload(localFilename))
+                    deleteFile(localFilename);
             }
             else
             {
                 TorlaRia.Program.reload();
                 if (Util.testConfiguration(TorlaRia.Program.normetorWebservice))
                 {
-                    upload(localFilename);
-                    deleteFile(localFilename);
+                    if (upload(localFilename))
+                        deleteFile(localFilename);
                 }
                 else
                 {
@@ -36,7 +36,11 @@ namespace com.quasato.helpers
             }
         }
 
-        private static void upload(string localFile)
+        /// <summary>
+        /// True once the file is on the server; false when a server call failed, the user kept
+        /// the server copy or no folder pair matched.
+        /// </summary>
+        private static bool upload(string localFile)
         {
             Logger.Instance.info("ProcessorHelper (upload): Starting...");
             // FolderSettings is a JSON list of folder mappings; a null or empty setting makes this
@@ -44,6 +48,7 @@ namespace com.quasato.helpers
             List<FolderSync> folders = JsonConvert.DeserializeObject<List<FolderSync>>(TorlaRia.Properties.Settings.Default.FolderSettings);
 
             FileStream file;
+            bool uploaded = false;
 
             foreach (FolderSync folder in folders)
                 if (Path.GetDirectoryName(localFile).Equals(folder.localPath))
@@ -53,7 +58,7 @@ namespace com.quasato.helpers
 
                     // Opening the file outside the try means an open failure skips the finally and
                     // propagates to the caller.
-                    file = new FileStream(localFile, FileMode.Open);
+                    file = new FileStream(localFile, FileMode.Open, FileAccess.Read);
                     try
                     {
                         if (!TorlaRia.Program.normetorWebservice.repository.hasNode(folder.fldUuid))
@@ -80,19 +85,21 @@ namespace com.quasato.helpers
                                 String docId = TorlaRia.Program.normetorWebservice.repository.getNodeUuid(folder.fldPath + "/" + fileName);
                                 TorlaRia.Program.normetorWebservice.document.checkout(docId);
                                 TorlaRia.Program.normetorWebservice.document.checkin(docId, file, "");
+                                uploaded = true;
 
                                 Logger.Instance.info("ProcessorHelper (upload): Update finalized");
                             }
                             else
                             {
-                                // Answering No leaves the server copy unchanged, but Process still
-                                // deletes the local file.
+                                // Answering No leaves the server copy unchanged and the local file in
+                                // place.
                                 if (System.Windows.Forms.MessageBox.Show(string.Format(TorlaRia.Program.dictionary.getTranslation("form.message.item.exists"), localFile, folder.fldPath), "", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                                 {
                                     Logger.Instance.info("ProcessorHelper (upload): Update file=" + folder.fldPath + "/" + fileName);
                                     String docId = TorlaRia.Program.normetorWebservice.repository.getNodeUuid(folder.fldPath + "/" + fileName);
                                     TorlaRia.Program.normetorWebservice.document.checkout(docId);
                                     TorlaRia.Program.normetorWebservice.document.checkin(docId, file, "");
+                                    uploaded = true;
 
                                     Logger.Instance.info("ProcessorHelper (upload): Update finalized");
                                 }
@@ -117,6 +124,7 @@ namespace com.quasato.helpers
                                     Logger.Instance.info("ProcessorHelper (upload): Finalized");
                                     break;
                             }
+                            uploaded = true;
                         }
                     }
                     catch (Exception e)
@@ -131,6 +139,7 @@ namespace com.quasato.helpers
                     // Stops after the first matching mapping so a file is uploaded at most once.
                     break;
                 }
+            return uploaded;
         }
 
         /// <summary>
@@ -147,14 +156,16 @@ namespace com.quasato.helpers
                     foreach (string fileName in Directory.GetFiles(folder.localPath))
                     {
                         Logger.Instance.info("ProcessorHelper (remountFiles): Uploading pending files...");
-                        upload(fileName);
-                        deleteFile(fileName);
+                        if (upload(fileName))
+                            deleteFile(fileName);
                     }
             }
         }
 
         private static void deleteFile(String localFilename)
         {
+            // A read-only file cannot be deleted as it is.
+            File.SetAttributes(localFilename, FileAttributes.Normal);
             File.Delete(localFilename);
         }
     }

@@ -26,10 +26,10 @@ namespace com.quasato.gui.form
         string folderPath;
         List<FolderSync> folderSincList = null;
         /// <summary>
-        /// Remote uuid of the row opened for editing, kept so Update finds that pair even after
-        /// another remote folder is picked.
+        /// Pair of the row opened for editing, kept so Update changes that pair even after another
+        /// remote folder is picked or when other pairs share its remote folder.
         /// </summary>
-        string tmpUuid;
+        FolderSync tmpFolder;
 
         public SyncFoldersForm(NORMETORWebservices webservice, DictionaryHelper dictionary)
         {
@@ -232,9 +232,9 @@ namespace com.quasato.gui.form
             {
                 if (dataGridViewFolders.Columns[e.ColumnIndex].Name == "ColumnDelete")
                 {
-                    // Removal matches on remote uuid, so every pair sharing that remote folder is
-                    // removed, not only the clicked row.
-                    folderSincList.RemoveAll(x => x.fldUuid == dataGridViewFolders.Rows[e.RowIndex].Cells["ColumnId"].Value.ToString());
+                    // Row i shows folderSincList[i], so only the clicked pair is removed, also when
+                    // other pairs share its remote folder.
+                    folderSincList.RemoveAt(e.RowIndex);
                     refreshDataGrid();
                 }
 
@@ -245,7 +245,7 @@ namespace com.quasato.gui.form
                     cleanFields();
                     textBoxLocalFolder.Text = dataGridViewFolders.Rows[e.RowIndex].Cells["ColumnLocalFolder"].Value.ToString();
                     textBoxRemoteFolder.Text = dataGridViewFolders.Rows[e.RowIndex].Cells["ColumnRemoteFolder"].Value.ToString();
-                    this.tmpUuid = dataGridViewFolders.Rows[e.RowIndex].Cells["ColumnId"].Value.ToString();
+                    this.tmpFolder = folderSincList[e.RowIndex];
                     this.folderPath = dataGridViewFolders.Rows[e.RowIndex].Cells["ColumnRemoteFolder"].Value.ToString();
                     this.folderUUid = dataGridViewFolders.Rows[e.RowIndex].Cells["ColumnId"].Value.ToString();
                     buttonAdd.Visible = false;
@@ -307,9 +307,9 @@ namespace com.quasato.gui.form
         {
             foreach (FolderSync item in folderSincList)
             {
-                // Only the first pair with the edited uuid is changed; the result is kept in
-                // memory until Save.
-                if (item.fldUuid.Equals(this.tmpUuid)) 
+                // Only the pair of the edited row is changed; the result is kept in memory until
+                // Save.
+                if (item == this.tmpFolder)
                 {
                     item.fldUuid = folderUUid;
                     item.localPath = textBoxLocalFolder.Text;
