@@ -92,9 +92,9 @@ namespace TorlaRia
             }
             catch (Exception)
             {
-                // Application.Exit does not return from Main; execution continues with whatever
-                // fields were already set.
+                // Application.Exit does not return from Main, so Main returns itself.
                 Application.Exit();
+                return;
             }
 
             Logger.Instance.info("Application started");
@@ -195,13 +195,13 @@ namespace TorlaRia
                         break;
                     case "-key":
                         // -key and -file consume the next argument; given last on the command line
-                        // they throw IndexOutOfRangeException.
+                        // they are ignored.
                         argNumber++;
-                        argKey = args[argNumber];
+                        if (argNumber < args.Length) argKey = args[argNumber];
                         break;
                     case "-file":
                         argNumber++;
-                        argFile = args[argNumber];
+                        if (argNumber < args.Length) argFile = args[argNumber];
                         break;
                 }
             }

@@ -155,13 +155,13 @@ namespace com.quasato.gui.form
             }
             else
             {
-                if (iomh != null) iomh.StopMonitor();
+                stopMonitor();
             }
         }
 
         private void showHideMenuItem_Click(object sender, EventArgs e)
         {
-            ShowInTaskbar = !ShowInTaskbar;
+            ShowInTaskbar = WindowState == FormWindowState.Minimized;
             if (WindowState == FormWindowState.Minimized) WindowState = FormWindowState.Normal;
             else WindowState = FormWindowState.Minimized;
         }
@@ -176,9 +176,9 @@ namespace com.quasato.gui.form
 
         private void showHideMenuItem_Click_1(object sender, EventArgs e)
         {
-            // The taskbar entry and the window state are flipped together, matching the hidden
-            // state set by silent mode and by cancelled closes.
-            ShowInTaskbar = !ShowInTaskbar;
+            // The taskbar entry follows the flipped window state, matching the hidden state set by
+            // silent mode and by cancelled closes, also after a minimise with the window's button.
+            ShowInTaskbar = WindowState == FormWindowState.Minimized;
             if (WindowState == FormWindowState.Minimized) WindowState = FormWindowState.Normal;
             else WindowState = FormWindowState.Minimized;
         }
