@@ -294,6 +294,24 @@ namespace NORMETOR.Tests
         }
 
         [Fact]
+        public void ADamagedPdfIsMarkedAsErrorAndTheRestOfItsBatchIsSigned()
+        {
+            NORMETORWebservice server = NORMETORWebservicesFactory.newInstance(fixture.Server.Host, ServerFixture.USER, ServerFixture.PASSWORD);
+            string folder = FOLDER + "-damaged";
+            server.createFolderSimple(folder);
+            string local = Path.Combine(fixture.Documents.Documents, "toSignDamaged");
+            string good = Pdf(local, "h.pdf"), damaged = Path.Combine(local, "damaged.pdf");
+            File.WriteAllText(damaged, "not a PDF");
+            fixture.Answers[fixture.Translation("message.change.certificate")] = DialogResult.No;
+            fixture.Answers[fixture.Translation("message.change.path")] = DialogResult.No;
+            Program.signManager.setDstPath(folder);
+
+            fixture.Drop(damaged, good);
+            Assert.Equal(new[] { fixture.Translation("table.file.error") + " " + folder + "/damaged.pdf", fixture.Translation("table.file.added") + " " + folder + "/h.pdf" }, fixture.Rows(2));
+            AssertSigned(server.getContent(folder + "/h.pdf"));
+        }
+
+        [Fact]
         public void LaterBatchesThroughTheFolderPickerAreSignedAndLeaveTheWindowEnabled()
         {
             NORMETORWebservice server = NORMETORWebservicesFactory.newInstance(fixture.Server.Host, ServerFixture.USER, ServerFixture.PASSWORD);

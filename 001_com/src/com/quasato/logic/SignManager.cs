@@ -106,24 +106,24 @@ namespace com.quasato.logic
 		            String item = fileToSignList.ElementAt(0);
 		            Program.mainForm.addFileToTable(item, 1);
 		            fileToSignList.RemoveAt(0);
-					MemoryStream ms = SignPDF.signDocument(LogicalCertificateStore.getCertificateByName(certificateName), "QuasaTo Digital Signature Client", System.Globalization.CultureInfo.CurrentCulture.DisplayName, item);
-
 		            String destPath = dstPath + "/" + Path.GetFileName(item);
 		            try {
+					MemoryStream ms = SignPDF.signDocument(LogicalCertificateStore.getCertificateByName(certificateName), "QuasaTo Digital Signature Client", System.Globalization.CultureInfo.CurrentCulture.DisplayName, item);
+
 			            if (Program.mainForm.PDF) {
 				            Program.normetorWebservice.checkout(destPath);
 				            
                             FileStream stream = System.IO.File.Create(directory + "\\NORMETORTempFile");
 
-					        stream.Write(ms.GetBuffer(), 0, ms.GetBuffer().Length);
+					        stream.Write(ms.ToArray(), 0, ms.ToArray().Length);
                             stream.Close();
 
-				            FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open);
+				            using (FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open)) {
                             
 				            Program.normetorWebservice.checkin(destPath, "", fileInputStream);
 				            Program.mainForm.addFileToTable(destPath, 5);
 				            Logger.Instance.debug("Document " + item + " signed and updated to " + destPath);
-                            fileInputStream.Close();
+                            }
 				            if (System.IO.File.Exists(directory + "\\NORMETORTempFile"))
                             {
                                 System.IO.File.Delete(directory + "\\NORMETORTempFile");
@@ -134,36 +134,38 @@ namespace com.quasato.logic
 						            Program.normetorWebservice.checkout(destPath);
                                     FileStream stream = System.IO.File.Create(directory + "\\NORMETORTempFile");
 
-                                    stream.Write(ms.GetBuffer(), 0, ms.GetBuffer().Length);
+                                    stream.Write(ms.ToArray(), 0, ms.ToArray().Length);
                                     stream.Close();
 
-                                    FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open);
+                                    using (FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open)) {
                                     
 						            Program.normetorWebservice.checkin(destPath, "", fileInputStream);
 						            Program.mainForm.addFileToTable(destPath, 5);
 						            Logger.Instance.debug("Document " + item + " signed and updated to " + destPath);
-                                    fileInputStream.Close();
+                                    }
                                 } else {
 						            Program.mainForm.addFileToTable(destPath, 4);
 					            }
 				            } else {
                                 FileStream stream = System.IO.File.Create(directory + "\\NORMETORTempFile");
 
-                                stream.Write(ms.GetBuffer(), 0, ms.GetBuffer().Length);
+                                stream.Write(ms.ToArray(), 0, ms.ToArray().Length);
                                 stream.Close();
 
-                                FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open);
+                                using (FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open)) {
 					            Program.normetorWebservice.createDocumentSimple(destPath, fileInputStream);
 						            Program.mainForm.addFileToTable(destPath, 2);
 						            Logger.Instance.debug("Document " + item + " signed and added to " + destPath);
-                                fileInputStream.Close();
+                                }
 				            }                            
                             if (System.IO.File.Exists(directory + "\\NORMETORTempFile"))
                             {
                                 System.IO.File.Delete(directory + "\\NORMETORTempFile");
                             }
                         }
-		            } catch (NORMETORRestException e1) {
+		            } catch (Exception e1) {
+			            // A file that cannot be signed (a damaged PDF, no certificate) or uploaded is
+			            // marked as error and the batch goes on; the temp file is closed by now.
 			            errorSigningDocument = true;
 			            Logger.Instance.error("Error signing document from " + item + " to " + destPath, e1);
                         if (System.IO.File.Exists(directory + "\\NORMETORTempFile"))
