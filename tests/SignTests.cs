@@ -279,14 +279,14 @@ namespace NORMETOR.Tests
 
             // Again, with the new version accepted.
             fixture.Drop(a);
-            Assert.Equal(fixture.Translation("table.file.update") + " " + FOLDER + "/a.pdf", fixture.Rows(2)[1]);
+            Assert.Equal(fixture.Translation("table.file.updated") + " " + FOLDER + "/a.pdf", fixture.Rows(2)[1]);
             Assert.Equal(2, server.getVersionHistory(FOLDER + "/a.pdf").Count);
             AssertSigned(server.getContent(FOLDER + "/a.pdf"));
 
             // b.pdf is checked out by someone else: its row says error and c.pdf is still added.
             fixture.Drop(local);
             List<string> rows = fixture.Rows(5).Skip(2).OrderBy(row => row.Substring(row.Length - 5)).ToList();
-            Assert.Equal(fixture.Translation("table.file.update") + " " + FOLDER + "/a.pdf", rows[0]);
+            Assert.Equal(fixture.Translation("table.file.updated") + " " + FOLDER + "/a.pdf", rows[0]);
             Assert.Equal(fixture.Translation("table.file.error") + " " + FOLDER + "/b.pdf", rows[1]);
             Assert.Equal(fixture.Translation("table.file.added") + " " + FOLDER + "/c.pdf", rows[2]);
             Assert.Single(server.getVersionHistory(FOLDER + "/b.pdf"));

@@ -104,7 +104,7 @@ namespace com.quasato.gui.form {
 
 
             Text = dictionary.getTranslation("form.main.title");
-            statusLabel.Text = String.Format(dictionary.getTranslation("form.main.queue.status"), 0);
+            statusLabel.Text = String.Format(dictionary.getTranslation("form.main.queue.status"), filePaths.Count);
             mFileMenuItem.Text = dictionary.getTranslation("mainmenu.file");
             mConfigurationMenuItem.Text = dictionary.getTranslation("mainmenu.configuration");
             mExitMenuItem.Text = dictionary.getTranslation("mainmenu.exit");
@@ -287,7 +287,7 @@ namespace com.quasato.gui.form {
                                 dataGridView.Rows.RemoveAt(dataGridView.Rows.Count - 1);
                             }));
                             dataGridView.BeginInvoke((Action)(() => {
-                                dataGridView.Rows.Add(dictionary.getTranslation("table.file.update") + " " + file, DateTime.Now);
+                                dataGridView.Rows.Add(dictionary.getTranslation("table.file.updated") + " " + file, DateTime.Now);
                             }));
                             dataGridView.BeginInvoke((Action)(() => {
                                 dataGridView.Rows[dataGridView.Rows.Count - 1].Cells[1].Style.BackColor = Color.GreenYellow;
@@ -337,8 +337,11 @@ namespace com.quasato.gui.form {
                 dataGridView.Update();
                 dataGridView.Refresh();
             }
-            // Updated for every status, so the label follows the current queue size.
-            statusLabel.Text = String.Format(dictionary.getTranslation("form.main.queue.status"), filePaths.Count);
+            // Updated for every status, so the label follows the current queue size; on the
+            // window's thread, like the rows.
+            dataGridView.BeginInvoke((Action)(() => {
+                statusLabel.Text = String.Format(dictionary.getTranslation("form.main.queue.status"), filePaths.Count);
+            }));
         }
 
         /**
