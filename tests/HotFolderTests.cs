@@ -224,15 +224,18 @@ namespace NORMETOR.Tests
                 Thread.Sleep(50);
             }
 
-            // Folder settings from the tray menu, closed with Cancel, then Shutdown.
+            // Folder settings from the tray menu, closed with Cancel, then Shutdown once the dialog has returned.
             SyncFoldersForm settings = Field<SyncFoldersForm>(closed, "syncFoldersForm");
-            closed.BeginInvoke((Action)(() => Click(closed, "folderSettingsMenuItem_Click")));
+            closed.BeginInvoke((Action)(() =>
+            {
+                Click(closed, "folderSettingsMenuItem_Click");
+                Click(closed, "shutdownMenuItem_Click_1");
+            }));
             while (!(bool)closed.Invoke((Func<bool>)(() => settings.Visible)))
             {
                 Thread.Sleep(50);
             }
             closed.Invoke((Action)(() => Click(settings, "buttonCancel_Click")));
-            closed.Invoke((Action)(() => Click(closed, "shutdownMenuItem_Click_1")));
             Assert.True(program.Join(10000), "the program kept running");
             Program.mainForm = new MainForm(true, true, string.Empty, string.Empty, Program.dictionary);
 
