@@ -283,32 +283,17 @@ namespace NORMETOR.Tests
             Assert.Equal(2, server.getVersionHistory(FOLDER + "/a.pdf").Count);
             AssertSigned(server.getContent(FOLDER + "/a.pdf"));
 
-            // b.pdf is checked out by someone else: its row says error and c.pdf is still added.
+            // b.pdf is checked out by someone else and d.pdf is damaged: their rows say error and
+            // c.pdf is still added.
+            File.WriteAllText(Path.Combine(local, "d.pdf"), "not a PDF");
             fixture.Drop(local);
-            List<string> rows = fixture.Rows(5).Skip(2).OrderBy(row => row.Substring(row.Length - 5)).ToList();
+            List<string> rows = fixture.Rows(6).Skip(2).OrderBy(row => row.Substring(row.Length - 5)).ToList();
             Assert.Equal(fixture.Translation("table.file.updated") + " " + FOLDER + "/a.pdf", rows[0]);
             Assert.Equal(fixture.Translation("table.file.error") + " " + FOLDER + "/b.pdf", rows[1]);
             Assert.Equal(fixture.Translation("table.file.added") + " " + FOLDER + "/c.pdf", rows[2]);
+            Assert.Equal(fixture.Translation("table.file.error") + " " + FOLDER + "/d.pdf", rows[3]);
             Assert.Single(server.getVersionHistory(FOLDER + "/b.pdf"));
             AssertSigned(server.getContent(FOLDER + "/c.pdf"));
-        }
-
-        [Fact]
-        public void ADamagedPdfIsMarkedAsErrorAndTheRestOfItsBatchIsSigned()
-        {
-            NORMETORWebservice server = NORMETORWebservicesFactory.newInstance(fixture.Server.Host, ServerFixture.USER, ServerFixture.PASSWORD);
-            string folder = FOLDER + "-damaged";
-            server.createFolderSimple(folder);
-            string local = Path.Combine(fixture.Documents.Documents, "toSignDamaged");
-            string good = Pdf(local, "h.pdf"), damaged = Path.Combine(local, "damaged.pdf");
-            File.WriteAllText(damaged, "not a PDF");
-            fixture.Answers[fixture.Translation("message.change.certificate")] = DialogResult.No;
-            fixture.Answers[fixture.Translation("message.change.path")] = DialogResult.No;
-            Program.signManager.setDstPath(folder);
-
-            fixture.Drop(damaged, good);
-            Assert.Equal(new[] { fixture.Translation("table.file.error") + " " + folder + "/damaged.pdf", fixture.Translation("table.file.added") + " " + folder + "/h.pdf" }, fixture.Rows(2));
-            AssertSigned(server.getContent(folder + "/h.pdf"));
         }
 
         [Fact]
