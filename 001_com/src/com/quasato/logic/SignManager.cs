@@ -115,7 +115,7 @@ namespace com.quasato.logic
 				            
                             FileStream stream = System.IO.File.Create(directory + "\\NORMETORTempFile");
 
-					        stream.Write(ms.ToArray(), 0, ms.ToArray().Length);
+					        ms.WriteTo(stream);
                             stream.Close();
 
 				            using (FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open)) {
@@ -134,7 +134,7 @@ namespace com.quasato.logic
 						            Program.normetorWebservice.checkout(destPath);
                                     FileStream stream = System.IO.File.Create(directory + "\\NORMETORTempFile");
 
-                                    stream.Write(ms.ToArray(), 0, ms.ToArray().Length);
+                                    ms.WriteTo(stream);
                                     stream.Close();
 
                                     using (FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open)) {
@@ -149,7 +149,7 @@ namespace com.quasato.logic
 				            } else {
                                 FileStream stream = System.IO.File.Create(directory + "\\NORMETORTempFile");
 
-                                stream.Write(ms.ToArray(), 0, ms.ToArray().Length);
+                                ms.WriteTo(stream);
                                 stream.Close();
 
                                 using (FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open)) {
