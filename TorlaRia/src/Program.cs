@@ -307,7 +307,7 @@ namespace TorlaRia
         {
             try
             {
-                string appPropertiesFilename = (appPath + "\\app.properties").ToString();
+                string appPropertiesFilename = appPath + "\\app.properties";
                 AppHelper appHelper = new AppHelper(appPropertiesFilename, iso_8859_1);
                 return appHelper.getProperty(property);
             }
