@@ -87,7 +87,7 @@ namespace TorlaRia
                  */
                 Logger.Instance.changeLogPath(path);
                 Logger.Instance.changeLogName("TorlaRia");
-                Logger.Instance.changeLogLevel(3);
+                Logger.Instance.changeLogLevel(Logger.LEVEL_DEBUG);
                 Logger.Instance.enableMessageBox(true);
             }
             catch (Exception)
