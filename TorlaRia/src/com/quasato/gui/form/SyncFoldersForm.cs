@@ -15,13 +15,13 @@ namespace com.quasato.gui.form
 {
     public partial class SyncFoldersForm : Form, TreeHandler
     {
+        private NORMETORWebservices webservice;
+        private DictionaryHelper dictionary;
+        TreeForm treeForm;
         /// <summary>
         /// Remote folder last accepted from the tree, or loaded from the row being edited; Add and
         /// Update copy it into a pair.
         /// </summary>
-        private NORMETORWebservices webservice;
-        private DictionaryHelper dictionary;
-        TreeForm treeForm;
         string folderUUid;
         string folderPath;
         List<FolderSync> folderSincList = null;
