@@ -110,8 +110,8 @@ namespace com.quasato.gui.form
             iomhList.Clear();
             // FolderSettings holds a JSON array of FolderSync entries. A JSON "null" deserializes
             // to null, and the loop below then throws.
-            List<FolderSync> jsonDeserialized = JsonConvert.DeserializeObject<List<FolderSync>>(TorlaRia.Properties.Settings.Default.FolderSettings);
-            foreach (FolderSync folderSync in jsonDeserialized)
+            List<FolderSync> folders = JsonConvert.DeserializeObject<List<FolderSync>>(TorlaRia.Properties.Settings.Default.FolderSettings);
+            foreach (FolderSync folderSync in folders)
             {
                 // A missing watched folder is created first so its monitor can start. A path that
                 // cannot be created throws, and during construction that reaches ShowError.
