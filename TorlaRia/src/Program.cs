@@ -87,7 +87,7 @@ namespace TorlaRia
                  */
                 Logger.Instance.changeLogPath(path);
                 Logger.Instance.changeLogName("TorlaRia");
-                Logger.Instance.changeLogLevel(3);
+                Logger.Instance.changeLogLevel(Logger.LEVEL_DEBUG);
                 Logger.Instance.enableMessageBox(true);
             }
             catch (Exception)
@@ -307,7 +307,7 @@ namespace TorlaRia
         {
             try
             {
-                string appPropertiesFilename = (appPath + "\\app.properties").ToString();
+                string appPropertiesFilename = appPath + "\\app.properties";
                 AppHelper appHelper = new AppHelper(appPropertiesFilename, iso_8859_1);
                 return appHelper.getProperty(property);
             }
