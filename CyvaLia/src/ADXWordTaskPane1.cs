@@ -752,7 +752,7 @@ namespace CyvaLia
             string controlPos = paintControls.getMaxLengthToLabel(lAllFormElement);
             // The text measured is the longest label with the digit 5 appended as a string (e.g.
             // "Amount" becomes "Amount5"), as AddMetadataForm measures it.
-            paintControls.setLableLength(TextRenderer.MeasureText((controlPos.ToString() + 5), new Font("Microsoft Sans Serif", 8)).Width);
+            paintControls.setLableLength(TextRenderer.MeasureText((controlPos + 5), new Font("Microsoft Sans Serif", 8)).Width);
 
             foreach (FormElementComplex fec in beanHelper.copyToFormElementComplexList(lAllFormElement).formElementsComplex)
             {
@@ -762,7 +762,7 @@ namespace CyvaLia
                 paintControls.paint(fec, panel, locationX, locationY, groupName);
                 // Compares against the class name string. Only that exact TextArea type gets the
                 // extra height.
-                if (fec.objClass.ToString().Equals("com.quasato.bean.form.TextArea"))
+                if (fec.objClass.Equals("com.quasato.bean.form.TextArea"))
                 {
                     locationY = locationY + 80;
                 }
@@ -1287,7 +1287,7 @@ namespace CyvaLia
             List<com.quasato.sdk4csharp.bean.Node> lNodes = new List<com.quasato.sdk4csharp.bean.Node>();
             foreach (Document doc in docs)
             {
-                lNodes.Add((com.quasato.sdk4csharp.bean.Node)doc);
+                lNodes.Add(doc);
             }
             return lNodes;
         }
@@ -1296,7 +1296,7 @@ namespace CyvaLia
             List<com.quasato.sdk4csharp.bean.Node> lNodes = new List<com.quasato.sdk4csharp.bean.Node>();
             foreach (Mail mail in mails)
             {
-                lNodes.Add((com.quasato.sdk4csharp.bean.Node)mail);
+                lNodes.Add(mail);
             }
             return lNodes;
         }
@@ -1305,7 +1305,7 @@ namespace CyvaLia
             List<com.quasato.sdk4csharp.bean.Node> lNodes = new List<com.quasato.sdk4csharp.bean.Node>();
             foreach (Folder fld in flds)
             {
-                lNodes.Add((com.quasato.sdk4csharp.bean.Node)fld);
+                lNodes.Add(fld);
             }
             return lNodes;
         }
@@ -1314,7 +1314,7 @@ namespace CyvaLia
             List<com.quasato.sdk4csharp.bean.Node> lNodes = new List<com.quasato.sdk4csharp.bean.Node>();
             foreach (Record rec in recs)
             {
-                lNodes.Add((com.quasato.sdk4csharp.bean.Node)rec);
+                lNodes.Add(rec);
             }
             return lNodes;
         }

@@ -584,7 +584,7 @@ namespace CyvaLia
                 // refreshIcons take its no-document branch.
                 if (WordApp.Documents.Count > 0)
                 {
-                    refreshIcons(((Microsoft.Office.Interop.Word._Document)WordApp.ActiveDocument).FullName);
+                    refreshIcons(WordApp.ActiveDocument.FullName);
                 }
                 else
                 {
@@ -595,7 +595,7 @@ namespace CyvaLia
             {
                 // Shown to the user instead of rethrown, so a failure while refreshing buttons
                 // never escapes into the Word event.
-                String err = "QuasaToWordAddIn - (Application_DocumentChange)\n" + (String)exception.Message + "\n\n" + (String)exception.StackTrace;
+                String err = "QuasaToWordAddIn - (Application_DocumentChange)\n" + exception.Message + "\n\n" + exception.StackTrace;
                 MessageBox.Show(err, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
         }
