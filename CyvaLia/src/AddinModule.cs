@@ -840,7 +840,7 @@ namespace CyvaLia
                 // Logger init
                 Logger.Instance.changeLogPath(tmpPath);
                 Logger.Instance.changeLogName("WordAddin");
-                Logger.Instance.changeLogLevel(3);
+                Logger.Instance.changeLogLevel(Logger.LEVEL_DEBUG);
                 Logger.Instance.enableMessageBox(true);
 
                 Logger.Instance.info("Starting QuasaTo for Office Word...");
