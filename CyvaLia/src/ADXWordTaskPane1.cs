@@ -304,13 +304,13 @@ namespace CyvaLia
         }
 
         /// <summary>
-        /// Despite its name, the parameter receives docId (a document path) from the constructor,
-        /// and it is passed as-is to every web service call.
+        /// The parameter receives docId (a document path) from the constructor, and it is passed
+        /// as-is to every web service call.
         /// </summary>
-        public void showProperties(String uuid)
+        public void showProperties(String docPath)
         {
             Logger.Instance.info("Show document properties");
-            Document document = webservice.getDocumentProperties(uuid);
+            Document document = webservice.getDocumentProperties(docPath);
             // Created shows the author; Last modified the author of the current version; the
             // status the configured user, who checked this document out to open it here.
             String name = webservice.getName(document.author);
@@ -356,7 +356,7 @@ namespace CyvaLia
                 labelSubscribed.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.properties.msg.subscribed.no");
             }
 
-            double versionHistorySize = webservice.getVersionHistorySize(uuid);
+            double versionHistorySize = webservice.getVersionHistorySize(docPath);
             labelHistorySize.Text = FileUtil.formatSize(versionHistorySize);
 
             // Hidden first and shown again only when there are subscribers. The list is not
@@ -373,8 +373,8 @@ namespace CyvaLia
                 }
             }
             // Each of these helpers fetches the document properties again on its own.
-            refreshKeywordList(uuid);
-            refreshCategoryList(uuid);
+            refreshKeywordList(docPath);
+            refreshCategoryList(docPath);
         }
 
         /// <summary>
@@ -557,12 +557,12 @@ namespace CyvaLia
         }
 
         /// <summary>
-        /// Callback from CategoriesForm. docPath is the chosen category path and is added to the
-        /// current document.
+        /// Callback from CategoriesForm. categoryPath is the chosen category path and is added to
+        /// the current document.
         /// </summary>
-        public void categoriesFormButtonAccepted(String docPath)
+        public void categoriesFormButtonAccepted(String categoryPath)
         {
-            webservice.addCategory(docId, docPath);
+            webservice.addCategory(docId, categoryPath);
             categoryForm.Hide();
             refreshCategoryList(docId);
         }
@@ -597,10 +597,10 @@ namespace CyvaLia
             }
         }
 
-        private void refreshKeywordList(String uuid)
+        private void refreshKeywordList(String docPath)
         {
             Logger.Instance.info("QuasaTo[Office Word] Load: keywords");
-            Document doc = webservice.getDocumentProperties(uuid);
+            Document doc = webservice.getDocumentProperties(docPath);
             dataGridViewKeywords.Rows.Clear();
             if (doc.keywords != null && doc.keywords.Count > 0)
             {
@@ -616,10 +616,10 @@ namespace CyvaLia
             }
         }
 
-        private void refreshCategoryList(String uuid)
+        private void refreshCategoryList(String docPath)
         {
             Logger.Instance.info("QuasaTo[Office Word] Load: categories");
-            Document doc = webservice.getDocumentProperties(uuid);
+            Document doc = webservice.getDocumentProperties(docPath);
             dataGridViewCategories.Rows.Clear();
             if (doc.categories != null && doc.categories.Count > 0)
             {
@@ -739,7 +739,7 @@ namespace CyvaLia
         /// Paints one property group's controls into the panel, one row every 25 px, and returns
         /// the Y of the last row. A TextArea takes 80 extra px.
         /// </summary>
-        private int showMetaData(Panel panel, String uuid, String groupName)
+        private int showMetaData(Panel panel, String docPath, String groupName)
         {
             panel.AutoSize = true;
 
@@ -747,7 +747,7 @@ namespace CyvaLia
             int locationY = 0;
 
             BeanHelper beanHelper = new BeanHelper();
-            List<com.quasato.sdk4csharp.bean.form.FormElement> lAllFormElement = webservice.getPropertyGroupProperties(uuid, groupName);
+            List<com.quasato.sdk4csharp.bean.form.FormElement> lAllFormElement = webservice.getPropertyGroupProperties(docPath, groupName);
 
             string controlPos = paintControls.getMaxLengthToLabel(lAllFormElement);
             // The text measured is the longest label with the digit 5 appended as a string (e.g.
@@ -777,11 +777,11 @@ namespace CyvaLia
         /// buttons. The buttons carry the group name so their handlers can tell which group was
         /// clicked.
         /// </summary>
-        private void showTabGroups(String uuid)
+        private void showTabGroups(String docPath)
         {
             Logger.Instance.info("QuasaTo[Office Word] Load: property groups");
 
-            List<PropertyGroup> pgs = ((BasePropertyGroup)webservice).getGroups(uuid);
+            List<PropertyGroup> pgs = ((BasePropertyGroup)webservice).getGroups(docPath);
             foreach (PropertyGroup pg in pgs)
             {
                 TabPage myTabPage = new TabPage();
@@ -791,7 +791,7 @@ namespace CyvaLia
 
                 p.Name = "panel" + pg.label;
 
-                // This always uses docId rather than the uuid parameter.
+                // This always uses docId rather than the docPath parameter.
                 int locationY = showMetaData(p, docId, pg.name);
                 Button b = new Button();
                 // The group name stored in Button.Name is the key that button_MouseClick matches
@@ -889,10 +889,10 @@ namespace CyvaLia
         /// <summary>
         /// Reloads the notes grid from the server and always returns the editor to add mode.
         /// </summary>
-        private void showNotes(string uuid)
+        private void showNotes(string docPath)
         {
             Logger.Instance.info("QuasaTo[Office Word] Load: Notes");
-            Document doc = webservice.getDocumentProperties(uuid);
+            Document doc = webservice.getDocumentProperties(docPath);
             dataGridViewNotes.Rows.Clear();
             if (doc.notes != null && doc.notes.Count > 0)
             {
