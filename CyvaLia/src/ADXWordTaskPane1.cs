@@ -106,11 +106,11 @@ namespace CyvaLia
             docXML.refresh();
             // When no document is listed, docId and docUuid stay null and none of the tabs are
             // filled.
-            List<XMLDocumentBean> l = docXML.getDocumentList();
-            if (l != null && l.Count > 0)
+            List<XMLDocumentBean> documentList = docXML.getDocumentList();
+            if (documentList != null && documentList.Count > 0)
             {
                 // The last entry in the document list is taken to be the open document.
-                XMLDocumentBean doc = l[(l.Count - 1)];
+                XMLDocumentBean doc = documentList[(documentList.Count - 1)];
                 docId = doc.getPath();
                 docUuid = doc.getUUID();
                 showProperties(doc.getPath());
@@ -749,10 +749,10 @@ namespace CyvaLia
             BeanHelper beanHelper = new BeanHelper();
             List<com.quasato.sdk4csharp.bean.form.FormElement> lAllFormElement = webservice.getPropertyGroupProperties(docPath, groupName);
 
-            string controlPos = paintControls.getMaxLengthToLabel(lAllFormElement);
+            string longestLabel = paintControls.getMaxLengthToLabel(lAllFormElement);
             // The text measured is the longest label with the digit 5 appended as a string (e.g.
             // "Amount" becomes "Amount5"), as AddMetadataForm measures it.
-            paintControls.setLableLength(TextRenderer.MeasureText((controlPos + 5), new Font("Microsoft Sans Serif", 8)).Width);
+            paintControls.setLableLength(TextRenderer.MeasureText((longestLabel + 5), new Font("Microsoft Sans Serif", 8)).Width);
 
             foreach (FormElementComplex fec in beanHelper.copyToFormElementComplexList(lAllFormElement).formElementsComplex)
             {
@@ -785,32 +785,32 @@ namespace CyvaLia
             foreach (PropertyGroup pg in pgs)
             {
                 TabPage myTabPage = new TabPage();
-                Panel p = new Panel();
+                Panel panel = new Panel();
                 myTabPage.Name = "tabControl" + pg.label;
                 myTabPage.Text = pg.label;
 
-                p.Name = "panel" + pg.label;
+                panel.Name = "panel" + pg.label;
 
                 // This always uses docId rather than the docPath parameter.
-                int locationY = showMetaData(p, docId, pg.name);
-                Button b = new Button();
+                int locationY = showMetaData(panel, docId, pg.name);
+                Button buttonSave = new Button();
                 // The group name stored in Button.Name is the key that button_MouseClick matches
                 // against the control list and sends to the server.
-                b.Name = pg.name;
-                b.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.notes.button.edit");
+                buttonSave.Name = pg.name;
+                buttonSave.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.notes.button.edit");
                 // Both buttons sit 25 px below the last painted control, 80 px apart horizontally.
-                b.Location = new System.Drawing.Point(100, (locationY + 25));
-                b.MouseClick += new MouseEventHandler(button_MouseClick);
+                buttonSave.Location = new System.Drawing.Point(100, (locationY + 25));
+                buttonSave.MouseClick += new MouseEventHandler(button_MouseClick);
 
-                Button b2 = new Button();
-                b2.Name = pg.name;
-                b2.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.metadata.button.remove");
-                b2.Location = new System.Drawing.Point(180, (locationY + 25));
-                b2.MouseClick += new MouseEventHandler(button_MouseDeleteClick);
+                Button buttonRemove = new Button();
+                buttonRemove.Name = pg.name;
+                buttonRemove.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.metadata.button.remove");
+                buttonRemove.Location = new System.Drawing.Point(180, (locationY + 25));
+                buttonRemove.MouseClick += new MouseEventHandler(button_MouseDeleteClick);
 
-                p.Controls.Add(b);
-                p.Controls.Add(b2);
-                myTabPage.Controls.Add(p);
+                panel.Controls.Add(buttonSave);
+                panel.Controls.Add(buttonRemove);
+                myTabPage.Controls.Add(panel);
                 this.tabControl1.Controls.Add(myTabPage);
                 // Tracked so clearTabs can dispose the tab before the next rebuild.
                 activeTabs.Add(myTabPage);
@@ -1338,11 +1338,11 @@ namespace CyvaLia
 
         private void dataGridViewRelations_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (e.ColumnIndex >= 0 && d.Columns[e.ColumnIndex].Name == "columnDelete" && e.RowIndex >= 0)
+            DataGridView dataGridView = (DataGridView)sender;
+            if (e.ColumnIndex >= 0 && dataGridView.Columns[e.ColumnIndex].Name == "columnDelete" && e.RowIndex >= 0)
             {
                 e.Paint(e.CellBounds, DataGridViewPaintParts.All);
-                DataGridViewButtonCell cellButton = d.Rows[e.RowIndex].Cells["columnDelete"] as DataGridViewButtonCell;
+                DataGridViewButtonCell cellButton = dataGridView.Rows[e.RowIndex].Cells["columnDelete"] as DataGridViewButtonCell;
                 e.Graphics.DrawIcon(global::CyvaLia.Properties.Resources.delete1, (e.CellBounds.Left + 3), (e.CellBounds.Top + 3));
                 e.Handled = true;
             }
@@ -1354,15 +1354,15 @@ namespace CyvaLia
         /// </summary>
         private void dataGridViewRelations_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (d.Columns[e.ColumnIndex].Name == "columnDelete")
+            DataGridView dataGridView = (DataGridView)sender;
+            if (dataGridView.Columns[e.ColumnIndex].Name == "columnDelete")
             {
                 try
                 {
                     if (DialogResult.Yes == MessageBox.Show(dictionary.getTranslation("adxwordtaskpane.tabpage.relation.confirm.question.delete.relation"), dictionary.getTranslation("adxwordtaskpane.tabpage.relation.confirm.title"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
                         // The id comes from the hidden relationId cell filled in paintRelations.
-                        deleteRelation(Int64.Parse(d.Rows[e.RowIndex].Cells["relationId"].Value.ToString()));
+                        deleteRelation(Int64.Parse(dataGridView.Rows[e.RowIndex].Cells["relationId"].Value.ToString()));
                         showRelations();
                     }
                 }
@@ -1375,13 +1375,13 @@ namespace CyvaLia
 
         private void dataGridViewRelations_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (d.Columns[e.ColumnIndex].Name == "columnDelete")
+            DataGridView dataGridView = (DataGridView)sender;
+            if (dataGridView.Columns[e.ColumnIndex].Name == "columnDelete")
             {
-                d.Cursor = Cursors.Hand;
+                dataGridView.Cursor = Cursors.Hand;
             }
             else
-                d.Cursor = Cursors.Default;
+                dataGridView.Cursor = Cursors.Default;
         }
 
         /// <summary>
@@ -1767,35 +1767,35 @@ namespace CyvaLia
         /// </summary>
         private void dataGridViewNotes_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (d.Columns[e.ColumnIndex].Name == "ColumnDelete")
+            DataGridView dataGridView = (DataGridView)sender;
+            if (dataGridView.Columns[e.ColumnIndex].Name == "ColumnDelete")
             {
-                d.Cursor = Cursors.Hand;
+                dataGridView.Cursor = Cursors.Hand;
             }
             else
-                d.Cursor = Cursors.Default;
+                dataGridView.Cursor = Cursors.Default;
         }
 
         private void dataGridViewKeywords_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (d.Columns[e.ColumnIndex].Name == "ColumnDeleteKeyword")
+            DataGridView dataGridView = (DataGridView)sender;
+            if (dataGridView.Columns[e.ColumnIndex].Name == "ColumnDeleteKeyword")
             {
-                d.Cursor = Cursors.Hand;
+                dataGridView.Cursor = Cursors.Hand;
             }
             else
-                d.Cursor = Cursors.Default;
+                dataGridView.Cursor = Cursors.Default;
         }
 
         private void dataGridViewCategories_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (d.Columns[e.ColumnIndex].Name == "ColumnAction")
+            DataGridView dataGridView = (DataGridView)sender;
+            if (dataGridView.Columns[e.ColumnIndex].Name == "ColumnAction")
             {
-                d.Cursor = Cursors.Hand;
+                dataGridView.Cursor = Cursors.Hand;
             }
             else
-                d.Cursor = Cursors.Default;
+                dataGridView.Cursor = Cursors.Default;
         }
         #endregion
     }
