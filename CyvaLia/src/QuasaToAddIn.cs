@@ -57,8 +57,8 @@ namespace CyvaLia
 			this.docXML = docXML;
 			this.dictionary = dictionary;
 
-            Dictionary<string, string> list = new Dictionary<string, string>();
-            list = FileUtil.getLanguagesList(AddinModule.appPath, "NORMETORAddin*.properties", "NORMETORAddin-");
+            Dictionary<string, string> languages = new Dictionary<string, string>();
+            languages = FileUtil.getLanguagesList(AddinModule.appPath, "NORMETORAddin*.properties", "NORMETORAddin-");
 
 			ConfigBean config = new ConfigBean();
 			config.Host = configXML.getHost();
@@ -71,7 +71,7 @@ namespace CyvaLia
 			config.AddMetadata = configXML.getAddMetadata();
 			
 			// Create forms
-			configurationForm = new ConfigurationForm(this, dictionary, AddinModule.normetorWebservice, config, list, requestApp);
+			configurationForm = new ConfigurationForm(this, dictionary, AddinModule.normetorWebservice, config, languages, requestApp);
 			explorerForm = new ExplorerForm(this, dictionary, AddinModule.normetorWebservice, nodeType, multiSelect, extension, 1);
 			explorerForm.setActiveButtons(false, true);
 			treeForm = new TreeForm(this, dictionary, AddinModule.normetorWebservice);
@@ -464,8 +464,8 @@ namespace CyvaLia
 			this.docXML = docXML;
 			this.dictionary = dictionary;
 			
-			Dictionary<string, string> list = new Dictionary<string, string>();
-            list = FileUtil.getLanguagesList(AddinModule.appPath, "NORMETORAddin*.properties", "NORMETORAddin-");
+			Dictionary<string, string> languages = new Dictionary<string, string>();
+            languages = FileUtil.getLanguagesList(AddinModule.appPath, "NORMETORAddin*.properties", "NORMETORAddin-");
 			
 			ConfigBean config = new ConfigBean();
 			config.Host = configXML.getHost();
@@ -475,7 +475,7 @@ namespace CyvaLia
 			config.Language = configXML.getLanguage();
 			config.AddMetadata = configXML.getAddMetadata();
 			
-			configurationForm.reload(this, dictionary, AddinModule.normetorWebservice, config, list);
+			configurationForm.reload(this, dictionary, AddinModule.normetorWebservice, config, languages);
 			treeForm.reload(this, dictionary, AddinModule.normetorWebservice);
 			explorerForm.reload(this, dictionary, AddinModule.normetorWebservice, nodeType, multiSelect, extension);
 			versionHistoryForm.reload(this, dictionary, AddinModule.normetorWebservice);	
@@ -598,16 +598,16 @@ namespace CyvaLia
 				Word.Document currentDoc = document;
 				string Ext = System.IO.Path.GetExtension(currentDoc.FullName);
 				string fileName = System.IO.Path.GetFileNameWithoutExtension(currentDoc.FullName);
-				string LocalFileName = fileName + "_v" + versionId + Ext;
-				string LocalFileName2 = FileUtil.getFilenameWithoutCollision(LocalFileName);
+				string versionFileName = fileName + "_v" + versionId + Ext;
+				string localFileName = FileUtil.getFilenameWithoutCollision(versionFileName);
 				try {
-					FileUtil.dumpFile(istream, LocalFileName2);
+					FileUtil.dumpFile(istream, localFileName);
 				} finally {
 					istream.Close();
 				}
 				
-				currentDoc.Compare(LocalFileName2);
-				Logger.Instance.info("QuasaToAddIn(versionButtonAccepted): LocalFileName= " + LocalFileName2);
+				currentDoc.Compare(localFileName);
+				Logger.Instance.info("QuasaToAddIn(versionButtonAccepted): LocalFileName= " + localFileName);
 			} catch (Exception e) {
 				Logger.Instance.error(e.Message, e);
 			}
