@@ -106,11 +106,11 @@ namespace CyvaLia
             docXML.refresh();
             // When no document is listed, docId and docUuid stay null and none of the tabs are
             // filled.
-            List<XMLDocumentBean> l = docXML.getDocumentList();
-            if (l != null && l.Count > 0)
+            List<XMLDocumentBean> documentList = docXML.getDocumentList();
+            if (documentList != null && documentList.Count > 0)
             {
                 // The last entry in the document list is taken to be the open document.
-                XMLDocumentBean doc = l[(l.Count - 1)];
+                XMLDocumentBean doc = documentList[(documentList.Count - 1)];
                 docId = doc.getPath();
                 docUuid = doc.getUUID();
                 showProperties(doc.getPath());
@@ -304,13 +304,13 @@ namespace CyvaLia
         }
 
         /// <summary>
-        /// Despite its name, the parameter receives docId (a document path) from the constructor,
-        /// and it is passed as-is to every web service call.
+        /// The parameter receives docId (a document path) from the constructor, and it is passed
+        /// as-is to every web service call.
         /// </summary>
-        public void showProperties(String uuid)
+        public void showProperties(String docPath)
         {
             Logger.Instance.info("Show document properties");
-            Document document = webservice.getDocumentProperties(uuid);
+            Document document = webservice.getDocumentProperties(docPath);
             // Created shows the author; Last modified the author of the current version; the
             // status the configured user, who checked this document out to open it here.
             String name = webservice.getName(document.author);
@@ -356,7 +356,7 @@ namespace CyvaLia
                 labelSubscribed.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.properties.msg.subscribed.no");
             }
 
-            double versionHistorySize = webservice.getVersionHistorySize(uuid);
+            double versionHistorySize = webservice.getVersionHistorySize(docPath);
             labelHistorySize.Text = FileUtil.formatSize(versionHistorySize);
 
             // Hidden first and shown again only when there are subscribers. The list is not
@@ -373,8 +373,8 @@ namespace CyvaLia
                 }
             }
             // Each of these helpers fetches the document properties again on its own.
-            refreshKeywordList(uuid);
-            refreshCategoryList(uuid);
+            refreshKeywordList(docPath);
+            refreshCategoryList(docPath);
         }
 
         /// <summary>
@@ -557,12 +557,12 @@ namespace CyvaLia
         }
 
         /// <summary>
-        /// Callback from CategoriesForm. docPath is the chosen category path and is added to the
-        /// current document.
+        /// Callback from CategoriesForm. categoryPath is the chosen category path and is added to
+        /// the current document.
         /// </summary>
-        public void categoriesFormButtonAccepted(String docPath)
+        public void categoriesFormButtonAccepted(String categoryPath)
         {
-            webservice.addCategory(docId, docPath);
+            webservice.addCategory(docId, categoryPath);
             categoryForm.Hide();
             refreshCategoryList(docId);
         }
@@ -597,10 +597,10 @@ namespace CyvaLia
             }
         }
 
-        private void refreshKeywordList(String uuid)
+        private void refreshKeywordList(String docPath)
         {
             Logger.Instance.info("QuasaTo[Office Word] Load: keywords");
-            Document doc = webservice.getDocumentProperties(uuid);
+            Document doc = webservice.getDocumentProperties(docPath);
             dataGridViewKeywords.Rows.Clear();
             if (doc.keywords != null && doc.keywords.Count > 0)
             {
@@ -616,10 +616,10 @@ namespace CyvaLia
             }
         }
 
-        private void refreshCategoryList(String uuid)
+        private void refreshCategoryList(String docPath)
         {
             Logger.Instance.info("QuasaTo[Office Word] Load: categories");
-            Document doc = webservice.getDocumentProperties(uuid);
+            Document doc = webservice.getDocumentProperties(docPath);
             dataGridViewCategories.Rows.Clear();
             if (doc.categories != null && doc.categories.Count > 0)
             {
@@ -739,7 +739,7 @@ namespace CyvaLia
         /// Paints one property group's controls into the panel, one row every 25 px, and returns
         /// the Y of the last row. A TextArea takes 80 extra px.
         /// </summary>
-        private int showMetaData(Panel panel, String uuid, String groupName)
+        private int showMetaData(Panel panel, String docPath, String groupName)
         {
             panel.AutoSize = true;
 
@@ -747,12 +747,12 @@ namespace CyvaLia
             int locationY = 0;
 
             BeanHelper beanHelper = new BeanHelper();
-            List<com.quasato.sdk4csharp.bean.form.FormElement> lAllFormElement = webservice.getPropertyGroupProperties(uuid, groupName);
+            List<com.quasato.sdk4csharp.bean.form.FormElement> lAllFormElement = webservice.getPropertyGroupProperties(docPath, groupName);
 
-            string controlPos = paintControls.getMaxLengthToLabel(lAllFormElement);
+            string longestLabel = paintControls.getMaxLengthToLabel(lAllFormElement);
             // The text measured is the longest label with the digit 5 appended as a string (e.g.
             // "Amount" becomes "Amount5"), as AddMetadataForm measures it.
-            paintControls.setLableLength(TextRenderer.MeasureText((controlPos.ToString() + 5), new Font("Microsoft Sans Serif", 8)).Width);
+            paintControls.setLableLength(TextRenderer.MeasureText((longestLabel + 5), new Font("Microsoft Sans Serif", 8)).Width);
 
             foreach (FormElementComplex fec in beanHelper.copyToFormElementComplexList(lAllFormElement).formElementsComplex)
             {
@@ -762,7 +762,7 @@ namespace CyvaLia
                 paintControls.paint(fec, panel, locationX, locationY, groupName);
                 // Compares against the class name string. Only that exact TextArea type gets the
                 // extra height.
-                if (fec.objClass.ToString().Equals("com.quasato.bean.form.TextArea"))
+                if (fec.objClass.Equals("com.quasato.bean.form.TextArea"))
                 {
                     locationY = locationY + 80;
                 }
@@ -777,40 +777,40 @@ namespace CyvaLia
         /// buttons. The buttons carry the group name so their handlers can tell which group was
         /// clicked.
         /// </summary>
-        private void showTabGroups(String uuid)
+        private void showTabGroups(String docPath)
         {
             Logger.Instance.info("QuasaTo[Office Word] Load: property groups");
 
-            List<PropertyGroup> pgs = ((BasePropertyGroup)webservice).getGroups(uuid);
+            List<PropertyGroup> pgs = ((BasePropertyGroup)webservice).getGroups(docPath);
             foreach (PropertyGroup pg in pgs)
             {
                 TabPage myTabPage = new TabPage();
-                Panel p = new Panel();
+                Panel panel = new Panel();
                 myTabPage.Name = "tabControl" + pg.label;
                 myTabPage.Text = pg.label;
 
-                p.Name = "panel" + pg.label;
+                panel.Name = "panel" + pg.label;
 
-                // This always uses docId rather than the uuid parameter.
-                int locationY = showMetaData(p, docId, pg.name);
-                Button b = new Button();
+                // This always uses docId rather than the docPath parameter.
+                int locationY = showMetaData(panel, docId, pg.name);
+                Button buttonSave = new Button();
                 // The group name stored in Button.Name is the key that button_MouseClick matches
                 // against the control list and sends to the server.
-                b.Name = pg.name;
-                b.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.notes.button.edit");
+                buttonSave.Name = pg.name;
+                buttonSave.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.notes.button.edit");
                 // Both buttons sit 25 px below the last painted control, 80 px apart horizontally.
-                b.Location = new System.Drawing.Point(100, (locationY + 25));
-                b.MouseClick += new MouseEventHandler(button_MouseClick);
+                buttonSave.Location = new System.Drawing.Point(100, (locationY + 25));
+                buttonSave.MouseClick += new MouseEventHandler(button_MouseClick);
 
-                Button b2 = new Button();
-                b2.Name = pg.name;
-                b2.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.metadata.button.remove");
-                b2.Location = new System.Drawing.Point(180, (locationY + 25));
-                b2.MouseClick += new MouseEventHandler(button_MouseDeleteClick);
+                Button buttonRemove = new Button();
+                buttonRemove.Name = pg.name;
+                buttonRemove.Text = dictionary.getTranslation("adxwordtaskpane.tabpage.metadata.button.remove");
+                buttonRemove.Location = new System.Drawing.Point(180, (locationY + 25));
+                buttonRemove.MouseClick += new MouseEventHandler(button_MouseDeleteClick);
 
-                p.Controls.Add(b);
-                p.Controls.Add(b2);
-                myTabPage.Controls.Add(p);
+                panel.Controls.Add(buttonSave);
+                panel.Controls.Add(buttonRemove);
+                myTabPage.Controls.Add(panel);
                 this.tabControl1.Controls.Add(myTabPage);
                 // Tracked so clearTabs can dispose the tab before the next rebuild.
                 activeTabs.Add(myTabPage);
@@ -889,10 +889,10 @@ namespace CyvaLia
         /// <summary>
         /// Reloads the notes grid from the server and always returns the editor to add mode.
         /// </summary>
-        private void showNotes(string uuid)
+        private void showNotes(string docPath)
         {
             Logger.Instance.info("QuasaTo[Office Word] Load: Notes");
-            Document doc = webservice.getDocumentProperties(uuid);
+            Document doc = webservice.getDocumentProperties(docPath);
             dataGridViewNotes.Rows.Clear();
             if (doc.notes != null && doc.notes.Count > 0)
             {
@@ -1287,7 +1287,7 @@ namespace CyvaLia
             List<com.quasato.sdk4csharp.bean.Node> lNodes = new List<com.quasato.sdk4csharp.bean.Node>();
             foreach (Document doc in docs)
             {
-                lNodes.Add((com.quasato.sdk4csharp.bean.Node)doc);
+                lNodes.Add(doc);
             }
             return lNodes;
         }
@@ -1296,7 +1296,7 @@ namespace CyvaLia
             List<com.quasato.sdk4csharp.bean.Node> lNodes = new List<com.quasato.sdk4csharp.bean.Node>();
             foreach (Mail mail in mails)
             {
-                lNodes.Add((com.quasato.sdk4csharp.bean.Node)mail);
+                lNodes.Add(mail);
             }
             return lNodes;
         }
@@ -1305,7 +1305,7 @@ namespace CyvaLia
             List<com.quasato.sdk4csharp.bean.Node> lNodes = new List<com.quasato.sdk4csharp.bean.Node>();
             foreach (Folder fld in flds)
             {
-                lNodes.Add((com.quasato.sdk4csharp.bean.Node)fld);
+                lNodes.Add(fld);
             }
             return lNodes;
         }
@@ -1314,7 +1314,7 @@ namespace CyvaLia
             List<com.quasato.sdk4csharp.bean.Node> lNodes = new List<com.quasato.sdk4csharp.bean.Node>();
             foreach (Record rec in recs)
             {
-                lNodes.Add((com.quasato.sdk4csharp.bean.Node)rec);
+                lNodes.Add(rec);
             }
             return lNodes;
         }
@@ -1338,11 +1338,11 @@ namespace CyvaLia
 
         private void dataGridViewRelations_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (e.ColumnIndex >= 0 && d.Columns[e.ColumnIndex].Name == "columnDelete" && e.RowIndex >= 0)
+            DataGridView dataGridView = (DataGridView)sender;
+            if (e.ColumnIndex >= 0 && dataGridView.Columns[e.ColumnIndex].Name == "columnDelete" && e.RowIndex >= 0)
             {
                 e.Paint(e.CellBounds, DataGridViewPaintParts.All);
-                DataGridViewButtonCell cellButton = d.Rows[e.RowIndex].Cells["columnDelete"] as DataGridViewButtonCell;
+                DataGridViewButtonCell cellButton = dataGridView.Rows[e.RowIndex].Cells["columnDelete"] as DataGridViewButtonCell;
                 e.Graphics.DrawIcon(global::CyvaLia.Properties.Resources.delete1, (e.CellBounds.Left + 3), (e.CellBounds.Top + 3));
                 e.Handled = true;
             }
@@ -1354,15 +1354,15 @@ namespace CyvaLia
         /// </summary>
         private void dataGridViewRelations_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (d.Columns[e.ColumnIndex].Name == "columnDelete")
+            DataGridView dataGridView = (DataGridView)sender;
+            if (dataGridView.Columns[e.ColumnIndex].Name == "columnDelete")
             {
                 try
                 {
                     if (DialogResult.Yes == MessageBox.Show(dictionary.getTranslation("adxwordtaskpane.tabpage.relation.confirm.question.delete.relation"), dictionary.getTranslation("adxwordtaskpane.tabpage.relation.confirm.title"), MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                     {
                         // The id comes from the hidden relationId cell filled in paintRelations.
-                        deleteRelation(Int64.Parse(d.Rows[e.RowIndex].Cells["relationId"].Value.ToString()));
+                        deleteRelation(Int64.Parse(dataGridView.Rows[e.RowIndex].Cells["relationId"].Value.ToString()));
                         showRelations();
                     }
                 }
@@ -1375,13 +1375,13 @@ namespace CyvaLia
 
         private void dataGridViewRelations_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (d.Columns[e.ColumnIndex].Name == "columnDelete")
+            DataGridView dataGridView = (DataGridView)sender;
+            if (dataGridView.Columns[e.ColumnIndex].Name == "columnDelete")
             {
-                d.Cursor = Cursors.Hand;
+                dataGridView.Cursor = Cursors.Hand;
             }
             else
-                d.Cursor = Cursors.Default;
+                dataGridView.Cursor = Cursors.Default;
         }
 
         /// <summary>
@@ -1767,35 +1767,35 @@ namespace CyvaLia
         /// </summary>
         private void dataGridViewNotes_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (d.Columns[e.ColumnIndex].Name == "ColumnDelete")
+            DataGridView dataGridView = (DataGridView)sender;
+            if (dataGridView.Columns[e.ColumnIndex].Name == "ColumnDelete")
             {
-                d.Cursor = Cursors.Hand;
+                dataGridView.Cursor = Cursors.Hand;
             }
             else
-                d.Cursor = Cursors.Default;
+                dataGridView.Cursor = Cursors.Default;
         }
 
         private void dataGridViewKeywords_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (d.Columns[e.ColumnIndex].Name == "ColumnDeleteKeyword")
+            DataGridView dataGridView = (DataGridView)sender;
+            if (dataGridView.Columns[e.ColumnIndex].Name == "ColumnDeleteKeyword")
             {
-                d.Cursor = Cursors.Hand;
+                dataGridView.Cursor = Cursors.Hand;
             }
             else
-                d.Cursor = Cursors.Default;
+                dataGridView.Cursor = Cursors.Default;
         }
 
         private void dataGridViewCategories_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
         {
-            DataGridView d = (DataGridView)sender;
-            if (d.Columns[e.ColumnIndex].Name == "ColumnAction")
+            DataGridView dataGridView = (DataGridView)sender;
+            if (dataGridView.Columns[e.ColumnIndex].Name == "ColumnAction")
             {
-                d.Cursor = Cursors.Hand;
+                dataGridView.Cursor = Cursors.Hand;
             }
             else
-                d.Cursor = Cursors.Default;
+                dataGridView.Cursor = Cursors.Default;
         }
         #endregion
     }
