@@ -55,15 +55,15 @@ namespace com.quasato.sdk4csharp.impl {
                     // microsecond form the server uses.
                     activityList = JsonConvert.DeserializeObject<ActivityList>(response.Content,  new MicrosecondEpochConverter ()); // -> Microsecond format
                 } else {
-                    RestException restEx = BeanHelper.getRestException(response);
+                    RestException restException = BeanHelper.getRestException(response);
                     // Only 500 and 400 responses are mapped by the server's exception name; any
                     // other non-OK status goes straight to UnknownException.
                     if (response.StatusCode == System.Net.HttpStatusCode.InternalServerError || response.StatusCode == System.Net.HttpStatusCode.BadRequest) {
                         // An empty simpleName means the body named no server exception, so the
                         // status code and the whole RestException go into the message instead.
-                        if (restEx.simpleName != string.Empty) {
-                            string ex = restEx.simpleName;
-                            string msg = "ActivityImpl (findActivityLog):" + restEx.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace;
+                        if (restException.simpleName != string.Empty) {
+                            string ex = restException.simpleName;
+                            string msg = "ActivityImpl (findActivityLog):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
 
                             // Names are matched exactly; any server exception outside these four
                             // becomes UnknownException with the same message.
@@ -80,11 +80,11 @@ namespace com.quasato.sdk4csharp.impl {
                                     throw new UnknownException(msg);
                             }
                         } else {
-                            throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restEx + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace);
+                            throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                         }
                     } else // UnknownException
                     {
-                        throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restEx + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace);
+                        throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                     }
                 }
 
@@ -112,13 +112,13 @@ namespace com.quasato.sdk4csharp.impl {
                 if (response.StatusCode == System.Net.HttpStatusCode.OK) {
                     actions = JsonConvert.DeserializeObject<List<String>>(response.Content, new MicrosecondEpochConverter()); // -> Microsecond format
                 } else {
-                    RestException restEx = BeanHelper.getRestException(response);
+                    RestException restException = BeanHelper.getRestException(response);
                     // Only 500 and 400 responses are mapped by the server's exception name; any
                     // other non-OK status goes straight to UnknownException.
                     if (response.StatusCode == System.Net.HttpStatusCode.InternalServerError || response.StatusCode == System.Net.HttpStatusCode.BadRequest) {
-                        if (restEx.simpleName != string.Empty) {
-                            string ex = restEx.simpleName;
-                            string msg = "ActivityImpl (getActivityActions):" + restEx.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace;
+                        if (restException.simpleName != string.Empty) {
+                            string ex = restException.simpleName;
+                            string msg = "ActivityImpl (getActivityActions):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
 
                             switch (ex) {
                                 case "PathNotFoundException":
@@ -133,11 +133,11 @@ namespace com.quasato.sdk4csharp.impl {
                                     throw new UnknownException(msg);
                             }
                         } else {
-                            throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restEx + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace);
+                            throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                         }
                     } else // UnknownException
                     {
-                        throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restEx + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace);
+                        throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                     }
                 }
 

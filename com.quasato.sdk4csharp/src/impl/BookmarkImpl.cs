@@ -54,20 +54,20 @@ namespace com.quasato.sdk4csharp.impl
 
                 // Starts as an empty list, so a non-OK response cannot return null from here; it
                 // throws instead.
-                List<Bookmark> user = new List<Bookmark>();
+                List<Bookmark> bookmarks = new List<Bookmark>();
 
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     // The converter reads the timestamps in the bookmark JSON as microseconds
                     // since the epoch, so a value of 1000000 becomes one second after the epoch.
-                    user = JsonConvert.DeserializeObject<List<Bookmark>>(response.Content,
+                    bookmarks = JsonConvert.DeserializeObject<List<Bookmark>>(response.Content,
                                   new MicrosecondEpochConverter());
                 }
                 else
                 {
                     // The server's error body is parsed only on failure, and the fields read below
                     // are simpleName, message and stacktrace.
-                    RestException exc = BeanHelper.getRestException(response);
+                    RestException restException = BeanHelper.getRestException(response);
 
                     // Only 500 and 400 responses are expected to carry a typed server exception;
                     // any other status goes straight to UnknownException.
@@ -76,12 +76,12 @@ namespace com.quasato.sdk4csharp.impl
                     {
                         // An empty simpleName means the body named no exception type, so there is
                         // nothing to map.
-                        if (exc.simpleName != String.Empty)
+                        if (restException.simpleName != String.Empty)
                         {
-                            String fullMsg = "BookmarkImpl (getUserBookmarks):" + exc.message + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace;
+                            String fullMsg = "BookmarkImpl (getUserBookmarks):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
                             // The server's simple class name picks the matching client exception,
                             // and any name not listed falls back to UnknownException.
-                            switch (exc.simpleName)
+                            switch (restException.simpleName)
                             {
 
                                 case ("PrincipalAdapterException"):
@@ -104,16 +104,16 @@ namespace com.quasato.sdk4csharp.impl
                         {
                             // This message includes the whole RestException object via its
                             // ToString, not just its message field.
-                            throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + exc + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace);
+                            throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                         }
                     }
                     else
                     {
-                        throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + exc + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace);
+                        throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                     }
                 }
 
-                return user;
+                return bookmarks;
             }
             catch (WebserviceException)
             {
@@ -156,15 +156,15 @@ namespace com.quasato.sdk4csharp.impl
                 }
                 else
                 {
-                    RestException exc = BeanHelper.getRestException(response);
+                    RestException restException = BeanHelper.getRestException(response);
 
                     if (response.StatusCode == HttpStatusCode.InternalServerError
                         || response.StatusCode == HttpStatusCode.BadRequest)
                     {
-                        if (exc.simpleName != String.Empty)
+                        if (restException.simpleName != String.Empty)
                         {
-                            String fullMsg = "BookmarkImpl (createBookmark):" + exc.message + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace;
-                            switch (exc.simpleName)
+                            String fullMsg = "BookmarkImpl (createBookmark):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
+                            switch (restException.simpleName)
                             {
 
                                 case ("PathNotFoundException"):
@@ -196,12 +196,12 @@ namespace com.quasato.sdk4csharp.impl
                         }
                         else
                         {
-                            throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + exc + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace);
+                            throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                         }
                     }
                     else
                     {
-                        throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + exc + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace);
+                        throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                     }
                 }
             }
@@ -244,17 +244,17 @@ namespace com.quasato.sdk4csharp.impl
                 else
                 {
                     // Parsed only for non-OK responses.
-                    RestException exc = BeanHelper.getRestException(response);
+                    RestException restException = BeanHelper.getRestException(response);
 
                     // Same mapping as getUserBookmarks, and only 500 and 400 are checked for a
                     // typed server exception.
                     if (response.StatusCode == HttpStatusCode.InternalServerError
                         || response.StatusCode == HttpStatusCode.BadRequest)
                     {
-                        if (exc.simpleName != String.Empty)
+                        if (restException.simpleName != String.Empty)
                         {
-                            String fullMsg = "BookmarkImpl (renameBookmark):" + exc.message + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace;
-                            switch (exc.simpleName)
+                            String fullMsg = "BookmarkImpl (renameBookmark):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
+                            switch (restException.simpleName)
                             {
                                 case ("PrincipalAdapterException"):
                                     throw new PrincipalAdapterException(fullMsg);
@@ -274,12 +274,12 @@ namespace com.quasato.sdk4csharp.impl
                         }
                         else
                         {
-                            throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + exc + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace);
+                            throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                         }
                     }
                     else
                     {
-                        throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + exc + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace);
+                        throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                     }
                 }
             }
@@ -319,16 +319,16 @@ namespace com.quasato.sdk4csharp.impl
                 }
                 else
                 {
-                    RestException exc = BeanHelper.getRestException(response);
+                    RestException restException = BeanHelper.getRestException(response);
 
                     // Only 500 and 400 responses are checked for a typed server exception.
                     if (response.StatusCode == HttpStatusCode.InternalServerError
                         || response.StatusCode == HttpStatusCode.BadRequest)
                     {
-                        if (exc.simpleName != String.Empty)
+                        if (restException.simpleName != String.Empty)
                         {
-                            String fullMsg = "BookmarkImpl (deleteBookmark):" + exc.message + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace;
-                            switch (exc.simpleName)
+                            String fullMsg = "BookmarkImpl (deleteBookmark):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
+                            switch (restException.simpleName)
                             {
                                 case ("PrincipalAdapterException"):
                                     throw new PrincipalAdapterException(fullMsg);
@@ -348,12 +348,12 @@ namespace com.quasato.sdk4csharp.impl
                         }
                         else
                         {
-                            throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + exc + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace);
+                            throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                         }
                     }
                     else
                     {
-                        throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + exc + "\n" + ElmeVexException.SERVER_STACKTRACE + exc.stacktrace);
+                        throw new UnknownException("HTTP error code " + response.StatusCode.ToString() + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                     }
                 }
             }

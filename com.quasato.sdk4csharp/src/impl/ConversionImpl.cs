@@ -120,7 +120,7 @@ namespace com.quasato.sdk4csharp.impl
 		/**
 		 * imageConvert
 		 */
-		public Stream imageConvert(FileStream fileStream, String fileName, String paramss, String dstMimeType) {
+		public Stream imageConvert(FileStream fileStream, String fileName, String parameters, String dstMimeType) {
 			
 			try {
 				string tempFileName = Path.GetTempFileName();
@@ -138,7 +138,7 @@ namespace com.quasato.sdk4csharp.impl
 					restRequest.AddFile("content", byteArray, fileName);
 
 					restRequest.AddParameter("dstMimeType", (dstMimeType));
-					restRequest.AddParameter("params", (paramss));
+					restRequest.AddParameter("params", (parameters));
 					restRequest.Timeout = 360000000;
 
 

@@ -94,8 +94,8 @@ namespace com.quasato.sdk4csharp.impl
                             {
                                 using (HttpContent responseContent = response.Content)
                                 {
-                                    Task<string> r = responseContent.ReadAsStringAsync();
-                                    ret = r.Result;
+                                    Task<string> result = responseContent.ReadAsStringAsync();
+                                    ret = result.Result;
                                 }
                             }
                             else
@@ -136,11 +136,11 @@ namespace com.quasato.sdk4csharp.impl
 
                 return ret;
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
                 // Every failure leaves this method as a WebserviceException, with the message and
                 // full trace of the inner exception joined into one string.
-                String error = "ImportImpl (importDocument)" + "\n" + ex1.Message + "\n\n" + ex1.ToString();
+                String error = "ImportImpl (importDocument)" + "\n" + ex.Message + "\n\n" + ex.ToString();
                 throw new WebserviceException(error);
             }
         }
@@ -185,11 +185,11 @@ namespace com.quasato.sdk4csharp.impl
                 }
                 return ret;
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
                 // Every failure leaves this method as a WebserviceException, including the
                 // UnknownExceptions thrown for error statuses.
-                String error = "ImportImpl (importFolder)" + "\n" + ex1.Message + "\n\n" + ex1.ToString();
+                String error = "ImportImpl (importFolder)" + "\n" + ex.Message + "\n\n" + ex.ToString();
                 throw new WebserviceException(error);
             }
         }
