@@ -62,12 +62,11 @@ namespace com.quasato.sdk4csharp.impl {
                         // An empty simpleName means the body named no server exception, so the
                         // status code and the whole RestException go into the message instead.
                         if (restException.simpleName != string.Empty) {
-                            string ex = restException.simpleName;
                             string msg = "ActivityImpl (findActivityLog):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
 
                             // Names are matched exactly; any server exception outside these four
                             // becomes UnknownException with the same message.
-                            switch (ex) {
+                            switch (restException.simpleName) {
                                 case "PathNotFoundException":
                                     throw new PathNotFoundException(msg);
                                 case "RepositoryException":
@@ -117,10 +116,9 @@ namespace com.quasato.sdk4csharp.impl {
                     // other non-OK status goes straight to UnknownException.
                     if (response.StatusCode == System.Net.HttpStatusCode.InternalServerError || response.StatusCode == System.Net.HttpStatusCode.BadRequest) {
                         if (restException.simpleName != string.Empty) {
-                            string ex = restException.simpleName;
                             string msg = "ActivityImpl (getActivityActions):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
 
-                            switch (ex) {
+                            switch (restException.simpleName) {
                                 case "PathNotFoundException":
                                     throw new PathNotFoundException(msg);
                                 case "RepositoryException":

@@ -86,9 +86,8 @@ namespace com.quasato.sdk4csharp.impl
                         // A non-empty simpleName means the server returned a recognised error
                         // body; its name picks the client exception type.
                         if (restException.simpleName != String.Empty) {
-							string simpleName = restException.simpleName;
 							String message = "ConversionImpl (doc2pdf):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-							switch (simpleName) {
+							switch (restException.simpleName) {
 								case "ConversionException":
 									throw new ConversionException(message);
 								case "NotImplementedException":
@@ -156,9 +155,8 @@ namespace com.quasato.sdk4csharp.impl
 					RestException restException = BeanHelper.getRestException(response);
 					if (response.StatusCode == HttpStatusCode.InternalServerError || response.StatusCode == HttpStatusCode.BadRequest) {
 						if (restException.simpleName != String.Empty) {
-							string simpleName = restException.simpleName;
 							String message = "ConversionImpl (imageConvert):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-							switch (simpleName) {
+							switch (restException.simpleName) {
 								case "IOException":
 									throw new exception.IOException(message);
 								default:
@@ -217,9 +215,8 @@ namespace com.quasato.sdk4csharp.impl
 					RestException restException = BeanHelper.getRestException(response);
 					if (response.StatusCode == HttpStatusCode.InternalServerError || response.StatusCode == HttpStatusCode.BadRequest) {
 						if (restException.simpleName != String.Empty) {
-							string simpleName = restException.simpleName;
 							String message = "ConversionImpl (html2pdf):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-							switch (simpleName) {
+							switch (restException.simpleName) {
 								case "ConversionException":
 									throw new ConversionException(message);
 								case "IOException":
@@ -307,9 +304,8 @@ namespace com.quasato.sdk4csharp.impl
 								{
 									if (restException.simpleName != String.Empty)
 									{
-										string simpleName = restException.simpleName;
 										String message = "ConversionImpl (doc2txt):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-										switch (simpleName)
+										switch (restException.simpleName)
 										{
 											case "ItemExistsException":
 												throw new ItemExistsException(message);
@@ -402,9 +398,8 @@ namespace com.quasato.sdk4csharp.impl
 					{
 						if (restException.simpleName != String.Empty)
 						{
-							string simpleName = restException.simpleName;
 							String message = "ConversionImpl (img2txt):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-							switch (simpleName)
+							switch (restException.simpleName)
 							{
 								case "IOException":
 									throw new exception.IOException(message);
@@ -464,9 +459,8 @@ namespace com.quasato.sdk4csharp.impl
 					{
 						if (restException.simpleName != String.Empty)
 						{
-							string simpleName = restException.simpleName;
 							String message = "ConversionImpl (barcode2txt):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-							switch (simpleName)
+							switch (restException.simpleName)
 							{
 								case "IOException":
 									throw new exception.IOException(message);
