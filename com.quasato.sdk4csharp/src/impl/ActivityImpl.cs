@@ -9,10 +9,9 @@ using System.Collections.Generic;
 namespace com.quasato.sdk4csharp.impl {
     public class ActivityImpl : ClientImpl {
         /// <summary>
-        /// This hides the base class field of the same name; requests are built from this copy,
-        /// which only the constructor sets.
+        /// Requests are built from this host, which only the constructor sets.
         /// </summary>
-        private new string host = null;
+        private string host = null;
         private MediaType mediaType = null;
         private String authorizationToken = null;
 
