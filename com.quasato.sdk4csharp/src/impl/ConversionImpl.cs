@@ -75,7 +75,7 @@ namespace com.quasato.sdk4csharp.impl
 					// be complete and unlocked before it is reopened. DeleteOnClose hands removal
 					// of the temp file to the caller: it is deleted when the returned stream is
 					// disposed, so the caller owns that stream.
-					ioStream = new System.IO.FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
+					ioStream = new FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
 				} else {
 					response.Content = File.ReadAllText(tempFileName);
 					File.Delete(tempFileName);
@@ -148,7 +148,7 @@ namespace com.quasato.sdk4csharp.impl
 
 				Stream ioStream = null;
 				if (response.StatusCode == HttpStatusCode.OK) {
-					ioStream = new System.IO.FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
+					ioStream = new FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
 				} else {
 					response.Content = File.ReadAllText(tempFileName);
 					File.Delete(tempFileName);
@@ -207,7 +207,7 @@ namespace com.quasato.sdk4csharp.impl
 				Stream ioStream = null;
 				if (response.StatusCode == HttpStatusCode.OK)
 				{
-					ioStream = new System.IO.FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
+					ioStream = new FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
 				}
 				else {
 					response.Content = File.ReadAllText(tempFileName);
@@ -256,7 +256,7 @@ namespace com.quasato.sdk4csharp.impl
 				HttpContent stringContent = new StringContent(fileName);
 				streamContent.Headers.Add("Content-Type", "application/octet-stream");
 				string headerValue = "form-data; name=\"content\"; filename=\"" + fileName + "\"";
-				byte[] headerBytes = System.Text.Encoding.UTF8.GetBytes(headerValue);
+				byte[] headerBytes = Encoding.UTF8.GetBytes(headerValue);
 
 				headerValue = "";
 				foreach (byte dato in headerBytes)

@@ -61,7 +61,7 @@ namespace com.quasato.sdk4csharp.impl
                 // Each UTF-8 byte becomes one char in U+0000–U+00FF, so a non-ASCII filename goes
                 // out as its raw UTF-8 bytes. For example, "é" (bytes C3 A9) becomes the two chars
                 // Ã and ©.
-                Byte[] bytes = System.Text.Encoding.UTF8.GetBytes(headerValue);
+                Byte[] bytes = Encoding.UTF8.GetBytes(headerValue);
                 headerValue = "";
                 foreach (byte by in bytes)
                     headerValue += Char.ConvertFromUtf32(by);
@@ -89,7 +89,7 @@ namespace com.quasato.sdk4csharp.impl
                             client.Timeout = new TimeSpan(10, 0, 0);
                             // Blocking on Result wraps transport failures in an
                             // AggregateException, which the catch below reduces to its message.
-                            System.Net.Http.HttpResponseMessage response = client.PostAsync(uri.Uri, formData).Result;
+                            HttpResponseMessage response = client.PostAsync(uri.Uri, formData).Result;
                             if (response.IsSuccessStatusCode)
                             {
                                 using (HttpContent responseContent = response.Content)
