@@ -136,8 +136,8 @@ namespace com.quasato.sdk4csharp.impl
 					byte[] byteArray = BeanHelper.ReadToEnd(fileStream);
 					restRequest.AddFile("content", byteArray, fileName);
 
-					restRequest.AddParameter("dstMimeType", (dstMimeType));
-					restRequest.AddParameter("params", (parameters));
+					restRequest.AddParameter("dstMimeType", dstMimeType);
+					restRequest.AddParameter("params", parameters);
 					restRequest.Timeout = 360000000;
 
 
@@ -195,7 +195,7 @@ namespace com.quasato.sdk4csharp.impl
 
 					restRequest.AddHeader("Authorization", authorizationToken);
 					restRequest.AddHeader("Accept", UriHelper.MEDIA_TYPE_PDF);
-					restRequest.AddParameter("url", (url), ParameterType.QueryString);
+					restRequest.AddParameter("url", url, ParameterType.QueryString);
 					restRequest.Timeout = 360000000;
 
 
@@ -263,7 +263,7 @@ namespace com.quasato.sdk4csharp.impl
 				{ 
 					headerValue += (char)dato;
 				}
-				streamContent.Headers.Add("Content-Disposition", (headerValue));
+				streamContent.Headers.Add("Content-Disposition", headerValue);
 
 				// The length is taken from the whole stream, so the stream is expected to be at
 				// position 0; otherwise the declared length is longer than the bytes that are
