@@ -10,7 +10,7 @@ namespace com.quasato.sdk4csharp.util
     /// </summary>
     public class UriHelper
     {
-        // Existing services (activity, bookmark, conversion, import)
+        // Activity, bookmarks, conversion and import
         public static string ACTIVITY_GET_FILTER = "services/rest/activity/find";
         public static string ACTIVITY_GET_ACTIONS = "services/rest/activity/getActions";
         public static string BOOKMARK_GET_ALL_BY_USER = "services/rest/bookmark/getUserBookmarks";
