@@ -11,7 +11,7 @@ namespace com.quasato.sdk4csharp.impl
 {
     /// <summary>
     /// Client for the current user's folder bookmarks. Every public method turns any failure,
-    /// including the typed server exceptions it raises itself, into a WebserviceException.
+    /// other than the typed server exceptions it raises itself, into a WebserviceException.
     /// </summary>
     public class BookmarkImpl : ClientImpl
     {
