@@ -75,7 +75,7 @@ namespace com.quasato.sdk4csharp.impl
 					// be complete and unlocked before it is reopened. DeleteOnClose hands removal
 					// of the temp file to the caller: it is deleted when the returned stream is
 					// disposed, so the caller owns that stream.
-					ioStream = new System.IO.FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
+					ioStream = new FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
 				} else {
 					response.Content = File.ReadAllText(tempFileName);
 					File.Delete(tempFileName);
@@ -86,9 +86,8 @@ namespace com.quasato.sdk4csharp.impl
                         // A non-empty simpleName means the server returned a recognised error
                         // body; its name picks the client exception type.
                         if (restException.simpleName != String.Empty) {
-							string simpleName = restException.simpleName;
 							String message = "ConversionImpl (doc2pdf):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-							switch (simpleName) {
+							switch (restException.simpleName) {
 								case "ConversionException":
 									throw new ConversionException(message);
 								case "NotImplementedException":
@@ -120,7 +119,7 @@ namespace com.quasato.sdk4csharp.impl
 		/**
 		 * imageConvert
 		 */
-		public Stream imageConvert(FileStream fileStream, String fileName, String paramss, String dstMimeType) {
+		public Stream imageConvert(FileStream fileStream, String fileName, String parameters, String dstMimeType) {
 			
 			try {
 				string tempFileName = Path.GetTempFileName();
@@ -137,8 +136,8 @@ namespace com.quasato.sdk4csharp.impl
 					byte[] byteArray = BeanHelper.ReadToEnd(fileStream);
 					restRequest.AddFile("content", byteArray, fileName);
 
-					restRequest.AddParameter("dstMimeType", (dstMimeType));
-					restRequest.AddParameter("params", (paramss));
+					restRequest.AddParameter("dstMimeType", dstMimeType);
+					restRequest.AddParameter("params", parameters);
 					restRequest.Timeout = 360000000;
 
 
@@ -149,16 +148,15 @@ namespace com.quasato.sdk4csharp.impl
 
 				Stream ioStream = null;
 				if (response.StatusCode == HttpStatusCode.OK) {
-					ioStream = new System.IO.FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
+					ioStream = new FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
 				} else {
 					response.Content = File.ReadAllText(tempFileName);
 					File.Delete(tempFileName);
 					RestException restException = BeanHelper.getRestException(response);
 					if (response.StatusCode == HttpStatusCode.InternalServerError || response.StatusCode == HttpStatusCode.BadRequest) {
 						if (restException.simpleName != String.Empty) {
-							string simpleName = restException.simpleName;
 							String message = "ConversionImpl (imageConvert):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-							switch (simpleName) {
+							switch (restException.simpleName) {
 								case "IOException":
 									throw new exception.IOException(message);
 								default:
@@ -197,7 +195,7 @@ namespace com.quasato.sdk4csharp.impl
 
 					restRequest.AddHeader("Authorization", authorizationToken);
 					restRequest.AddHeader("Accept", UriHelper.MEDIA_TYPE_PDF);
-					restRequest.AddParameter("url", (url), ParameterType.QueryString);
+					restRequest.AddParameter("url", url, ParameterType.QueryString);
 					restRequest.Timeout = 360000000;
 
 
@@ -209,7 +207,7 @@ namespace com.quasato.sdk4csharp.impl
 				Stream ioStream = null;
 				if (response.StatusCode == HttpStatusCode.OK)
 				{
-					ioStream = new System.IO.FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
+					ioStream = new FileStream(tempFileName, FileMode.Open, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose | FileOptions.RandomAccess);
 				}
 				else {
 					response.Content = File.ReadAllText(tempFileName);
@@ -217,9 +215,8 @@ namespace com.quasato.sdk4csharp.impl
 					RestException restException = BeanHelper.getRestException(response);
 					if (response.StatusCode == HttpStatusCode.InternalServerError || response.StatusCode == HttpStatusCode.BadRequest) {
 						if (restException.simpleName != String.Empty) {
-							string simpleName = restException.simpleName;
 							String message = "ConversionImpl (html2pdf):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-							switch (simpleName) {
+							switch (restException.simpleName) {
 								case "ConversionException":
 									throw new ConversionException(message);
 								case "IOException":
@@ -259,14 +256,14 @@ namespace com.quasato.sdk4csharp.impl
 				HttpContent stringContent = new StringContent(fileName);
 				streamContent.Headers.Add("Content-Type", "application/octet-stream");
 				string headerValue = "form-data; name=\"content\"; filename=\"" + fileName + "\"";
-				byte[] headerBytes = System.Text.Encoding.UTF8.GetBytes(headerValue);
+				byte[] headerBytes = Encoding.UTF8.GetBytes(headerValue);
 
 				headerValue = "";
 				foreach (byte dato in headerBytes)
 				{ 
 					headerValue += (char)dato;
 				}
-				streamContent.Headers.Add("Content-Disposition", (headerValue));
+				streamContent.Headers.Add("Content-Disposition", headerValue);
 
 				// The length is taken from the whole stream, so the stream is expected to be at
 				// position 0; otherwise the declared length is longer than the bytes that are
@@ -307,9 +304,8 @@ namespace com.quasato.sdk4csharp.impl
 								{
 									if (restException.simpleName != String.Empty)
 									{
-										string simpleName = restException.simpleName;
 										String message = "ConversionImpl (doc2txt):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-										switch (simpleName)
+										switch (restException.simpleName)
 										{
 											case "ItemExistsException":
 												throw new ItemExistsException(message);
@@ -402,9 +398,8 @@ namespace com.quasato.sdk4csharp.impl
 					{
 						if (restException.simpleName != String.Empty)
 						{
-							string simpleName = restException.simpleName;
 							String message = "ConversionImpl (img2txt):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-							switch (simpleName)
+							switch (restException.simpleName)
 							{
 								case "IOException":
 									throw new exception.IOException(message);
@@ -464,9 +459,8 @@ namespace com.quasato.sdk4csharp.impl
 					{
 						if (restException.simpleName != String.Empty)
 						{
-							string simpleName = restException.simpleName;
 							String message = "ConversionImpl (barcode2txt):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
-							switch (simpleName)
+							switch (restException.simpleName)
 							{
 								case "IOException":
 									throw new exception.IOException(message);

@@ -9,10 +9,9 @@ using System.Collections.Generic;
 namespace com.quasato.sdk4csharp.impl {
     public class ActivityImpl : ClientImpl {
         /// <summary>
-        /// This hides the base class field of the same name; requests are built from this copy,
-        /// which only the constructor sets.
+        /// Requests are built from this host, which only the constructor sets.
         /// </summary>
-        private new string host = null;
+        private string host = null;
         private MediaType mediaType = null;
         private String authorizationToken = null;
 
@@ -55,19 +54,18 @@ namespace com.quasato.sdk4csharp.impl {
                     // microsecond form the server uses.
                     activityList = JsonConvert.DeserializeObject<ActivityList>(response.Content,  new MicrosecondEpochConverter ()); // -> Microsecond format
                 } else {
-                    RestException restEx = BeanHelper.getRestException(response);
+                    RestException restException = BeanHelper.getRestException(response);
                     // Only 500 and 400 responses are mapped by the server's exception name; any
                     // other non-OK status goes straight to UnknownException.
                     if (response.StatusCode == System.Net.HttpStatusCode.InternalServerError || response.StatusCode == System.Net.HttpStatusCode.BadRequest) {
                         // An empty simpleName means the body named no server exception, so the
                         // status code and the whole RestException go into the message instead.
-                        if (restEx.simpleName != string.Empty) {
-                            string ex = restEx.simpleName;
-                            string msg = "ActivityImpl (findActivityLog):" + restEx.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace;
+                        if (restException.simpleName != string.Empty) {
+                            string msg = "ActivityImpl (findActivityLog):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
 
                             // Names are matched exactly; any server exception outside these four
                             // becomes UnknownException with the same message.
-                            switch (ex) {
+                            switch (restException.simpleName) {
                                 case "PathNotFoundException":
                                     throw new PathNotFoundException(msg);
                                 case "RepositoryException":
@@ -80,11 +78,11 @@ namespace com.quasato.sdk4csharp.impl {
                                     throw new UnknownException(msg);
                             }
                         } else {
-                            throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restEx + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace);
+                            throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                         }
                     } else // UnknownException
                     {
-                        throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restEx + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace);
+                        throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                     }
                 }
 
@@ -112,15 +110,14 @@ namespace com.quasato.sdk4csharp.impl {
                 if (response.StatusCode == System.Net.HttpStatusCode.OK) {
                     actions = JsonConvert.DeserializeObject<List<String>>(response.Content, new MicrosecondEpochConverter()); // -> Microsecond format
                 } else {
-                    RestException restEx = BeanHelper.getRestException(response);
+                    RestException restException = BeanHelper.getRestException(response);
                     // Only 500 and 400 responses are mapped by the server's exception name; any
                     // other non-OK status goes straight to UnknownException.
                     if (response.StatusCode == System.Net.HttpStatusCode.InternalServerError || response.StatusCode == System.Net.HttpStatusCode.BadRequest) {
-                        if (restEx.simpleName != string.Empty) {
-                            string ex = restEx.simpleName;
-                            string msg = "ActivityImpl (getActivityActions):" + restEx.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace;
+                        if (restException.simpleName != string.Empty) {
+                            string msg = "ActivityImpl (getActivityActions):" + restException.message + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace;
 
-                            switch (ex) {
+                            switch (restException.simpleName) {
                                 case "PathNotFoundException":
                                     throw new PathNotFoundException(msg);
                                 case "RepositoryException":
@@ -133,11 +130,11 @@ namespace com.quasato.sdk4csharp.impl {
                                     throw new UnknownException(msg);
                             }
                         } else {
-                            throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restEx + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace);
+                            throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                         }
                     } else // UnknownException
                     {
-                        throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restEx + "\n" + ElmeVexException.SERVER_STACKTRACE + restEx.stacktrace);
+                        throw new UnknownException("HTTP error code " + response.StatusCode + ": " + restException + "\n" + ElmeVexException.SERVER_STACKTRACE + restException.stacktrace);
                     }
                 }
 
