@@ -152,8 +152,8 @@ namespace NORMETORProjectAddIn
         {
             Logger.Instance.info("QuasaTo[Office Project] User action: press configuration button");
             quasaToAddIn.showConfigurationForm();
-            ConfigXML c = new ConfigXML(myDocumentskey, REGISTRY_KEY, NORMETOR_VERSION);
-            c.ReadConfig();
+            ConfigXML configXML = new ConfigXML(myDocumentskey, REGISTRY_KEY, NORMETOR_VERSION);
+            configXML.ReadConfig();
             enabledButtons();
         }
 
@@ -225,8 +225,8 @@ namespace NORMETORProjectAddIn
         {
             Logger.Instance.info("QuasaTo[Office Project] User action: press configuration button");
             quasaToAddIn.showConfigurationForm();
-            ConfigXML c = new ConfigXML(myDocumentskey, REGISTRY_KEY, NORMETOR_VERSION);
-            c.ReadConfig();
+            ConfigXML configXML = new ConfigXML(myDocumentskey, REGISTRY_KEY, NORMETOR_VERSION);
+            configXML.ReadConfig();
             enabledButtons();
         }
         
@@ -329,11 +329,11 @@ namespace NORMETORProjectAddIn
          {
              try {
                  // enabled available button
-                 DocumentXML d = quasaToAddIn.getDocXML();
-                 d.refresh();
+                 DocumentXML docXML = quasaToAddIn.getDocXML();
+                 docXML.refresh();
                  
                  if (localFileName != null && MSProjectApp.Projects.Count > 0) {
-                    if (d.isQuasaToDocument(localFileName)) {
+                    if (docXML.isQuasaToDocument(localFileName)) {
                         commandBarOption.setAdd(false);
                         commandBarOption.setEdit(false);
                         commandBarOption.setCheckin(true);
@@ -405,8 +405,8 @@ namespace NORMETORProjectAddIn
         {
              try {
                  configXML.ReadConfig();
-                 string filename = appPath + "\\NORMETORAddin-" + configXML.getLanguage() + ".properties";
-                 dictionary = new DictionaryHelper(filename, iso_8859_1);
+                 string path = appPath + "\\NORMETORAddin-" + configXML.getLanguage() + ".properties";
+                 dictionary = new DictionaryHelper(path, iso_8859_1);
                  quasaToAddIn.refresh(dictionary, configXML, docXML);
              } catch ( Exception ex) {
                  Logger.Instance.error("Error loading file system dictionary", ex);
@@ -473,9 +473,9 @@ namespace NORMETORProjectAddIn
              
              // Load language Dictionary
              try {
-                 string filename = appPath + "\\NORMETORAddin-" + configXML.getLanguage() + ".properties";
-                 Logger.Instance.info("Load dictionary =" + filename);
-                 dictionary = new DictionaryHelper(filename, iso_8859_1);
+                 string path = appPath + "\\NORMETORAddin-" + configXML.getLanguage() + ".properties";
+                 Logger.Instance.info("Load dictionary =" + path);
+                 dictionary = new DictionaryHelper(path, iso_8859_1);
              } catch ( Exception ex) {
                  Logger.Instance.error("Error loading file system dictionary", ex);
              }
@@ -483,10 +483,10 @@ namespace NORMETORProjectAddIn
              // Load from resources
              if (dictionary == null || dictionary.isEmpty()) {
                  try {
-                     string resources = "NORMETORProjectAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
-                     Logger.Instance.info("Load dictionary from resources =" + resources);
-                     using (Stream st = Assembly.GetExecutingAssembly().GetManifestResourceStream(resources)) {
-                         dictionary = new DictionaryHelper(st, iso_8859_1);
+                     string resource = "NORMETORProjectAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
+                     Logger.Instance.info("Load dictionary from resources =" + resource);
+                     using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resource)) {
+                         dictionary = new DictionaryHelper(stream, iso_8859_1);
                      }
                  } catch (Exception ex) {
                      Logger.Instance.error("Error loading resource dictionary", ex);
@@ -589,8 +589,8 @@ namespace NORMETORProjectAddIn
                     refreshIcons(null);
                 }
             } catch (Exception ex) {
-                string str = "NORMETORProjectAddIn - (Application_WindowActivated)\n" + ex.Message + "\n\n" + ex.StackTrace;
-                MessageBox.Show(str, "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                string errorMessage = "NORMETORProjectAddIn - (Application_WindowActivated)\n" + ex.Message + "\n\n" + ex.StackTrace;
+                MessageBox.Show(errorMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
         
