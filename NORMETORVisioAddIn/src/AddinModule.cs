@@ -112,8 +112,8 @@ namespace NORMETORVisioAddIn
         {
             Logger.Instance.info("QuasaTo[Office Visio] User action: press configuration button");
             quasaToAddIn.showConfigurationForm();
-            ConfigXML c = new ConfigXML(myDocumentskey, REGISTRY_KEY, NORMETOR_VERSION);
-            c.ReadConfig();
+            ConfigXML configXML = new ConfigXML(myDocumentskey, REGISTRY_KEY, NORMETOR_VERSION);
+            configXML.ReadConfig();
             enabledButtons();
         }
 
@@ -172,8 +172,8 @@ namespace NORMETORVisioAddIn
         {
             Logger.Instance.info("QuasaTo[Office Visio] User action: press configuration button");
             quasaToAddIn.showConfigurationForm();
-            ConfigXML c = new ConfigXML(myDocumentskey, REGISTRY_KEY, NORMETOR_VERSION);
-            c.ReadConfig();
+            ConfigXML configXML = new ConfigXML(myDocumentskey, REGISTRY_KEY, NORMETOR_VERSION);
+            configXML.ReadConfig();
             enabledButtons();
         }
 
@@ -252,11 +252,11 @@ namespace NORMETORVisioAddIn
                     refreshIcons(null);
                 }
             }
-            catch (Exception te)
+            catch (Exception ex)
             {
-                String sMessage = "NORMETORVisioAddIn - (Application_WindowActivated)\n"
-                   + te.Message + "\n\n" + te.StackTrace;
-                MessageBox.Show(sMessage, "Error",
+                String errorMessage = "NORMETORVisioAddIn - (Application_WindowActivated)\n"
+                   + ex.Message + "\n\n" + ex.StackTrace;
+                MessageBox.Show(errorMessage, "Error",
                                    MessageBoxButtons.OK,
                                    MessageBoxIcon.Warning);
 
@@ -273,16 +273,16 @@ namespace NORMETORVisioAddIn
         {
             try
             {
-                DocumentXML auxDocXML = quasaToAddIn.getDocXML();
+                DocumentXML docXML = quasaToAddIn.getDocXML();
                 // Reloads the tracked-document list before the lookup, so a file checked out or in
                 // since the last call is classified correctly.
-                auxDocXML.refresh();
+                docXML.refresh();
 
                 if (localFileName != null && VisioApp.Documents.Count > 0)
                 {
                     // A tracked file can only be checked in or have its checkout cancelled; it
                     // cannot be added again or opened for edit from here.
-                    if (auxDocXML.isQuasaToDocument(localFileName))
+                    if (docXML.isQuasaToDocument(localFileName))
                     {
                         commandBarOption.setAdd(false);
                         commandBarOption.setEdit(false);
@@ -380,8 +380,8 @@ namespace NORMETORVisioAddIn
             {
                 // Load language properties dictionary.
                 AddinModule.configXML.ReadConfig();
-                string file = AddinModule.appPath + "\\NORMETORAddin-" + configXML.getLanguage() + ".properties";
-                this.dictionary = new DictionaryHelper(file, AddinModule.iso_8859_1);
+                string path = AddinModule.appPath + "\\NORMETORAddin-" + configXML.getLanguage() + ".properties";
+                this.dictionary = new DictionaryHelper(path, AddinModule.iso_8859_1);
 
                 // Set dictionary to GUI controls.
                 this.quasaToAddIn.refresh(this.dictionary, configXML, docXML);
@@ -472,9 +472,9 @@ namespace NORMETORVisioAddIn
             // Loading properties file.
             try
             {
-                string file = appPath + "\\NORMETORAddin-" + configXML.getLanguage() + ".properties";
-                Logger.Instance.info("Load dictionary =" + file);
-                this.dictionary = new DictionaryHelper(file, iso_8859_1);
+                string path = appPath + "\\NORMETORAddin-" + configXML.getLanguage() + ".properties";
+                Logger.Instance.info("Load dictionary =" + path);
+                this.dictionary = new DictionaryHelper(path, iso_8859_1);
             }
             catch (Exception ex)
             {
@@ -486,10 +486,10 @@ namespace NORMETORVisioAddIn
             {
                 try
                 {
-                    string file = "NORMETORVisioAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
-                    Logger.Instance.info("Load dictionary from resources =" + file);
+                    string resource = "NORMETORVisioAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
+                    Logger.Instance.info("Load dictionary from resources =" + resource);
                     using (Stream stream = System.Reflection.Assembly.GetExecutingAssembly().
-                        GetManifestResourceStream(file))
+                        GetManifestResourceStream(resource))
                     {
                         dictionary = new DictionaryHelper(stream, iso_8859_1);
                     }
