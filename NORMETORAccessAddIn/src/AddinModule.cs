@@ -198,11 +198,11 @@ namespace NORMETORAccessAddIn
             {
                 Logger.Instance.info("QuasaTo[Office Access] User action: " + dictionary.getTranslation("addins.message.save.elements"));
                 
-                DialogResult d = MessageBox.Show(dictionary.getTranslation("addins.message.save.elements"), dictionary.getTranslation("addins.message.warning.title"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                DialogResult dr = MessageBox.Show(dictionary.getTranslation("addins.message.save.elements"), dictionary.getTranslation("addins.message.warning.title"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 
                 // The tree form opens only on an explicit Yes. Any other answer leaves the
                 // database untouched.
-                if (d == DialogResult.Yes)
+                if (dr == DialogResult.Yes)
                 {
                     Logger.Instance.info("QuasaToAddIn(treeButtonAccepted): DialogResult= Yes");
                     quasaToAddIn.showTreeForm(this.AccessApp.Application);
@@ -266,9 +266,9 @@ namespace NORMETORAccessAddIn
             {
                 Logger.Instance.info("QuasaTo[Office Access] User action: " + dictionary.getTranslation("addins.message.save.elements"));
 
-                DialogResult d = MessageBox.Show(dictionary.getTranslation("addins.message.save.elements"), dictionary.getTranslation("addins.message.warning.title"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                DialogResult dr = MessageBox.Show(dictionary.getTranslation("addins.message.save.elements"), dictionary.getTranslation("addins.message.warning.title"), MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
-                if (d == DialogResult.Yes)
+                if (dr == DialogResult.Yes)
                 {
                     Logger.Instance.info("QuasaToAddIn(treeButtonAccepted): DialogResult= Yes");
                     quasaToAddIn.showTreeForm(this.AccessApp.Application);
@@ -429,8 +429,8 @@ namespace NORMETORAccessAddIn
             try
             {
                 configXML.ReadConfig();
-                String resource = appPath + @"\NORMETORAddin-" + configXML.getLanguage() + ".properties";
-                dictionary = new DictionaryHelper(resource, iso_8859_1);
+                String path = appPath + @"\NORMETORAddin-" + configXML.getLanguage() + ".properties";
+                dictionary = new DictionaryHelper(path, iso_8859_1);
 
                 quasaToAddIn.refresh(dictionary, configXML, docXML);
             }
@@ -509,9 +509,9 @@ namespace NORMETORAccessAddIn
             
             try
             {
-                String resource = appPath + @"\NORMETORAddin-" + configXML.getLanguage() + ".properties";
-                Logger.Instance.info("Load dictionary =" + resource);
-                dictionary = new DictionaryHelper(resource, iso_8859_1);
+                String path = appPath + @"\NORMETORAddin-" + configXML.getLanguage() + ".properties";
+                Logger.Instance.info("Load dictionary =" + path);
+                dictionary = new DictionaryHelper(path, iso_8859_1);
             }
             catch (System.Exception ex)
             {
@@ -611,13 +611,13 @@ namespace NORMETORAccessAddIn
             rbCancel.ImageTransparentColor = System.Drawing.Color.Black;
             rbHelp.ImageTransparentColor = System.Drawing.Color.LightGray;
 
-            String ribbonMainTabTitle = dictionary.getTranslation("addins.main.tab.caption");
+            String tabCaption = dictionary.getTranslation("addins.main.tab.caption");
             // A result equal to the key itself, or empty or null, counts as a missing translation.
             // In that case the tab keeps the fixed "QuasaTo" caption instead of showing the raw
             // key.
-            if (ribbonMainTabTitle != null && !ribbonMainTabTitle.Equals(String.Empty) && !ribbonMainTabTitle.Equals("addins.main.tab.caption"))
+            if (tabCaption != null && !tabCaption.Equals(String.Empty) && !tabCaption.Equals("addins.main.tab.caption"))
             {
-                this.ribbonTabNORMETOR.Caption = ribbonMainTabTitle;
+                this.ribbonTabNORMETOR.Caption = tabCaption;
             }
             else
             {
@@ -651,8 +651,8 @@ namespace NORMETORAccessAddIn
             }
             catch (Exception ex)
             {
-                String mensaje = "NORMETORAccessAddIn - (adxAccessEvents_OpenDatabase)\n" + ex.Message + "\n\n" + ex.StackTrace;
-                MessageBox.Show(mensaje, "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                String errorMessage = "NORMETORAccessAddIn - (adxAccessEvents_OpenDatabase)\n" + ex.Message + "\n\n" + ex.StackTrace;
+                MessageBox.Show(errorMessage, "Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 
                 Logger.Instance.error("AddinModule (adxAccessEvents_OpenDatabase):", ex);
             }
