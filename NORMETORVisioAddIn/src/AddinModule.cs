@@ -604,7 +604,7 @@ namespace NORMETORVisioAddIn
         /// </summary>
         private void adxVisioEvents_BeforeDocumentClose(object sender, object hostObj)
         {
-            if ((VisioApp.Documents).Count == 1)
+            if (VisioApp.Documents.Count == 1)
             {
                 refreshIcons(null);
             }
