@@ -510,11 +510,9 @@ namespace NORMETOROutlookAddIn
             try
             {
                 myExplorers = OutlookApp.Explorers;
-                Outlook._Explorer axplorer = (Outlook._Explorer)myExplorers.Item(1);
-                // IsSelect is true when the selection is empty, which is the opposite of what the
-                // name suggests.
-                Boolean IsSelect = axplorer.Selection.Count < 1;
-                if (!IsSelect)
+                Outlook._Explorer explorer = (Outlook._Explorer)myExplorers.Item(1);
+                Boolean noSelection = explorer.Selection.Count < 1;
+                if (!noSelection)
                 {
                     quasaToAddIn.showTreeForm();
                 }
@@ -606,8 +604,8 @@ namespace NORMETOROutlookAddIn
                         Logger.Instance.info("AddinModule(adxOutlookEvents_ItemSend): ask option, test configuration fail");
                         // Answering No cancels the send. Answering Yes sends the mail with its
                         // original attachments.
-                        DialogResult drt = MessageBox.Show(dictionary.getTranslation("addins.message.sent.continue"), "", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
-                        if (drt == DialogResult.No)
+                        DialogResult dr = MessageBox.Show(dictionary.getTranslation("addins.message.sent.continue"), "", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation);
+                        if (dr == DialogResult.No)
                         {
                             Logger.Instance.info("AddinModule(adxOutlookEvents_ItemSend): ask option, test configuration fail, press NO button");
                             e.Cancel = true;
@@ -654,8 +652,8 @@ namespace NORMETOROutlookAddIn
         {
             try
             {
-                NORMETORWebservice ok = NORMETORWebservicesFactory.newInstance(configXML.getHost(), configXML.getUser(), configXML.getPassword());
-                ok.getAppVersion();
+                NORMETORWebservice ws = NORMETORWebservicesFactory.newInstance(configXML.getHost(), configXML.getUser(), configXML.getPassword());
+                ws.getAppVersion();
                 return true;
             }
             catch (Exception)
@@ -981,8 +979,8 @@ namespace NORMETOROutlookAddIn
         private int getIndex(string path, string fileName, int index)
         {
             int index_ = index;
-            string message = numberedName(fileName, index_);
-            if (normetorWebservice.hasNode(path + "/" + message))
+            string numberedFileName = numberedName(fileName, index_);
+            if (normetorWebservice.hasNode(path + "/" + numberedFileName))
             {
                 index_ += 1;
                 return getIndex(path, fileName, index_);
