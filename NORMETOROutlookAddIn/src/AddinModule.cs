@@ -978,16 +978,15 @@ namespace NORMETOROutlookAddIn
         /// </summary>
         private int getIndex(string path, string fileName, int index)
         {
-            int index_ = index;
-            string numberedFileName = numberedName(fileName, index_);
+            string numberedFileName = numberedName(fileName, index);
             if (normetorWebservice.hasNode(path + "/" + numberedFileName))
             {
-                index_ += 1;
-                return getIndex(path, fileName, index_);
+                index += 1;
+                return getIndex(path, fileName, index);
             }
             else
             {
-                return index_;
+                return index;
             }
         }
 
