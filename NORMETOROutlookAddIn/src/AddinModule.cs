@@ -1305,7 +1305,7 @@ namespace NORMETOROutlookAddIn
 
                 Logger.Instance.changeLogPath(tmpPath);
                 Logger.Instance.changeLogName("OutlookAddin");
-                Logger.Instance.changeLogLevel(3);
+                Logger.Instance.changeLogLevel(Logger.LEVEL_DEBUG);
                 Logger.Instance.enableMessageBox(true);
                 Logger.Instance.info("Starting QuasaTo for Office Outlook...");
 
