@@ -800,7 +800,7 @@ namespace NORMETORPowerPointAddIn
                 // Change Logger path
                 Logger.Instance.changeLogPath(AddinModule.tmpPath);
                 Logger.Instance.changeLogName("PowerPointAddin");
-                Logger.Instance.changeLogLevel(3);
+                Logger.Instance.changeLogLevel(Logger.LEVEL_DEBUG);
                 Logger.Instance.enableMessageBox(true);
                 
                 // Logger user and registry key info
