@@ -988,11 +988,11 @@ namespace NORMETORPowerPointAddIn
             // three fall back to the fixed caption.
             if ((tabCaption != null) && (!tabCaption.Equals(string.Empty)) && (!tabCaption.Equals("addins.main.tab.caption")))
             {
-                ((ADXRibbonTab)ribbonTabNORMETOR).Caption = tabCaption;
+                ribbonTabNORMETOR.Caption = tabCaption;
             }
             else
             {
-                ((ADXRibbonTab)ribbonTabNORMETOR).Caption = "QuasaTo";
+                ribbonTabNORMETOR.Caption = "QuasaTo";
             }
 
             refreshIcons(null);
