@@ -664,53 +664,53 @@ namespace NORMETORPowerPointAddIn
                 // toggled here; the command bar buttons change only their image.
                 if (commandBarOption.isAdd())
                 {
-                    cbbAdd.Image = 1;
-                    rbAdd.Image = 1;
+                    cbbAdd.Image = ImageToolBar.IMG_TOOLBAR_ADD;
+                    rbAdd.Image = ImageToolBar.IMG_TOOLBAR_ADD;
                     rbAdd.Enabled = true;
                 }
                 else
                 {
-                    cbbAdd.Image = 5;
-                    rbAdd.Image = 5;
+                    cbbAdd.Image = ImageToolBar.IMG_TOOLBAR_ADD_DISABLED;
+                    rbAdd.Image = ImageToolBar.IMG_TOOLBAR_ADD_DISABLED;
                     rbAdd.Enabled = false;
                 }
 
                 if (commandBarOption.isEdit())
                 {
-                    cbbEdit.Image = 2;
-                    rbEdit.Image = 2;
+                    cbbEdit.Image = ImageToolBar.IMG_TOOLBAR_EDIT;
+                    rbEdit.Image = ImageToolBar.IMG_TOOLBAR_EDIT;
                     rbEdit.Enabled = true;
                 }
                 else
                 {
-                    cbbEdit.Image = 6;
-                    rbEdit.Image = 6;
+                    cbbEdit.Image = ImageToolBar.IMG_TOOLBAR_EDIT_DISABLED;
+                    rbEdit.Image = ImageToolBar.IMG_TOOLBAR_EDIT_DISABLED;
                     rbEdit.Enabled = false;
                 }
 
                 if (commandBarOption.isCheckin())
                 {
-                    cbbCheckIn.Image = 3;
-                    rbCheckIn.Image = 3;
+                    cbbCheckIn.Image = ImageToolBar.IMG_TOOLBAR_CHECKIN;
+                    rbCheckIn.Image = ImageToolBar.IMG_TOOLBAR_CHECKIN;
                     rbCheckIn.Enabled = true;
                 }
                 else
                 {
-                    cbbCheckIn.Image = 7;
-                    rbCheckIn.Image = 7;
+                    cbbCheckIn.Image = ImageToolBar.IMG_TOOLBAR_CHECKIN_DISABLED;
+                    rbCheckIn.Image = ImageToolBar.IMG_TOOLBAR_CHECKIN_DISABLED;
                     rbCheckIn.Enabled = false;
                 }
 
                 if (commandBarOption.isCancelCheckin())
                 {
-                    cbbCancel.Image = 4;
-                    rbCancel.Image = 4;
+                    cbbCancel.Image = ImageToolBar.IMG_TOOLBAR_CANCELCHECKOUT;
+                    rbCancel.Image = ImageToolBar.IMG_TOOLBAR_CANCELCHECKOUT;
                     rbCancel.Enabled = true;
                 }
                 else
                 {
-                    cbbCancel.Image = 8;
-                    rbCancel.Image = 8;
+                    cbbCancel.Image = ImageToolBar.IMG_TOOLBAR_CANCELCHECKOUT_DISABLED;
+                    rbCancel.Image = ImageToolBar.IMG_TOOLBAR_CANCELCHECKOUT_DISABLED;
                     rbCancel.Enabled = false;
                 }
                 #endregion
@@ -912,13 +912,13 @@ namespace NORMETORPowerPointAddIn
                 cbbHelp.ImageList = imageToolBar.get();
                 this.cbbImportImage.ImageList = imageToolBar.get();
 
-                cbbConfigure.Image = 0;
-                cbbAdd.Image = 1;
-                cbbEdit.Image = 2;
-                cbbCheckIn.Image = 3;
-                cbbCancel.Image = 4;
-                cbbHelp.Image = 9;
-                this.cbbImportImage.Image = 10;
+                cbbConfigure.Image = ImageToolBar.IMG_TOOLBAR_QUASATO;
+                cbbAdd.Image = ImageToolBar.IMG_TOOLBAR_ADD;
+                cbbEdit.Image = ImageToolBar.IMG_TOOLBAR_EDIT;
+                cbbCheckIn.Image = ImageToolBar.IMG_TOOLBAR_CHECKIN;
+                cbbCancel.Image = ImageToolBar.IMG_TOOLBAR_CANCELCHECKOUT;
+                cbbHelp.Image = ImageToolBar.IMG_TOOLBAR_HELP;
+                this.cbbImportImage.Image = ImageToolBar.IMG_TOOLBAR_IMPORT_IMAGE;
 
                 cbbConfigure.ImageTransparentColor = System.Drawing.Color.LightGray;
                 cbbAdd.ImageTransparentColor = System.Drawing.Color.Black;
@@ -955,11 +955,11 @@ namespace NORMETORPowerPointAddIn
                 rbCancel.ImageList = imageToolBar.get();
                 this.imageLargeToolBar.get().ImageSize = new System.Drawing.Size(32, 32);
 
-                rbconfigure.Image = 0;
-                rbAdd.Image = 1;
-                rbEdit.Image = 2;
-                rbCheckIn.Image = 3;
-                rbCancel.Image = 4;
+                rbconfigure.Image = ImageToolBar.IMG_TOOLBAR_QUASATO;
+                rbAdd.Image = ImageToolBar.IMG_TOOLBAR_ADD;
+                rbEdit.Image = ImageToolBar.IMG_TOOLBAR_EDIT;
+                rbCheckIn.Image = ImageToolBar.IMG_TOOLBAR_CHECKIN;
+                rbCancel.Image = ImageToolBar.IMG_TOOLBAR_CANCELCHECKOUT;
 
                 rbconfigure.ImageTransparentColor = System.Drawing.Color.LightGray;
                 rbAdd.ImageTransparentColor = System.Drawing.Color.Black;
