@@ -858,9 +858,9 @@ namespace NORMETORPowerPointAddIn
                     // A manifest resource name joins the default namespace, folder and file name
                     // with dots, so renaming the resources folder or the namespace breaks this
                     // lookup.
-                    string manifestResourceStream = "NORMETORPowerPointAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
-                    Logger.Instance.info("Load dictionary from resources =" + manifestResourceStream);
-                    using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(manifestResourceStream))
+                    string resource = "NORMETORPowerPointAddIn.resources.NORMETORAddin-" + configXML.getLanguage() + ".properties";
+                    Logger.Instance.info("Load dictionary from resources =" + resource);
+                    using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resource))
                     {
                         dictionary = new DictionaryHelper(stream, AddinModule.iso_8859_1);
                     }

@@ -340,7 +340,7 @@ namespace NORMETORPowerPointAddIn
                 localFileName+="_TEMP";
                 // Create the document
         		fis = new FileStream(localFileName, FileMode.Open);
-                com.quasato.sdk4csharp.bean.Document ddd = AddinModule.normetorWebservice.createDocumentSimple(documentPath, fis);
+                com.quasato.sdk4csharp.bean.Document newDocument = AddinModule.normetorWebservice.createDocumentSimple(documentPath, fis);
                 fis.Close();
                 File.Delete(localFileName);
                 
@@ -740,9 +740,9 @@ namespace NORMETORPowerPointAddIn
                     // listed twice.
                     String filename = Path.Combine(path, PathUtils.getDocumentName(document.path));
                     using (Stream download = AddinModule.normetorWebservice.getContent(document.uuid))
-                    using (FileStream jout = new FileStream(filename, FileMode.Create))
+                    using (FileStream stream = new FileStream(filename, FileMode.Create))
                     {
-                        download.CopyTo(jout);
+                        download.CopyTo(stream);
                     }
                     paths.Add(filename);
 
@@ -774,15 +774,15 @@ namespace NORMETORPowerPointAddIn
                     Logger.Instance.info("QuasaToAddIn(addImageToPresentation): Start");
 
                     // Images go onto the slide shown in the active window.
-                    Slide ActiveSlide = (Slide)AddinModule.CurrentInstance.PowerPointApp.ActiveWindow.View.Slide;
-                    Shapes presentation = ActiveSlide.Shapes;
+                    Slide activeSlide = (Slide)AddinModule.CurrentInstance.PowerPointApp.ActiveWindow.View.Slide;
+                    Shapes shapes = activeSlide.Shapes;
                     
                     foreach (string f in imagesPath)
                     {
                         // Embedded rather than linked and saved with the document, at the top-left
                         // corner. A width and height of -1 keep the picture's own size, so several
                         // images stack on the same spot.
-                        presentation.AddPicture(f, Office.MsoTriState.msoFalse, Office.MsoTriState.msoTrue, 0, 0, -1, -1);
+                        shapes.AddPicture(f, Office.MsoTriState.msoFalse, Office.MsoTriState.msoTrue, 0, 0, -1, -1);
 
                         Logger.Instance.info("QuasaToAddIn(addImageToPresentation): Add " + f);
                     }
