@@ -4,14 +4,14 @@ using com.quasato.util;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using OKMSDK = com.quasato.sdk4csharp.impl.NORMETORWebservices;
+using com.quasato.sdk4csharp.impl;
 
 namespace com.quasato.gui.form
 {
     public class SelectMetadataForm : Form
     {
         DictionaryHelper dictionary = null;
-        OKMSDK webservice;
+        NORMETORWebservices webservice;
         List<string> documentList;
         AddMetadataForm addMetadataForm;
 
@@ -22,7 +22,7 @@ namespace com.quasato.gui.form
         private Panel panelMessage;
         private Label labelMessage;
 
-        public SelectMetadataForm(DictionaryHelper dictionary, OKMSDK webservice)
+        public SelectMetadataForm(DictionaryHelper dictionary, NORMETORWebservices webservice)
         {
             this.dictionary = dictionary;
             this.webservice = webservice;
@@ -43,7 +43,7 @@ namespace com.quasato.gui.form
             buttonCancel.Text = dictionary.getTranslation("form.selectMetadata.button.finish");
         }
 
-        public void reload(DictionaryHelper dictionary, OKMSDK webservice)
+        public void reload(DictionaryHelper dictionary, NORMETORWebservices webservice)
         {
             this.dictionary = dictionary;
             this.webservice = webservice;
