@@ -167,17 +167,17 @@ namespace com.quasato.util {
 		}
 
 		public static bool isDecimal(string strNumber) {
-			Regex objNotPositivePattern = new Regex("[^0-9.-]");
-			// Despite its name, this rejects any value holding two points.
-			Regex objPositivePattern = new Regex("[0-9]*[.][0-9]*[.][0-9]*");
+			Regex objNotNumberPattern = new Regex("[^0-9.-]");
+			// Rejects any value holding two points.
+			Regex objTwoDotPattern = new Regex("[0-9]*[.][0-9]*[.][0-9]*");
 			// Rejects any value holding two minus signs.
-			Regex objTwoDotPattern = new Regex("[0-9]*[-][0-9]*[-][0-9]*");
+			Regex objTwoMinusPattern = new Regex("[0-9]*[-][0-9]*[-][0-9]*");
 			// Example: ".5" and "-3" pass, while "5." fails because a digit must end the value.
 			string strValidRealPattern = "^([-]|[.]|[-.]|[0-9])[0-9]*[.]*[0-9]+$";
 			string strValidIntegerPattern = "^([-]|[0-9])[0-9]*$";
 			Regex objNumberPattern = new Regex("(" + strValidRealPattern + ")|(" + strValidIntegerPattern + ")");
-			return !objNotPositivePattern.IsMatch(strNumber) && !objPositivePattern.IsMatch(strNumber)
-				   && !objTwoDotPattern.IsMatch(strNumber)
+			return !objNotNumberPattern.IsMatch(strNumber) && !objTwoDotPattern.IsMatch(strNumber)
+				   && !objTwoMinusPattern.IsMatch(strNumber)
 				   && objNumberPattern.IsMatch(strNumber);
 		}
 
