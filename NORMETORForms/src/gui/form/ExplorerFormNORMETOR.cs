@@ -1317,8 +1317,8 @@ namespace com.quasato.gui.form
                         {
                             for (int i = 0; i < dataGridView.SelectedRows.Count; i++)
                             {
-                                Record mail = (Record)dataGridView.Rows[dataGridView.SelectedRows[i].Index].Tag;
-                                recordList.Add(mail);
+                                Record rec = (Record)dataGridView.Rows[dataGridView.SelectedRows[i].Index].Tag;
+                                recordList.Add(rec);
                             }
                             explorerHandler.selectButtonAccepted(recordList);
                         }

@@ -613,7 +613,7 @@ namespace com.quasato.gui.form
                 {
                     List<Document> docs = new List<Document>();
 
-                    foreach (Mail document in mails)
+                    foreach (Mail mail in mails)
                     {
                         dataGridView.Rows.Add(1);
 
@@ -624,7 +624,7 @@ namespace com.quasato.gui.form
                         dataGridView.Rows[row].Cells[3].Value = Image.FromStream(iStream);
                         iStream.Close();
 
-                        if (document.hasAttachments)
+                        if (mail.hasAttachments)
                         {
                             Stream mStream = this.GetType().Assembly.GetManifestResourceStream("NORMETORForms.images.mime.application.email_attach.png");
                             dataGridView.Rows[row].Cells[4].Value = Image.FromStream(mStream);
@@ -637,13 +637,13 @@ namespace com.quasato.gui.form
                             mStream.Close();
                         }
 
-                        dataGridView.Rows[row].Cells[5].Value = document.subject;
-                        dataGridView.Rows[row].Cells[6].Value = document.from;
+                        dataGridView.Rows[row].Cells[5].Value = mail.subject;
+                        dataGridView.Rows[row].Cells[6].Value = mail.from;
                         // For mails, column 7 shows the formatted size, to match the size header
                         // chosen in reload and langRefresh.
-                        dataGridView.Rows[row].Cells[7].Value = FileUtil.formatSize(document.size);
-                        dataGridView.Rows[row].Cells[8].Value = document.receivedDate;
-                        dataGridView.Rows[row].Tag = document;
+                        dataGridView.Rows[row].Cells[7].Value = FileUtil.formatSize(mail.size);
+                        dataGridView.Rows[row].Cells[8].Value = mail.receivedDate;
+                        dataGridView.Rows[row].Tag = mail;
 
                         row++;
                     }
@@ -750,7 +750,7 @@ namespace com.quasato.gui.form
 
                 if (records != null && records.Count > 0)
                 {
-                    foreach (Record folder in records)
+                    foreach (Record rec in records)
                     {
                         dataGridView.Rows.Add(1);
 
@@ -773,12 +773,12 @@ namespace com.quasato.gui.form
                         dataGridView.Rows[row].Cells[4].Value = Image.FromStream(mStream);
                         mStream.Close();
 
-                        dataGridView.Rows[row].Cells[5].Value = PathUtils.getDocumentName(folder.path);
-                        dataGridView.Rows[row].Cells[6].Value = folder.author;
+                        dataGridView.Rows[row].Cells[5].Value = PathUtils.getDocumentName(rec.path);
+                        dataGridView.Rows[row].Cells[6].Value = rec.author;
                         // For records, column 7 shows the title, to match the title header.
-                        dataGridView.Rows[row].Cells[7].Value = folder.title;
-                        dataGridView.Rows[row].Cells[8].Value = folder.created;
-                        dataGridView.Rows[row].Tag = folder;
+                        dataGridView.Rows[row].Cells[7].Value = rec.title;
+                        dataGridView.Rows[row].Cells[8].Value = rec.created;
+                        dataGridView.Rows[row].Tag = rec;
 
                         row++;
                     }
@@ -1318,8 +1318,8 @@ namespace com.quasato.gui.form
                     {
                         for (int myI = 0; myI < dataGridView.SelectedRows.Count; myI++)
                         {
-                            Record mail = ((Record)dataGridView.Rows[dataGridView.SelectedRows[myI].Index].Tag);
-                            selObjList.Add(mail);
+                            Record rec = ((Record)dataGridView.Rows[dataGridView.SelectedRows[myI].Index].Tag);
+                            selObjList.Add(rec);
                         }
 
                         filterHandler.selectButtonAccepted(selObjList);

@@ -238,10 +238,10 @@ namespace com.quasato.gui.form {
 
 					var records = webservice.record.getRecordChildren(((Folder)actualNode.Tag).uuid);
 					if (records != null && records.Count > 0) {
-						foreach (Record d in records) {
-							int imgIndex = imageList.selectImageIndex(d);
-							TreeNode node = new TreeNode(Util.getRecordName(d), imgIndex, imgIndex);
-							node.Tag = d;
+						foreach (Record rec in records) {
+							int imgIndex = imageList.selectImageIndex(rec);
+							TreeNode node = new TreeNode(Util.getRecordName(rec), imgIndex, imgIndex);
+							node.Tag = rec;
 							node.Name = node.Text;
 							actualNode.Nodes.Add(node);
 						}
@@ -264,10 +264,10 @@ namespace com.quasato.gui.form {
 
 					var records = webservice.record.getRecordChildren(((Record)actualNode.Tag).uuid);
 					if (records != null && records.Count > 0) {
-						foreach (Record d in records) {
-							int imgIndex = imageList.selectImageIndex(d);
-							TreeNode node = new TreeNode(Util.getRecordName(d), imgIndex, imgIndex);
-							node.Tag = d;
+						foreach (Record rec in records) {
+							int imgIndex = imageList.selectImageIndex(rec);
+							TreeNode node = new TreeNode(Util.getRecordName(rec), imgIndex, imgIndex);
+							node.Tag = rec;
 							node.Name = node.Text;
 							actualNode.Nodes.Add(node);
 						}
@@ -475,9 +475,9 @@ namespace com.quasato.gui.form {
 		}
 
 		private void deleteFolder() {
-			string oldPath = ((Folder)tree.SelectedNode.Tag).uuid;
+			string fldUuid = ((Folder)tree.SelectedNode.Tag).uuid;
 			// Deletion is by uuid. The caller refreshes the tree afterwards.
-			webservice.folder.deleteFolder(oldPath);
+			webservice.folder.deleteFolder(fldUuid);
 		}
 		#endregion
 
@@ -511,7 +511,7 @@ namespace com.quasato.gui.form {
 					if (e.Node.Tag.GetType().IsInstanceOfType(new Folder())) {
 						Folder folder = (Folder)e.Node.Tag;
 					} else {
-						Record doc = (Record)e.Node.Tag;
+						Record rec = (Record)e.Node.Tag;
 					}
 
 					actualNode = e.Node;
@@ -610,8 +610,8 @@ namespace com.quasato.gui.form {
 						var fldProperties = webservice.folder.getFolderProperties(nodeUuid);
 						evaluateEnabledButtonByPermissions(fldProperties);
 					} else {
-						var docProperties = webservice.record.getRecordProperties(nodeUuid);
-						evaluateEnabledButtonByPermissions(docProperties);
+						var recProperties = webservice.record.getRecordProperties(nodeUuid);
+						evaluateEnabledButtonByPermissions(recProperties);
 					}
 				} else {
 					// selectTreeNode changes SelectedNode, and AfterSelect then fills selectedPath
@@ -656,9 +656,9 @@ namespace com.quasato.gui.form {
 				selectedPath = folder.path;
 				selectedUuid = folder.uuid;
 			} else {
-				Record doc = (Record)e.Node.Tag;
-				selectedPath = doc.path;
-				selectedUuid = doc.uuid;
+				Record rec = (Record)e.Node.Tag;
+				selectedPath = rec.path;
+				selectedUuid = rec.uuid;
 			}
 		}
 
@@ -701,8 +701,8 @@ namespace com.quasato.gui.form {
 						var fldProperties = webservice.folder.getFolderProperties(selectedUuid);
 						evaluateEnabledButtonByPermissions(fldProperties);
 					} else {
-						var docProperties = webservice.record.getRecordProperties(selectedUuid);
-						evaluateEnabledButtonByPermissions(docProperties);
+						var recProperties = webservice.record.getRecordProperties(selectedUuid);
+						evaluateEnabledButtonByPermissions(recProperties);
 					}
 				}
 			} else {
