@@ -1181,7 +1181,7 @@ namespace com.quasato.util
                     DateTimePicker datePicker = (DateTimePicker)keyPair.Key;
                     // Uses the displayed text. While the picker shows its blank single-space
                     // format, the trimmed text is empty, so a required date fails.
-                    errorProvider.SetError(datePicker, getMessage(keyPair.Value, datePicker.Text.ToString().Trim()));
+                    errorProvider.SetError(datePicker, getMessage(keyPair.Value, datePicker.Text.Trim()));
                 }
 
                 //Validando Comboboxes

@@ -75,7 +75,7 @@ namespace com.quasato.gui.form
             // font.
             using (System.Drawing.Font font = new System.Drawing.Font("Microsoft Sans Serif", 8))
             {
-                paintControls.setLableLength(TextRenderer.MeasureText(paintControls.getMaxLengthToLabel(formElements) + 5.ToString(), font).Width);
+                paintControls.setLableLength(TextRenderer.MeasureText(paintControls.getMaxLengthToLabel(formElements) + 5, font).Width);
             }
 
             paintControls.groupName = groupName;
@@ -103,7 +103,7 @@ namespace com.quasato.gui.form
                 }
                 // A TextArea reserves 80 px more. For text, textarea, text the rows go at y = 30,
                 // 60 and 170, and the buttons at 195.
-                if(feC.objClass.ToString().Equals("com.quasato.bean.form.TextArea"))
+                if(feC.objClass.Equals("com.quasato.bean.form.TextArea"))
                 {
                    y += 80;
                 }

@@ -322,7 +322,7 @@ namespace com.quasato.gui.form
                 // tree.SelectedNode, so refresh relies on both pointing at the new root.
                 actualNode = rootNode;
                 tree.SelectedNode = actualNode;
-                Logger.Instance.info("rootFolder =" + folder.uuid + "*" + ((Node)folder).path);
+                Logger.Instance.info("rootFolder =" + folder.uuid + "*" + folder.path);
                 Logger.Instance.info("rootNode.name =" + rootNode.Name);
             }
             catch (Exception e)
@@ -611,10 +611,10 @@ namespace com.quasato.gui.form
                         image2.Close();
                         // Column 5 shows the last path segment, the same name selectDocument
                         // compares against.
-                        dataGridView.Rows[index].Cells[5].Value = PathUtils.getDocumentName(((Node)doc).path);
-                        dataGridView.Rows[index].Cells[6].Value = ((Node)doc).author;
-                        dataGridView.Rows[index].Cells[7].Value = ((Node)doc).actualVersion.name;
-                        dataGridView.Rows[index].Cells[8].Value = ((Node)doc).lastModified;
+                        dataGridView.Rows[index].Cells[5].Value = PathUtils.getDocumentName(doc.path);
+                        dataGridView.Rows[index].Cells[6].Value = doc.author;
+                        dataGridView.Rows[index].Cells[7].Value = doc.actualVersion.name;
+                        dataGridView.Rows[index].Cells[8].Value = doc.lastModified;
                         dataGridView.Rows[index].Tag = doc;
                         index++;
                     }
@@ -669,11 +669,11 @@ namespace com.quasato.gui.form
                             image2 = GetType().Assembly.GetManifestResourceStream("NORMETORForms.images.mime.void.gif");
                         }
                         dataGridView.Rows[index].Cells[4].Value = Image.FromStream(image2);
-                        dataGridView.Rows[index].Cells[5].Value = PathUtils.getDocumentName(((Node)fld).path);
-                        dataGridView.Rows[index].Cells[6].Value = ((Node)fld).author;
+                        dataGridView.Rows[index].Cells[5].Value = PathUtils.getDocumentName(fld.path);
+                        dataGridView.Rows[index].Cells[6].Value = fld.author;
                         // Folder rows leave column 7 blank and show the creation date in column 8.
                         dataGridView.Rows[index].Cells[7].Value = "";
-                        dataGridView.Rows[index].Cells[8].Value = ((Node)fld).created;
+                        dataGridView.Rows[index].Cells[8].Value = fld.created;
                         dataGridView.Rows[index].Tag = fld;
                         index++;
                         image2.Close();
@@ -730,10 +730,10 @@ namespace com.quasato.gui.form
                         dataGridView.Rows[index].Cells[4].Value = Image.FromStream(image2);
                         image2.Close();
 
-                        dataGridView.Rows[index].Cells[5].Value = PathUtils.getDocumentName(((Node)rec).path);
-                        dataGridView.Rows[index].Cells[6].Value = ((Node)rec).author;
-                        dataGridView.Rows[index].Cells[7].Value = ((Record)rec).title;
-                        dataGridView.Rows[index].Cells[8].Value = ((Node)rec).created;
+                        dataGridView.Rows[index].Cells[5].Value = PathUtils.getDocumentName(rec.path);
+                        dataGridView.Rows[index].Cells[6].Value = rec.author;
+                        dataGridView.Rows[index].Cells[7].Value = rec.title;
+                        dataGridView.Rows[index].Cells[8].Value = rec.created;
                         dataGridView.Rows[index].Tag = rec;
                         index++;
                     }
@@ -798,7 +798,7 @@ namespace com.quasato.gui.form
                         // subject.
                         dataGridView.Rows[index].Cells[5].Value = mail.subject;
                         dataGridView.Rows[index].Cells[6].Value = mail.from;
-                        dataGridView.Rows[index].Cells[7].Value = FileUtil.formatSize((double)mail.size);
+                        dataGridView.Rows[index].Cells[7].Value = FileUtil.formatSize(mail.size);
                         dataGridView.Rows[index].Cells[8].Value = mail.receivedDate;
                         dataGridView.Rows[index].Tag = mail;
                         index++;
@@ -1277,7 +1277,7 @@ namespace com.quasato.gui.form
                                 {
                                     // "/a/Scan.JPG" is lower-cased first, giving ".jpg", which
                                     // must appear exactly in validExtensions.
-                                    if (!getExtensionList(this.validExtensions).Contains(Path.GetExtension(((Document)doc).path.ToLower())))
+                                    if (!getExtensionList(this.validExtensions).Contains(Path.GetExtension(doc.path.ToLower())))
                                     {
                                         isValidExtension = false;
                                     }
@@ -1473,10 +1473,10 @@ namespace com.quasato.gui.form
                     }
                     dataGridView.Rows[index].Cells[4].Value = Image.FromStream(image2);
                     image2.Close();
-                    dataGridView.Rows[index].Cells[5].Value = PathUtils.getDocumentName(((Node)bean).path);
+                    dataGridView.Rows[index].Cells[5].Value = PathUtils.getDocumentName(bean.path);
                     dataGridView.Rows[index].Cells[6].Value = bean.author;
-                    dataGridView.Rows[index].Cells[7].Value = ((Node)bean).actualVersion.name;
-                    dataGridView.Rows[index].Cells[8].Value = ((Node)bean).lastModified;
+                    dataGridView.Rows[index].Cells[7].Value = bean.actualVersion.name;
+                    dataGridView.Rows[index].Cells[8].Value = bean.lastModified;
                     dataGridView.Rows[index].Tag = bean;
                     index++;
                     dataGridView.Rows[0].Selected = true;
@@ -1564,7 +1564,7 @@ namespace com.quasato.gui.form
                 // Document order is kept.
                 foreach (String ext in getExtensionList(extension))
                 {
-                    if (Path.GetExtension(((Node)doc).path.ToLower()) == ext)
+                    if (Path.GetExtension(doc.path.ToLower()) == ext)
                     {
                         ret.Add(doc);
                     }
