@@ -87,7 +87,7 @@ namespace com.quasato.gui.form
 
             tree.BeforeCollapse += new TreeViewCancelEventHandler(tree_expandOrCollapse);
             tree.BeforeExpand += new TreeViewCancelEventHandler(tree_expandOrCollapse);
-            FormClosed += new FormClosedEventHandler(TreeForm_FormClosed);
+            FormClosed += new FormClosedEventHandler(ExplorerFormNORMETOR_FormClosed);
             VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
 
             // sourceApp stays 0 on this path, so the context list offers only the first three
@@ -120,7 +120,7 @@ namespace com.quasato.gui.form
 
             tree.BeforeCollapse += new TreeViewCancelEventHandler(tree_expandOrCollapse);
             tree.BeforeExpand += new TreeViewCancelEventHandler(tree_expandOrCollapse);
-            FormClosed += new FormClosedEventHandler(TreeForm_FormClosed);
+            FormClosed += new FormClosedEventHandler(ExplorerFormNORMETOR_FormClosed);
             VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
 
             langRefresh();
@@ -1126,7 +1126,7 @@ namespace com.quasato.gui.form
             Hide();
         }
 
-        private void TreeForm_FormClosed(object sender, FormClosedEventArgs e)
+        private void ExplorerFormNORMETOR_FormClosed(object sender, FormClosedEventArgs e)
         {
             Hide();
         }

@@ -80,7 +80,7 @@ namespace com.quasato.gui.form
             imageList = new ImageUtil();
             tree.BeforeCollapse += new TreeViewCancelEventHandler(tree_expandOrCollapse);
             tree.BeforeExpand += new TreeViewCancelEventHandler(tree_expandOrCollapse);
-            FormClosed += new FormClosedEventHandler(TreeForm_FormClosed);
+            FormClosed += new FormClosedEventHandler(FilterForm_FormClosed);
             VisibleChanged += new EventHandler(Util.enableFormsDisabledByDialog);
             langRefresh();
             tree.ImageList = imageList.get();
@@ -1212,7 +1212,7 @@ namespace com.quasato.gui.form
         /// </summary>
         /// <param name="sender">Event sender</param>
         /// <param name="e">Event</param>
-        private void TreeForm_FormClosed(object sender, FormClosedEventArgs e)
+        private void FilterForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             this.Hide();
         }
