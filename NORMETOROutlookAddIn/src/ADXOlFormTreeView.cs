@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using com.quasato.bean;
 using com.quasato.sdk4csharp.bean;
 using com.quasato.util;
 
@@ -41,13 +42,13 @@ namespace NORMETOROutlookAddIn
                 Folder folder;
                 switch (context)
                 {
-                    case 1:
+                    case Context.TEMPLATES_FOLDER:
                         folder = AddinModule.normetorWebservice.repository.getTemplatesFolder();
                         break;
-                    case 2:
+                    case Context.PERSONAL_FOLDER:
                         folder = AddinModule.normetorWebservice.repository.getPersonalFolder();
                         break;
-                    case 3:
+                    case Context.PERSONAL_MAIL:
                         folder = AddinModule.normetorWebservice.repository.getMailFolder();
                         break;
                     default:
