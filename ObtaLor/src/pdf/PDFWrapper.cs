@@ -43,7 +43,7 @@ namespace com.quasato.pdf
 
         public void createPDF(List<string> pathList, bool forceA4)
         {
-            int num = 0;
+            int fileNumber = 0;
             if (pathList != null)
             {
                 FileStream pdfStream = null;
@@ -55,32 +55,30 @@ namespace com.quasato.pdf
                         createFolder(destPath + folderRoot, folderName);
                     }
                     // The next number is one above the highest number found among files whose name
-                    // contains fileName. For example, if 3 is the highest, num is 4. The prefix
-                    // setting is used as the numeric format for num.
-                    num = findLastFile(destPath + folderRoot + folderName) + 1;
+                    // contains fileName. For example, if 3 is the highest, fileNumber is 4. The
+                    // prefix setting is used as the numeric format for fileNumber.
+                    fileNumber = findLastFile(destPath + folderRoot + folderName) + 1;
                     if (forceA4)
                     {
-                        PdfWriter.GetInstance(document, pdfStream = new FileStream(destPath + folderRoot + folderName + "\\" + fileName + "-" + num.ToString(prefix) + ".pdf", FileMode.Create));
+                        PdfWriter.GetInstance(document, pdfStream = new FileStream(destPath + folderRoot + folderName + "\\" + fileName + "-" + fileNumber.ToString(prefix) + ".pdf", FileMode.Create));
                         document.Open();
                         foreach (string path in pathList)
                         {
                             iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance(path);
                             if (image.Height > image.Width)
                             {
-                                float num2 = 0f;
                                 // Portrait images are scaled to 700 pt high. For example,
                                 // 2480x3508 px gives 700/3508 ≈ 0.1995, so 19.95 %, about 495x700
                                 // pt.
-                                num2 = 700f / image.Height;
-                                image.ScalePercent(num2 * 100f);
+                                float scale = 700f / image.Height;
+                                image.ScalePercent(scale * 100f);
                             }
                             else
                             {
-                                float num3 = 0f;
                                 // Landscape images are scaled to 540 pt wide. For example,
                                 // 3508x2480 px gives about 540x382 pt.
-                                num3 = 540f / image.Width;
-                                image.ScalePercent(num3 * 100f);
+                                float scale = 540f / image.Width;
+                                image.ScalePercent(scale * 100f);
                             }
                             // 15 combines the top, bottom, left and right border flags.
                             image.Border = 15;
@@ -98,10 +96,10 @@ namespace com.quasato.pdf
                         {
                             foreach (string filepath in pathList)
                             {
-                                MagickImage item = new MagickImage(filepath);
-                                images.Add(item);
+                                MagickImage image = new MagickImage(filepath);
+                                images.Add(image);
                             }
-                            images.Write(destPath + folderRoot + folderName + "\\" + fileName + "-" + num.ToString(prefix) + ".pdf");
+                            images.Write(destPath + folderRoot + folderName + "\\" + fileName + "-" + fileNumber.ToString(prefix) + ".pdf");
                         }
                     }
                     // savePath is set only after a successful write. On a caught DocumentException
@@ -109,15 +107,15 @@ namespace com.quasato.pdf
                     // including those from Magick.NET, propagate. Closing the document leaves
                     // the writer's file open, so it is closed below, after a failure too.
                     document.Close();
-                    savePath = destPath + folderRoot + folderName + "\\" + fileName + "-" + num.ToString(prefix) + ".pdf";
+                    savePath = destPath + folderRoot + folderName + "\\" + fileName + "-" + fileNumber.ToString(prefix) + ".pdf";
                 }
                 catch (DocumentException ex)
                 {
                     Logger.Instance.error(ex.Message, ex);
                 }
-                catch (IOException ex2)
+                catch (IOException ex)
                 {
-                    Logger.Instance.error(ex2.Message, ex2);
+                    Logger.Instance.error(ex.Message, ex);
                 }
                 finally
                 {
@@ -143,10 +141,9 @@ namespace com.quasato.pdf
         private int findLastFile(string path)
         {
             DirectoryInfo directoryInfo = new DirectoryInfo(path);
-            int num = 0;
-            int num2 = 0;
-            FileInfo[] files = directoryInfo.GetFiles();
-            foreach (FileInfo fileInfo in files)
+            int value = 0;
+            int actualPageNumber = 0;
+            foreach (FileInfo fileInfo in directoryInfo.GetFiles())
             {
                 if (fileInfo.Name.Contains(fileName))
                 {
@@ -156,67 +153,65 @@ namespace com.quasato.pdf
                     string numberFromString = getNumberFromString(fileInfo.Name);
                     if (numberFromString != "")
                     {
-                        num = int.Parse(numberFromString);
+                        value = int.Parse(numberFromString);
                     }
-                    if (num >= num2)
+                    if (value >= actualPageNumber)
                     {
-                        num2 = num;
+                        actualPageNumber = value;
                     }
                 }
             }
-            return num2;
+            return actualPageNumber;
         }
 
         private string getNumberFromString(string texto)
         {
-            char[] array = texto.ToCharArray();
-            string text = "";
-            char[] array2 = array;
-            foreach (char c in array2)
+            char[] chars = texto.ToCharArray();
+            string number = "";
+            foreach (char c in chars)
             {
                 if (char.IsDigit(c))
                 {
-                    text += c;
+                    number += c;
                 }
             }
-            return text;
+            return number;
         }
 
         public void deletePages(string pageRange, string SourcePdfPath, string OutputPdfPath, string Password = "")
         {
-            List<int> list = new List<int>();
+            List<int> pages = new List<int>();
             // Accepts pages counted from 1, as single numbers and "a-b" ranges joined by commas.
             // For example, "1,3-5" removes 1, 3, 4 and 5. A bad number throws FormatException.
             if (pageRange.IndexOf(",") != -1)
             {
-                string[] array = pageRange.Split(',');
-                foreach (string text in array)
+                foreach (string range in pageRange.Split(','))
                 {
-                    if (text.IndexOf("-") != -1)
+                    if (range.IndexOf("-") != -1)
                     {
-                        string[] array2 = text.Split('-');
-                        for (int j = Convert.ToInt32(array2[0]); j <= Convert.ToInt32(array2[1]); j++)
+                        string[] bounds = range.Split('-');
+                        for (int j = Convert.ToInt32(bounds[0]); j <= Convert.ToInt32(bounds[1]); j++)
                         {
-                            list.Add(j);
+                            pages.Add(j);
                         }
                     }
                     else
                     {
-                        list.Add(Convert.ToInt32(text));
+                        pages.Add(Convert.ToInt32(range));
                     }
                 }
             }
             else if (pageRange.IndexOf("-") != -1)
             {
-                string[] array3 = pageRange.Split('-');
-                for (int k = Convert.ToInt32(array3[0]); k <= Convert.ToInt32(array3[1]); k++)
+                string[] bounds = pageRange.Split('-');
+                for (int k = Convert.ToInt32(bounds[0]); k <= Convert.ToInt32(bounds[1]); k++)
                 {
-                    list.Add(k);
+                    pages.Add(k);
                 }
             }
             else
             {
-                list.Add(Convert.ToInt32(pageRange));
+                pages.Add(Convert.ToInt32(pageRange));
             }
             Document document = new Document();
             // The password is sent as ASCII bytes. The default empty string is used for files
@@ -224,18 +219,18 @@ namespace com.quasato.pdf
             PdfReader reader = new PdfReader(SourcePdfPath, new ASCIIEncoding().GetBytes(Password));
             using (MemoryStream memoryStream = new MemoryStream())
             {
-                PdfWriter instance = PdfWriter.GetInstance(document, memoryStream);
+                PdfWriter writer = PdfWriter.GetInstance(document, memoryStream);
                 document.Open();
-                document.AddDocListener(instance);
+                document.AddDocListener(writer);
                 int i = 1;
                 while (i <= reader.NumberOfPages)
                 {
-                    if (list.FindIndex((int s) => s == i) == -1)
+                    if (pages.FindIndex((int page) => page == i) == -1)
                     {
                         document.SetPageSize(reader.GetPageSize(i));
                         document.NewPage();
-                        PdfContentByte directContent = instance.DirectContent;
-                        PdfImportedPage importedPage = instance.GetImportedPage(reader, i);
+                        PdfContentByte directContent = writer.DirectContent;
+                        PdfImportedPage importedPage = writer.GetImportedPage(reader, i);
                         int pageRotation = reader.GetPageRotation(i);
                         if (pageRotation == 90 || pageRotation == 270)
                         {
@@ -265,43 +260,41 @@ namespace com.quasato.pdf
             // same time.
             using (FileStream fileStream = new FileStream(inputPdf, FileMode.Open))
             {
-                using (FileStream stream = new FileStream(outputPdf, FileMode.Create))
+                using (FileStream outputStream = new FileStream(outputPdf, FileMode.Create))
                 {
                     PdfReader reader = new PdfReader(fileStream);
-                    PdfStamper pdfStamper = new PdfStamper(reader, stream);
-                    foreach (string image in images)
+                    PdfStamper pdfStamper = new PdfStamper(reader, outputStream);
+                    foreach (string imagePath in images)
                     {
                         int pageNumber = reader.NumberOfPages + 1;
                         pdfStamper.InsertPage(pageNumber, PageSize.A4);
                         PdfContentByte overContent = pdfStamper.GetOverContent(pageNumber);
-                        using (FileStream stream2 = new FileStream(image, FileMode.Open))
+                        using (FileStream imageStream = new FileStream(imagePath, FileMode.Open))
                         {
-                            iTextSharp.text.Image image2 = iTextSharp.text.Image.GetInstance(stream2);
-                            if (image2.Height > image2.Width)
+                            iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance(imageStream);
+                            if (image.Height > image.Width)
                             {
-                                float num = 0f;
-                                num = 700f / image2.Height;
-                                image2.ScalePercent(num * 100f);
+                                float scale = 700f / image.Height;
+                                image.ScalePercent(scale * 100f);
                             }
                             else
                             {
-                                float num2 = 0f;
-                                num2 = 540f / image2.Width;
-                                image2.ScalePercent(num2 * 100f);
+                                float scale = 540f / image.Width;
+                                image.ScalePercent(scale * 100f);
                             }
-                            image2.Border = 15;
-                            image2.BorderColor = BaseColor.Black;
-                            image2.BorderWidth = 0f;
+                            image.Border = 15;
+                            image.BorderColor = BaseColor.Black;
+                            image.BorderWidth = 0f;
                             // Centres the image on the A4 page (595x842 pt). A 495x700 image lands
                             // at about (50, 71).
-                            image2.SetAbsolutePosition((PageSize.A4.Width - image2.ScaledWidth) / 2f, (PageSize.A4.Height - image2.ScaledHeight) / 2f);
-                            overContent.AddImage(image2);
-                            stream2.Close();
+                            image.SetAbsolutePosition((PageSize.A4.Width - image.ScaledWidth) / 2f, (PageSize.A4.Height - image.ScaledHeight) / 2f);
+                            overContent.AddImage(image);
+                            imageStream.Close();
                         }
                     }
                     pdfStamper.Close();
                     reader.Close();
-                    stream.Dispose();
+                    outputStream.Dispose();
                     fileStream.Dispose();
                 }
             }
@@ -310,27 +303,27 @@ namespace com.quasato.pdf
         public void mergePdfsItext(string destinationfile, List<string> files)
         {
             Document document = null;
-            List<PdfReader> list = new List<PdfReader>();
+            List<PdfReader> readers = new List<PdfReader>();
             FileStream output = null;
             try
             {
-                List<int> list2 = new List<int>();
+                List<int> pageCounts = new List<int>();
                 foreach (string file in files)
                 {
-                    list.Add(new PdfReader(file));
+                    readers.Add(new PdfReader(file));
                 }
                 // The first page of the first file sets the starting size, and each copied page
                 // then sets its own. An empty list throws here, the error is logged, and no file
                 // is created.
-                document = new Document(list[0].GetPageSizeWithRotation(1));
+                document = new Document(readers[0].GetPageSizeWithRotation(1));
                 PdfWriter writer = PdfWriter.GetInstance(document, output = new FileStream(destinationfile, FileMode.Create));
                 document.Open();
-                foreach (PdfReader item in list)
+                foreach (PdfReader reader in readers)
                 {
-                    list2.Add(item.NumberOfPages);
+                    pageCounts.Add(reader.NumberOfPages);
                     // Errors inside writePage are logged there. A failing file loses its remaining
                     // pages, but the merge goes on with the next file.
-                    writePage(item, document, writer);
+                    writePage(reader, document, writer);
                 }
             }
             catch (Exception ex)
@@ -346,7 +339,7 @@ namespace com.quasato.pdf
                 // The document leaves the output file and the source files open; both are
                 // released here.
                 if (output != null) output.Close();
-                list.ForEach(reader => reader.Close());
+                readers.ForEach(reader => reader.Close());
             }
         }
 
@@ -390,7 +383,7 @@ namespace com.quasato.pdf
 
         public void convertToPdf(List<string> pathList, int percentage)
         {
-            int num = 0;
+            int fileNumber = 0;
             // A null or empty list writes nothing and leaves savePath unchanged.
             if (pathList != null && pathList.Count > 0)
             {
@@ -398,19 +391,19 @@ namespace com.quasato.pdf
                 {
                     createFolder(destPath + folderRoot, folderName);
                 }
-                num = findLastFile(destPath + folderRoot + folderName) + 1;
+                fileNumber = findLastFile(destPath + folderRoot + folderName) + 1;
                 using (MagickImageCollection images = new MagickImageCollection())
                 {
                     foreach (string filepath in pathList)
                     {
-                        MagickImage medium = new MagickImage(filepath);
+                        MagickImage image = new MagickImage(filepath);
                         // Pixels above the percentage become white and those below become black.
                         // This gives the bilevel image that Group4 fax compression needs.
-                        medium.Threshold(new Percentage(percentage));
-                        medium.CompressionMethod = CompressionMethod.Group4;
-                        images.Add(medium);
+                        image.Threshold(new Percentage(percentage));
+                        image.CompressionMethod = CompressionMethod.Group4;
+                        images.Add(image);
                     }
-                    images.Write(destPath + folderRoot + folderName + "\\" + fileName + "-" + num.ToString(prefix) + ".pdf");
+                    images.Write(destPath + folderRoot + folderName + "\\" + fileName + "-" + fileNumber.ToString(prefix) + ".pdf");
                 }
             }
         }
@@ -423,10 +416,10 @@ namespace com.quasato.pdf
                 {
                     foreach (string filepath in pathList)
                     {
-                        MagickImage item = new MagickImage(filepath);
-                        item.Threshold(new Percentage(percentage));
-                        item.CompressionMethod = CompressionMethod.Group4;
-                        images.Add(item);
+                        MagickImage image = new MagickImage(filepath);
+                        image.Threshold(new Percentage(percentage));
+                        image.CompressionMethod = CompressionMethod.Group4;
+                        images.Add(image);
                     }
                     // Only the folder of outputPath is used. The file name comes from the fileName
                     // parameter, not from the field.
