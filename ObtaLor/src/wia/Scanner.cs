@@ -284,18 +284,18 @@ namespace com.quasato.wia
         private String getNumberFromString(String texto)
         {
             // All digits are joined in order wherever they appear, so "a1b2" gives "12".
-            char[] s = texto.ToCharArray();
-            String num = "";
+            char[] chars = texto.ToCharArray();
+            String number = "";
 
-            foreach (char c in s)
+            foreach (char c in chars)
             {
                 if (Char.IsDigit(c))
                 {
-                    num += c;
+                    number += c;
                 }
             }
 
-            return num;
+            return number;
         }
 
         /*
@@ -345,13 +345,13 @@ namespace com.quasato.wia
         {
             // connect() returns null when the scanner is not attached or cannot be reached: it
             // has no feeder then.
-            Device d = connect();
-            if (d == null)
+            Device device = connect();
+            if (device == null)
             {
                 return false;
             }
 
-            foreach (Property prop in d.Properties)
+            foreach (Property prop in device.Properties)
             {
                 // A feeder is detected only by the presence of the "Document Handling Select"
                 // property, not by its value.
