@@ -776,8 +776,8 @@ namespace com.quasato.gui.form
         /// True enables the preset lists and false disables them. The sliders and text boxes stay
         /// enabled either way.
         /// </summary>
-        private void enableControls(bool isWia) {
-            if(isWia) {
+        private void enableControls(bool enabled) {
+            if(enabled) {
                 comboBoxDepth.Enabled = true;
                 comboBoxResolution.Enabled = true;
                 comboBoxPage.Enabled = true;
@@ -839,11 +839,11 @@ namespace com.quasato.gui.form
         /// </summary>
         private void textBoxBrightness_TextChanged(object sender, EventArgs e)
         {
-            int resolution;
+            int brightness;
 
-            if (Int32.TryParse(textBoxBrightness.Text, out resolution)) {
-                if(resolution >= trackBarBrightness.Minimum && resolution <= trackBarBrightness.Maximum) {
-                    trackBarBrightness.Value = resolution;
+            if (Int32.TryParse(textBoxBrightness.Text, out brightness)) {
+                if(brightness >= trackBarBrightness.Minimum && brightness <= trackBarBrightness.Maximum) {
+                    trackBarBrightness.Value = brightness;
                 }
             }
         }
@@ -862,11 +862,11 @@ namespace com.quasato.gui.form
 
         private void textBoxContrast_TextChanged(object sender, EventArgs e)
         {
-            int resolution;
+            int contrast;
 
-            if (Int32.TryParse(textBoxContrast.Text, out resolution)) {
-                if(resolution >= trackBarContrast.Minimum && resolution <= trackBarContrast.Maximum) {
-                    trackBarContrast.Value = resolution;
+            if (Int32.TryParse(textBoxContrast.Text, out contrast)) {
+                if(contrast >= trackBarContrast.Minimum && contrast <= trackBarContrast.Maximum) {
+                    trackBarContrast.Value = contrast;
                 }
             }
         }
