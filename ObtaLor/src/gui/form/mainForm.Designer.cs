@@ -480,7 +480,7 @@ namespace com.quasato.gui.form {
             this.buttonRotateRight.TabIndex = 4;
             this.toolTipMainForm.SetToolTip(this.buttonRotateRight, "Right");
             this.buttonRotateRight.UseVisualStyleBackColor = true;
-            this.buttonRotateRight.Click += new System.EventHandler(this.buttonRotateL_Click);
+            this.buttonRotateRight.Click += new System.EventHandler(this.buttonRotateRight_Click);
             // 
             // buttonFit
             // 
@@ -509,7 +509,7 @@ namespace com.quasato.gui.form {
             this.buttonRotateLeft.TabIndex = 2;
             this.toolTipMainForm.SetToolTip(this.buttonRotateLeft, "Left");
             this.buttonRotateLeft.UseVisualStyleBackColor = true;
-            this.buttonRotateLeft.Click += new System.EventHandler(this.buttonRotateR_Click);
+            this.buttonRotateLeft.Click += new System.EventHandler(this.buttonRotateLeft_Click);
             // 
             // buttonZoomOut
             // 

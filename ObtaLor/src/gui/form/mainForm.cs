@@ -260,7 +260,7 @@ namespace com.quasato.gui.form {
             }
             
             scanner.readConfiguration();
-            if (scanner.connect() != null || conecctWIADevice())
+            if (scanner.connect() != null || connectTwainDevice())
             {
                 splitButtonScan.Enabled = true;
                 splitButtonScan.Image = ObtaLor.Properties.Resources.scan32x32;
@@ -312,7 +312,7 @@ namespace com.quasato.gui.form {
             scanner.readConfiguration();
             // The scan button is enabled when either the Scanner class connects or the device
             // check above succeeds.
-            if (scanner.connect() != null || conecctWIADevice())
+            if (scanner.connect() != null || connectTwainDevice())
             {
                 splitButtonScan.Enabled = true;
                 splitButtonScan.Image = ObtaLor.Properties.Resources.scan32x32;
@@ -531,22 +531,22 @@ namespace com.quasato.gui.form {
             
             foreach (var directory in directoryInfo.GetDirectories()){
                 
-                var subDirInfo = CreateDirectoryNode(directory);
+                var subDirNode = CreateDirectoryNode(directory);
                 // Subfolders whose name contains a dot are built but left out of the tree,
                 // together with everything beneath them.
                 if (!directory.Name.Contains(".")){
-                    directoryNode.Nodes.Add(subDirInfo);
+                    directoryNode.Nodes.Add(subDirNode);
                 }
              }
              foreach (var file in directoryInfo.GetFiles()){
-                 TreeNode fileInfo;
+                 TreeNode fileNode;
                  // This comparison is exact, so only a lower-case ".pdf" gets the PDF icon. Icon
                  // indexes follow imageList1: 0 folder, 1 selected, 2 image, 3 PDF.
                  if (file.Extension.Equals(".pdf")){
-                    fileInfo = new TreeNode(file.Name, 3, 1);
+                    fileNode = new TreeNode(file.Name, 3, 1);
                  }else{
                     if (imageExtent(file.Extension)){
-                        fileInfo = new TreeNode(file.Name, 2, 1);
+                        fileNode = new TreeNode(file.Name, 2, 1);
                     }else{
                         // Files that are neither PDF nor a listed image type get no node.
                         continue;
@@ -554,14 +554,14 @@ namespace com.quasato.gui.form {
                     }
 
                 }
-                directoryNode.Nodes.Add(fileInfo);
+                directoryNode.Nodes.Add(fileNode);
 
             }
             return directoryNode;
 
          }
 
-        private  void findLastFile(DirectoryInfo directoryInfo)
+        private  void loadImageList(DirectoryInfo directoryInfo)
         {
             foreach (var file in directoryInfo.GetFiles())
             {   
@@ -594,7 +594,7 @@ namespace com.quasato.gui.form {
         /// In the designer this handler is attached to buttonRotateLeft. It turns the image by 270
         /// degrees clockwise, which is a quarter turn counter-clockwise.
         /// </summary>
-        private void buttonRotateR_Click(object sender, EventArgs e) {
+        private void buttonRotateLeft_Click(object sender, EventArgs e) {
             if (img != null) {
                 rotareLeft(pictureBox1);
 
@@ -604,7 +604,7 @@ namespace com.quasato.gui.form {
         /// This handler is attached to buttonRotateRight and turns the image a quarter turn
         /// clockwise.
         /// </summary>
-        private void buttonRotateL_Click(object sender, EventArgs e) {
+        private void buttonRotateRight_Click(object sender, EventArgs e) {
             if (img != null) {
                 rotareRight(pictureBox1);
 
@@ -1038,7 +1038,7 @@ namespace com.quasato.gui.form {
         {
             ListDirectory(treeView1, pathRootScan);
             scanner.readConfiguration();
-            if (scanner.connect() != null || conecctWIADevice())
+            if (scanner.connect() != null || connectTwainDevice())
             {
                 splitButtonScan.Enabled = true;
                 splitButtonScan.Image = ObtaLor.Properties.Resources.scan32x32;
@@ -1416,7 +1416,7 @@ namespace com.quasato.gui.form {
         /// Returns true only when TWAIN initialises against this window and a source with the saved
         /// device name can be selected. Any exception counts as not connected.
         /// </summary>
-        private bool conecctWIADevice()
+        private bool connectTwainDevice()
         {
             bool result = false;
             try
@@ -1662,12 +1662,11 @@ namespace com.quasato.gui.form {
             // widthPanel / 2 is integer division, so Math.Round has nothing left to round. A 678
             // px panel gives 339 and an offset of 259.
             double divide = widthPanel / 2;
-            int val1 = (int)Math.Round(divide);
-            int substract = val1 - 80;
-            // In this method y holds an X coordinate and x a Y coordinate.
-            int y = panel2.Location.X;
-            int x = panelOptionView.Location.Y;
-             panelOptionView.Location = new Point(y + substract, x);
+            int halfWidth = (int)Math.Round(divide);
+            int substract = halfWidth - 80;
+            int x = panel2.Location.X;
+            int y = panelOptionView.Location.Y;
+             panelOptionView.Location = new Point(x + substract, y);
             fitImagen(pictureBox1);
             
             // Both progress panels share one spot below the tree. With the designer values this is
@@ -1691,10 +1690,10 @@ namespace com.quasato.gui.form {
             double heightImage = pictureBox1.Height/2;
             int centerX = (int)Math.Abs(widthPanel-widthImage);
             int centerY = (int)Math.Abs(heightPanel - heightImage);
-            int x1 = panel1.Location.X + centerX;
-            int x2 = panel1.Location.Y + centerY;
+            int x = panel1.Location.X + centerX;
+            int y = panel1.Location.Y + centerY;
             
-            pictureBox1.Location = new Point(x1, x2);
+            pictureBox1.Location = new Point(x, y);
         }
 
         /// <summary>
@@ -2053,7 +2052,7 @@ namespace com.quasato.gui.form {
         /// <summary>
         /// Returns false when the server refuses the check-in, after logging the error.
         /// </summary>
-        public bool checkin(FileStream localPath, string destPath){
+        public bool checkin(FileStream content, string destPath){
             try{
 
                 String newName = "";
@@ -2066,7 +2065,7 @@ namespace com.quasato.gui.form {
                 if (!Program.normetorWebservice.isLocked(destPath)){
                     Program.normetorWebservice.lockDocument(destPath);
                 }
-                Program.normetorWebservice.checkin(destPath, newName, localPath);
+                Program.normetorWebservice.checkin(destPath, newName, content);
                 return true;
             }catch (Exception ex){
                 Logger.Instance.error(ex.Message, ex);
