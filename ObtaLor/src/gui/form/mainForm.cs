@@ -107,7 +107,7 @@ namespace com.quasato.gui.form {
         ~mainForm() {
         }
 
-        private void saveImages(List<IScannedImage> images,string folderName, string fileName, ImageFormat imgfmt)
+        private void saveImages(List<IScannedImage> images,string folderName, string fileName, ImageFormat imgFormat)
         {
             bool saved = false;
             if (images.Count >0 ) {
@@ -116,7 +116,7 @@ namespace com.quasato.gui.form {
                 // For the built-in formats ImageFormat.ToString returns names such as "Png" or
                 // "Jpeg". Lowercased, that name becomes the file extension, with "jpeg" shortened
                 // to "jpg".
-                String ext = imgfmt.ToString().ToLower();
+                String ext = imgFormat.ToString().ToLower();
                 if(ext.Equals("jpeg")){
                     ext="jpg";
                 }
@@ -131,7 +131,7 @@ namespace com.quasato.gui.form {
                     // numeric format string. Images are written and read through file streams:
                     // GDI+ takes a file name as it is, without the backslash mapping.
                     String file = scanner.getFilepath() + folderName + @"\" + fileName + "-" + lastID.ToString(prefix) + "." + ext;
-                    using (FileStream output = new FileStream(file, FileMode.Create)) image.GetImage().Save(output, imgfmt);
+                    using (FileStream output = new FileStream(file, FileMode.Create)) image.GetImage().Save(output, imgFormat);
                     saved = true;
                 }           
             }
@@ -146,7 +146,7 @@ namespace com.quasato.gui.form {
         private void saveImagesDirectlyConverttoPDF(List<IScannedImage> images,string folderName, string fileName, ImageFormat imgFormat)
         {
             List<String> listPaths = new List<String>();
-            PDFWrapper _pdfWrapper = new PDFWrapper();
+            PDFWrapper pdfWrapper = new PDFWrapper();
             bool saved = false;
            
             if (images.Count >0 ) {
@@ -168,7 +168,7 @@ namespace com.quasato.gui.form {
                     // compression is off.
                     if (ObtaLor.Properties.Settings.Default.group4Compress)
                     {
-                        _pdfWrapper.convertToPdf(listPaths, ObtaLor.Properties.Settings.Default.percentageCompress);
+                        pdfWrapper.convertToPdf(listPaths, ObtaLor.Properties.Settings.Default.percentageCompress);
                         saved = true;
 
                     }
@@ -176,11 +176,11 @@ namespace com.quasato.gui.form {
                     {
                         if (ObtaLor.Properties.Settings.Default.forceA4)
                         {
-                            _pdfWrapper.createPDF(listPaths, true);
+                            pdfWrapper.createPDF(listPaths, true);
                         }
                         else
                         {
-                            _pdfWrapper.createPDF(listPaths, false);
+                            pdfWrapper.createPDF(listPaths, false);
                         }
                         saved = true;
                     }
@@ -196,7 +196,7 @@ namespace com.quasato.gui.form {
                     MessageBox.Show(dictionary.getTranslation("message.operation.completed"), "", MessageBoxButtons.OK);
                     // The scanned image files are deleted only after a PDF call has returned. If
                     // conversion throws, the images stay on disk.
-                    _pdfWrapper.deleteFile(listPaths);
+                    pdfWrapper.deleteFile(listPaths);
                 }
             }
         }
@@ -969,8 +969,8 @@ namespace com.quasato.gui.form {
             
         }
 
-        private void showProgress(bool res){
-            panelProgress.Visible = res;
+        private void showProgress(bool show){
+            panelProgress.Visible = show;
         }
 
         private void showProgress(){
@@ -1313,14 +1313,14 @@ namespace com.quasato.gui.form {
                 if (MessageBox.Show(dictionary.getTranslation("message.adding") + Path.GetFileName(PDFSelect), "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
                     PDFWrapper pdfWrapper = new PDFWrapper();
                     if (ObtaLor.Properties.Settings.Default.group4Compress) {
-                        List<String> otherP = new List<String>();
+                        List<String> pdfsToMerge = new List<String>();
                         // The images are turned into tmpimg.pdf beside the target PDF. The target
                         // is listed ahead of them for the merge into tmppdf.pdf, and only
                         // tmppdf.pdf is then copied back under the original name.
                         pdfWrapper.convertToPdf(ImageList, ObtaLor.Properties.Settings.Default.percentageCompress, "tmpimg", PDFSelect);
-                        otherP.Add(PDFSelect);
-                        otherP.Add(Path.GetDirectoryName(PDFSelect) + @"\tmpimg.pdf");
-                        pdfWrapper.mergePdfsItext(Path.GetDirectoryName(PDFSelect) + @"\tmppdf.pdf", otherP);
+                        pdfsToMerge.Add(PDFSelect);
+                        pdfsToMerge.Add(Path.GetDirectoryName(PDFSelect) + @"\tmpimg.pdf");
+                        pdfWrapper.mergePdfsItext(Path.GetDirectoryName(PDFSelect) + @"\tmppdf.pdf", pdfsToMerge);
                         String pdfNew = PDFSelect;
                         // The original is deleted before the copy because File.Copy without an
                         // overwrite flag throws IOException when the target exists. The merged
@@ -1802,7 +1802,7 @@ namespace com.quasato.gui.form {
         private void saveImagesDirectlyConverttoPDF(IScannedImage scannedImage, string folderName, string fileName, ImageFormat imgFormat)
         {
             List<String> listPaths = new List<String>();
-            PDFWrapper _pdfWrapper = new PDFWrapper();
+            PDFWrapper pdfWrapper = new PDFWrapper();
             bool saved = false;
 
                 int lastID = 0;
@@ -1822,7 +1822,7 @@ namespace com.quasato.gui.form {
 
                     if (ObtaLor.Properties.Settings.Default.group4Compress)
                     {
-                        _pdfWrapper.convertToPdf(listPaths, ObtaLor.Properties.Settings.Default.percentageCompress);
+                        pdfWrapper.convertToPdf(listPaths, ObtaLor.Properties.Settings.Default.percentageCompress);
                         saved = true;
 
                     }
@@ -1830,11 +1830,11 @@ namespace com.quasato.gui.form {
                     {
                         if (ObtaLor.Properties.Settings.Default.forceA4)
                         {
-                            _pdfWrapper.createPDF(listPaths, true);
+                            pdfWrapper.createPDF(listPaths, true);
                         }
                         else
                         {
-                            _pdfWrapper.createPDF(listPaths, false);
+                            pdfWrapper.createPDF(listPaths, false);
                         }
                         saved = true;
                     }
@@ -1850,7 +1850,7 @@ namespace com.quasato.gui.form {
                 if (saved)
                 {
                     MessageBox.Show(dictionary.getTranslation("message.operation.completed"), "", MessageBoxButtons.OK);
-                    _pdfWrapper.deleteFile(listPaths);
+                    pdfWrapper.deleteFile(listPaths);
                 }
             
         }//saveImagesDirectlyConverttoPDF
