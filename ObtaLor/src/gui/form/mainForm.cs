@@ -440,7 +440,7 @@ namespace com.quasato.gui.form {
             return false;
         }
         private void createFldNORMETORScan(String path) {
-            DirectoryInfo di = Directory.CreateDirectory(path);
+            Directory.CreateDirectory(path);
         }
 
         private void treeView1_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e) {
@@ -1566,8 +1566,7 @@ namespace com.quasato.gui.form {
             // A hidden form acts as the owner for any dialog the driver opens.
             Form frm = new Form();
             frm.Visible = false;
-            IWin32Window frmw = frm;
-            driver.DialogParent = frmw;
+            driver.DialogParent = frm;
             driver.ScanSettings = readConfiguration(device);
             List<IScannedImage> scannedImages = new List<IScannedImage>();
             // The driver's results are copied into a list, so scanning is finished before anything
@@ -1587,8 +1586,7 @@ namespace com.quasato.gui.form {
             driver.ScanDevice = device;
             Form frm = new Form();
             frm.Visible = false;
-            IWin32Window frmw = frm;
-            driver.DialogParent = frmw;
+            driver.DialogParent = frm;
             driver.ScanSettings = readConfigurationWia(device);
             List<IScannedImage> scannedImages = new List<IScannedImage>();
             foreach (IScannedImage image in driver.Scan())
