@@ -28,8 +28,8 @@ namespace com.quasato.gui.form {
 		public NumberPagesForm(DictionaryHelper dictionary, int limit) {
 			this.dictionary = dictionary;
 			this.InitializeComponent();
-			this.numericFrom.Maximum = (decimal)limit;
-			this.numericTo.Maximum = (decimal)limit;
+			this.numericFrom.Maximum = limit;
+			this.numericTo.Maximum = limit;
 			// Both values stay 0 unless Accept succeeds, so 0 means the dialog was cancelled or
 			// closed.
 			this.pageFrom = 0;
