@@ -84,8 +84,8 @@ namespace com.quasato
                         // GetManifestResourceStream returns null when no resource has that name.
                         // The failure then comes from DictionaryHelper and lands in the catch
                         // below.
-                        System.IO.Stream m=Assembly.GetExecutingAssembly().GetManifestResourceStream(resourcePath);
-                        dictionary = new DictionaryHelper(m,iso_8859_1);
+                        System.IO.Stream stream=Assembly.GetExecutingAssembly().GetManifestResourceStream(resourcePath);
+                        dictionary = new DictionaryHelper(stream,iso_8859_1);
                     } catch (Exception ex) {
                         Logger.Instance.error("Error loading resource dictionary", ex);
                         Application.Exit();
@@ -115,9 +115,9 @@ namespace com.quasato
                 mainForm = new mainForm(dictionary);
                 Application.Run(mainForm);
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
-                Logger.Instance.error(ex1.Message, ex1);
+                Logger.Instance.error(ex.Message, ex);
             }
         }
 

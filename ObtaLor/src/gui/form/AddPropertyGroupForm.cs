@@ -44,11 +44,11 @@ namespace com.quasato.gui.form
 			this.Refresh();
 			int startPointX = 10;
 			int startPointY = 0;
-			BeanHelper bn = new BeanHelper();
+			BeanHelper beanHelper = new BeanHelper();
 			// Each element gets its own row, 25 px below the last, and a TextArea takes 80 px
 			// more. With three elements and a TextArea second, the rows sit at Y 25, 50 and 155,
 			// and the buttons at 180.
-			FormComplex fc = bn.copyToFormElementComplexList(Program.normetorWebservice.getPropertyGroupForm(this.groupName));
+			FormComplex fc = beanHelper.copyToFormElementComplexList(Program.normetorWebservice.getPropertyGroupForm(this.groupName));
 			foreach (FormElementComplex fe in fc.formElementsComplex) {
 				startPointY += 25;
 				this.paintControls.paint(fe, this, startPointX, startPointY);
