@@ -43,7 +43,7 @@ namespace com.quasato
                     // Application.Exit only ends message loops that are running. Here no loop has
                     // started yet, so startup goes on even when logger setup fails.
                     Logger.Instance.changeLogName("ObtaLor");
-                    Logger.Instance.changeLogLevel(3);
+                    Logger.Instance.changeLogLevel(Logger.LEVEL_DEBUG);
                     Logger.Instance.enableMessageBox(true);
                 }
                 catch (Exception)
