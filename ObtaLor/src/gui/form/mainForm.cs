@@ -107,7 +107,7 @@ namespace com.quasato.gui.form {
         ~mainForm() {
         }
 
-        private void saveImages(List<IScannedImage> images,string folderName, string fileName, ImageFormat imgfmt)
+        private void saveImages(List<IScannedImage> images,string folderName, string fileName, ImageFormat imgFormat)
         {
             bool saved = false;
             if (images.Count >0 ) {
@@ -116,7 +116,7 @@ namespace com.quasato.gui.form {
                 // For the built-in formats ImageFormat.ToString returns names such as "Png" or
                 // "Jpeg". Lowercased, that name becomes the file extension, with "jpeg" shortened
                 // to "jpg".
-                String ext = imgfmt.ToString().ToLower();
+                String ext = imgFormat.ToString().ToLower();
                 if(ext.Equals("jpeg")){
                     ext="jpg";
                 }
@@ -131,7 +131,7 @@ namespace com.quasato.gui.form {
                     // numeric format string. Images are written and read through file streams:
                     // GDI+ takes a file name as it is, without the backslash mapping.
                     String file = scanner.getFilepath() + folderName + @"\" + fileName + "-" + lastID.ToString(prefix) + "." + ext;
-                    using (FileStream output = new FileStream(file, FileMode.Create)) image.GetImage().Save(output, imgfmt);
+                    using (FileStream output = new FileStream(file, FileMode.Create)) image.GetImage().Save(output, imgFormat);
                     saved = true;
                 }           
             }
@@ -146,7 +146,7 @@ namespace com.quasato.gui.form {
         private void saveImagesDirectlyConverttoPDF(List<IScannedImage> images,string folderName, string fileName, ImageFormat imgFormat)
         {
             List<String> listPaths = new List<String>();
-            PDFWrapper _pdfWrapper = new PDFWrapper();
+            PDFWrapper pdfWrapper = new PDFWrapper();
             bool saved = false;
            
             if (images.Count >0 ) {
@@ -168,7 +168,7 @@ namespace com.quasato.gui.form {
                     // compression is off.
                     if (ObtaLor.Properties.Settings.Default.group4Compress)
                     {
-                        _pdfWrapper.convertToPdf(listPaths, ObtaLor.Properties.Settings.Default.percentageCompress);
+                        pdfWrapper.convertToPdf(listPaths, ObtaLor.Properties.Settings.Default.percentageCompress);
                         saved = true;
 
                     }
@@ -176,11 +176,11 @@ namespace com.quasato.gui.form {
                     {
                         if (ObtaLor.Properties.Settings.Default.forceA4)
                         {
-                            _pdfWrapper.createPDF(listPaths, true);
+                            pdfWrapper.createPDF(listPaths, true);
                         }
                         else
                         {
-                            _pdfWrapper.createPDF(listPaths, false);
+                            pdfWrapper.createPDF(listPaths, false);
                         }
                         saved = true;
                     }
@@ -196,7 +196,7 @@ namespace com.quasato.gui.form {
                     MessageBox.Show(dictionary.getTranslation("message.operation.completed"), "", MessageBoxButtons.OK);
                     // The scanned image files are deleted only after a PDF call has returned. If
                     // conversion throws, the images stay on disk.
-                    _pdfWrapper.deleteFile(listPaths);
+                    pdfWrapper.deleteFile(listPaths);
                 }
             }
         }
@@ -260,7 +260,7 @@ namespace com.quasato.gui.form {
             }
             
             scanner.readConfiguration();
-            if (scanner.connect() != null || conecctWIADevice())
+            if (scanner.connect() != null || connectTwainDevice())
             {
                 splitButtonScan.Enabled = true;
                 splitButtonScan.Image = ObtaLor.Properties.Resources.scan32x32;
@@ -312,7 +312,7 @@ namespace com.quasato.gui.form {
             scanner.readConfiguration();
             // The scan button is enabled when either the Scanner class connects or the device
             // check above succeeds.
-            if (scanner.connect() != null || conecctWIADevice())
+            if (scanner.connect() != null || connectTwainDevice())
             {
                 splitButtonScan.Enabled = true;
                 splitButtonScan.Image = ObtaLor.Properties.Resources.scan32x32;
@@ -440,7 +440,7 @@ namespace com.quasato.gui.form {
             return false;
         }
         private void createFldNORMETORScan(String path) {
-            DirectoryInfo di = Directory.CreateDirectory(path);
+            Directory.CreateDirectory(path);
         }
 
         private void treeView1_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e) {
@@ -531,22 +531,22 @@ namespace com.quasato.gui.form {
             
             foreach (var directory in directoryInfo.GetDirectories()){
                 
-                var subDirInfo = CreateDirectoryNode(directory);
+                var subDirNode = CreateDirectoryNode(directory);
                 // Subfolders whose name contains a dot are built but left out of the tree,
                 // together with everything beneath them.
                 if (!directory.Name.Contains(".")){
-                    directoryNode.Nodes.Add(subDirInfo);
+                    directoryNode.Nodes.Add(subDirNode);
                 }
              }
              foreach (var file in directoryInfo.GetFiles()){
-                 TreeNode fileInfo;
+                 TreeNode fileNode;
                  // This comparison is exact, so only a lower-case ".pdf" gets the PDF icon. Icon
                  // indexes follow imageList1: 0 folder, 1 selected, 2 image, 3 PDF.
                  if (file.Extension.Equals(".pdf")){
-                    fileInfo = new TreeNode(file.Name, 3, 1);
+                    fileNode = new TreeNode(file.Name, 3, 1);
                  }else{
                     if (imageExtent(file.Extension)){
-                        fileInfo = new TreeNode(file.Name, 2, 1);
+                        fileNode = new TreeNode(file.Name, 2, 1);
                     }else{
                         // Files that are neither PDF nor a listed image type get no node.
                         continue;
@@ -554,14 +554,14 @@ namespace com.quasato.gui.form {
                     }
 
                 }
-                directoryNode.Nodes.Add(fileInfo);
+                directoryNode.Nodes.Add(fileNode);
 
             }
             return directoryNode;
 
          }
 
-        private  void findLastFile(DirectoryInfo directoryInfo)
+        private  void loadImageList(DirectoryInfo directoryInfo)
         {
             foreach (var file in directoryInfo.GetFiles())
             {   
@@ -594,7 +594,7 @@ namespace com.quasato.gui.form {
         /// In the designer this handler is attached to buttonRotateLeft. It turns the image by 270
         /// degrees clockwise, which is a quarter turn counter-clockwise.
         /// </summary>
-        private void buttonRotateR_Click(object sender, EventArgs e) {
+        private void buttonRotateLeft_Click(object sender, EventArgs e) {
             if (img != null) {
                 rotareLeft(pictureBox1);
 
@@ -604,7 +604,7 @@ namespace com.quasato.gui.form {
         /// This handler is attached to buttonRotateRight and turns the image a quarter turn
         /// clockwise.
         /// </summary>
-        private void buttonRotateL_Click(object sender, EventArgs e) {
+        private void buttonRotateRight_Click(object sender, EventArgs e) {
             if (img != null) {
                 rotareRight(pictureBox1);
 
@@ -969,8 +969,8 @@ namespace com.quasato.gui.form {
             
         }
 
-        private void showProgress(bool res){
-            panelProgress.Visible = res;
+        private void showProgress(bool show){
+            panelProgress.Visible = show;
         }
 
         private void showProgress(){
@@ -1038,7 +1038,7 @@ namespace com.quasato.gui.form {
         {
             ListDirectory(treeView1, pathRootScan);
             scanner.readConfiguration();
-            if (scanner.connect() != null || conecctWIADevice())
+            if (scanner.connect() != null || connectTwainDevice())
             {
                 splitButtonScan.Enabled = true;
                 splitButtonScan.Image = ObtaLor.Properties.Resources.scan32x32;
@@ -1313,14 +1313,14 @@ namespace com.quasato.gui.form {
                 if (MessageBox.Show(dictionary.getTranslation("message.adding") + Path.GetFileName(PDFSelect), "", MessageBoxButtons.YesNo) == DialogResult.Yes) {
                     PDFWrapper pdfWrapper = new PDFWrapper();
                     if (ObtaLor.Properties.Settings.Default.group4Compress) {
-                        List<String> otherP = new List<String>();
+                        List<String> pdfsToMerge = new List<String>();
                         // The images are turned into tmpimg.pdf beside the target PDF. The target
                         // is listed ahead of them for the merge into tmppdf.pdf, and only
                         // tmppdf.pdf is then copied back under the original name.
                         pdfWrapper.convertToPdf(ImageList, ObtaLor.Properties.Settings.Default.percentageCompress, "tmpimg", PDFSelect);
-                        otherP.Add(PDFSelect);
-                        otherP.Add(Path.GetDirectoryName(PDFSelect) + @"\tmpimg.pdf");
-                        pdfWrapper.mergePdfsItext(Path.GetDirectoryName(PDFSelect) + @"\tmppdf.pdf", otherP);
+                        pdfsToMerge.Add(PDFSelect);
+                        pdfsToMerge.Add(Path.GetDirectoryName(PDFSelect) + @"\tmpimg.pdf");
+                        pdfWrapper.mergePdfsItext(Path.GetDirectoryName(PDFSelect) + @"\tmppdf.pdf", pdfsToMerge);
                         String pdfNew = PDFSelect;
                         // The original is deleted before the copy because File.Copy without an
                         // overwrite flag throws IOException when the target exists. The merged
@@ -1416,7 +1416,7 @@ namespace com.quasato.gui.form {
         /// Returns true only when TWAIN initialises against this window and a source with the saved
         /// device name can be selected. Any exception counts as not connected.
         /// </summary>
-        private bool conecctWIADevice()
+        private bool connectTwainDevice()
         {
             bool result = false;
             try
@@ -1566,8 +1566,7 @@ namespace com.quasato.gui.form {
             // A hidden form acts as the owner for any dialog the driver opens.
             Form frm = new Form();
             frm.Visible = false;
-            IWin32Window frmw = frm;
-            driver.DialogParent = frmw;
+            driver.DialogParent = frm;
             driver.ScanSettings = readConfiguration(device);
             List<IScannedImage> scannedImages = new List<IScannedImage>();
             // The driver's results are copied into a list, so scanning is finished before anything
@@ -1587,8 +1586,7 @@ namespace com.quasato.gui.form {
             driver.ScanDevice = device;
             Form frm = new Form();
             frm.Visible = false;
-            IWin32Window frmw = frm;
-            driver.DialogParent = frmw;
+            driver.DialogParent = frm;
             driver.ScanSettings = readConfigurationWia(device);
             List<IScannedImage> scannedImages = new List<IScannedImage>();
             foreach (IScannedImage image in driver.Scan())
@@ -1662,12 +1660,11 @@ namespace com.quasato.gui.form {
             // widthPanel / 2 is integer division, so Math.Round has nothing left to round. A 678
             // px panel gives 339 and an offset of 259.
             double divide = widthPanel / 2;
-            int val1 = (int)Math.Round(divide);
-            int substract = val1 - 80;
-            // In this method y holds an X coordinate and x a Y coordinate.
-            int y = panel2.Location.X;
-            int x = panelOptionView.Location.Y;
-             panelOptionView.Location = new Point(y + substract, x);
+            int halfWidth = (int)Math.Round(divide);
+            int substract = halfWidth - 80;
+            int x = panel2.Location.X;
+            int y = panelOptionView.Location.Y;
+             panelOptionView.Location = new Point(x + substract, y);
             fitImagen(pictureBox1);
             
             // Both progress panels share one spot below the tree. With the designer values this is
@@ -1691,10 +1688,10 @@ namespace com.quasato.gui.form {
             double heightImage = pictureBox1.Height/2;
             int centerX = (int)Math.Abs(widthPanel-widthImage);
             int centerY = (int)Math.Abs(heightPanel - heightImage);
-            int x1 = panel1.Location.X + centerX;
-            int x2 = panel1.Location.Y + centerY;
+            int x = panel1.Location.X + centerX;
+            int y = panel1.Location.Y + centerY;
             
-            pictureBox1.Location = new Point(x1, x2);
+            pictureBox1.Location = new Point(x, y);
         }
 
         /// <summary>
@@ -1803,7 +1800,7 @@ namespace com.quasato.gui.form {
         private void saveImagesDirectlyConverttoPDF(IScannedImage scannedImage, string folderName, string fileName, ImageFormat imgFormat)
         {
             List<String> listPaths = new List<String>();
-            PDFWrapper _pdfWrapper = new PDFWrapper();
+            PDFWrapper pdfWrapper = new PDFWrapper();
             bool saved = false;
 
                 int lastID = 0;
@@ -1823,7 +1820,7 @@ namespace com.quasato.gui.form {
 
                     if (ObtaLor.Properties.Settings.Default.group4Compress)
                     {
-                        _pdfWrapper.convertToPdf(listPaths, ObtaLor.Properties.Settings.Default.percentageCompress);
+                        pdfWrapper.convertToPdf(listPaths, ObtaLor.Properties.Settings.Default.percentageCompress);
                         saved = true;
 
                     }
@@ -1831,11 +1828,11 @@ namespace com.quasato.gui.form {
                     {
                         if (ObtaLor.Properties.Settings.Default.forceA4)
                         {
-                            _pdfWrapper.createPDF(listPaths, true);
+                            pdfWrapper.createPDF(listPaths, true);
                         }
                         else
                         {
-                            _pdfWrapper.createPDF(listPaths, false);
+                            pdfWrapper.createPDF(listPaths, false);
                         }
                         saved = true;
                     }
@@ -1851,7 +1848,7 @@ namespace com.quasato.gui.form {
                 if (saved)
                 {
                     MessageBox.Show(dictionary.getTranslation("message.operation.completed"), "", MessageBoxButtons.OK);
-                    _pdfWrapper.deleteFile(listPaths);
+                    pdfWrapper.deleteFile(listPaths);
                 }
             
         }//saveImagesDirectlyConverttoPDF
@@ -2053,7 +2050,7 @@ namespace com.quasato.gui.form {
         /// <summary>
         /// Returns false when the server refuses the check-in, after logging the error.
         /// </summary>
-        public bool checkin(FileStream localPath, string destPath){
+        public bool checkin(FileStream content, string destPath){
             try{
 
                 String newName = "";
@@ -2066,7 +2063,7 @@ namespace com.quasato.gui.form {
                 if (!Program.normetorWebservice.isLocked(destPath)){
                     Program.normetorWebservice.lockDocument(destPath);
                 }
-                Program.normetorWebservice.checkin(destPath, newName, localPath);
+                Program.normetorWebservice.checkin(destPath, newName, content);
                 return true;
             }catch (Exception ex){
                 Logger.Instance.error(ex.Message, ex);
