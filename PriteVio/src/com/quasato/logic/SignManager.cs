@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using com.quasato.signature;
-using BackgroundWorkerDemo;
+using com.quasato.gui.form;
 using com.quasato.util;
 using Microsoft.Win32;
 using System.IO;
@@ -61,7 +61,7 @@ namespace com.quasato.logic
         {
             if (!backgroundWorker.IsBusy)
             {
-                alert = new BackgroundWorkerDemo.AlertForm();
+                alert = new AlertForm();
                 alert.Canceled += new EventHandler<EventArgs>(buttonCancelWorker_Click);
                 alert.Show();
                 backgroundWorker.DoWork -= backgroundWorker_DoWork;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace BackgroundWorkerDemo {
+namespace com.quasato.gui.form {
     public partial class AlertForm : Form {
 
         public string Message {

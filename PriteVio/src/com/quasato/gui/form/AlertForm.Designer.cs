@@ -1,4 +1,4 @@
-namespace BackgroundWorkerDemo {
+namespace com.quasato.gui.form {
     partial class AlertForm {
         /// <summary>
         /// Variable del diseñador necesaria.
