@@ -104,7 +104,7 @@ namespace com.quasato.logic
 
 		            bool errorSigningDocument = false;
 		            String item = fileToSignList.ElementAt(0);
-		            Program.mainForm.addFileToTable(item, 1);
+		            Program.mainForm.addFileToTable(item, MainForm.STATUS_ADDING);
 		            fileToSignList.RemoveAt(0);
 		            String destPath = dstPath + "/" + Path.GetFileName(item);
 		            try {
@@ -121,7 +121,7 @@ namespace com.quasato.logic
 				            using (FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open)) {
                             
 				            Program.normetorWebservice.checkin(destPath, "", fileInputStream);
-				            Program.mainForm.addFileToTable(destPath, 5);
+				            Program.mainForm.addFileToTable(destPath, MainForm.STATUS_UPDATED);
 				            Logger.Instance.debug("Document " + item + " signed and updated to " + destPath);
                             }
 				            if (System.IO.File.Exists(directory + "\\NORMETORTempFile"))
@@ -140,11 +140,11 @@ namespace com.quasato.logic
                                     using (FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open)) {
                                     
 						            Program.normetorWebservice.checkin(destPath, "", fileInputStream);
-						            Program.mainForm.addFileToTable(destPath, 5);
+						            Program.mainForm.addFileToTable(destPath, MainForm.STATUS_UPDATED);
 						            Logger.Instance.debug("Document " + item + " signed and updated to " + destPath);
                                     }
                                 } else {
-						            Program.mainForm.addFileToTable(destPath, 4);
+						            Program.mainForm.addFileToTable(destPath, MainForm.STATUS_SKIP);
 					            }
 				            } else {
                                 FileStream stream = System.IO.File.Create(directory + "\\NORMETORTempFile");
@@ -154,7 +154,7 @@ namespace com.quasato.logic
 
                                 using (FileStream fileInputStream = new FileStream(directory + "\\NORMETORTempFile", FileMode.Open)) {
 					            Program.normetorWebservice.createDocumentSimple(destPath, fileInputStream);
-						            Program.mainForm.addFileToTable(destPath, 2);
+						            Program.mainForm.addFileToTable(destPath, MainForm.STATUS_ADDED);
 						            Logger.Instance.debug("Document " + item + " signed and added to " + destPath);
                                 }
 				            }                            
@@ -174,7 +174,7 @@ namespace com.quasato.logic
                         }
                     }
 		            if (errorSigningDocument) {
-			            Program.mainForm.addFileToTable(destPath, 3);
+			            Program.mainForm.addFileToTable(destPath, MainForm.STATUS_ERROR);
 		            }
                     worker.ReportProgress((i * 100) / listSize);
                     i++;
