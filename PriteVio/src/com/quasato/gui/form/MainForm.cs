@@ -23,7 +23,7 @@ namespace com.quasato.gui.form {
         /// </summary>
         public static List<String> filePaths = new List<String>();
 
-        private CertificateSelectForm certificaseSelectForm;
+        private CertificateSelectForm certificateSelectForm;
         private ConfigurationForm configurationForm;
         private AboutForm aboutForm;
         private TreeForm treeForm;
@@ -33,10 +33,10 @@ namespace com.quasato.gui.form {
         private DictionaryHelper dictionary;
 
         private ExplorerForm explorerForm;
-        private int appRequets = 1;
+        private int requestApp = 1;
 
         private string extension = string.Empty;
-        private bool multiSelct = true;
+        private bool multiSelect = true;
 
         private int nodeType = 1;
 
@@ -68,7 +68,7 @@ namespace com.quasato.gui.form {
 
             dataGridView.Columns.AddRange(fileColumn, dateColumn);
 
-            certificaseSelectForm = new CertificateSelectForm();
+            certificateSelectForm = new CertificateSelectForm();
             ConfigBean cbean = new ConfigBean();
             ConfigXML config = new ConfigXML();
             cbean.Host = config.getHost();
@@ -76,10 +76,10 @@ namespace com.quasato.gui.form {
             cbean.Password = config.getPassword();
             cbean.Version = int.Parse(config.getVersion());
             cbean.Language = config.getLanguage();
-            configurationForm = new ConfigurationForm(this, dictionary, Program.normetorWebservice, Program.getActualConfigBean(), Program.getLanguages(), appRequets);
+            configurationForm = new ConfigurationForm(this, dictionary, Program.normetorWebservice, Program.getActualConfigBean(), Program.getLanguages(), requestApp);
             aboutForm = new AboutForm();
             treeForm = new TreeForm(this, dictionary, Program.normetorWebservice);
-            explorerForm = new ExplorerForm(this, dictionary, Program.normetorWebservice, nodeType, multiSelct, extension);
+            explorerForm = new ExplorerForm(this, dictionary, Program.normetorWebservice, nodeType, multiSelect, extension);
 
             langRefresh();
         }
@@ -91,7 +91,7 @@ namespace com.quasato.gui.form {
             dictionary = Program.dictionary;
             configurationForm.reload(this, dictionary, Program.normetorWebservice, Program.getActualConfigBean(), Program.getLanguages());
             treeForm = new TreeForm(this, dictionary, Program.normetorWebservice);
-            explorerForm.reload(this, dictionary, Program.normetorWebservice, nodeType, multiSelct, extension);
+            explorerForm.reload(this, dictionary, Program.normetorWebservice, nodeType, multiSelect, extension);
             langRefresh();
         }
 
@@ -111,7 +111,7 @@ namespace com.quasato.gui.form {
             mHelpMenuItem.Text = dictionary.getTranslation("mainmenu.help");
             mAboutMenuItem.Text = dictionary.getTranslation("mainmenu.about");
             mSearchMenuItem.Text = dictionary.getTranslation("button.search");
-            certificaseSelectForm.langRefresh();
+            certificateSelectForm.langRefresh();
             configurationForm.langRefresh();
             aboutForm.langRefresh();
             treeForm.langRefresh();
@@ -135,7 +135,7 @@ namespace com.quasato.gui.form {
         void Form1_DragDrop(object sender, DragEventArgs e) {
             try {
                 PDF = false;
-                certificaseSelectForm.setUsingNavigatorTree(true);
+                certificateSelectForm.setUsingNavigatorTree(true);
 
                 // Nothing is queued while the sign manager is busy; the user only gets a warning.
                 // This stops new files joining a batch that is being signed.
@@ -167,14 +167,14 @@ namespace com.quasato.gui.form {
                     // Open certificate form
                     if (filePaths.Count > 0) {
                         if (!Program.signManager.isCertificate()) {
-                            certificaseSelectForm.ShowDialog();
+                            certificateSelectForm.ShowDialog();
                         } else {
                             if (MessageBox.Show(String.Format(dictionary.getTranslation("message.change.certificate.question"), Environment.NewLine + Program.signManager.getCertificateName()),
                                     dictionary.getTranslation("message.change.certificate"), MessageBoxButtons.YesNo, MessageBoxIcon.Question)
                                     == System.Windows.Forms.DialogResult.Yes) {
                                 // Shown without a modal loop, so this handler returns straight
                                 // away. Signing is not started here.
-                                certificaseSelectForm.Show();
+                                certificateSelectForm.Show();
                             } else {
                                 if (!Program.signManager.isDstPath()) {
                                     showNavigatorTree();
@@ -525,15 +525,15 @@ namespace com.quasato.gui.form {
 
                     // Open certificate form
                     if (filePaths.Count > 0) {
-                        certificaseSelectForm.setUsingNavigatorTree(false);
+                        certificateSelectForm.setUsingNavigatorTree(false);
 
                         if (!Program.signManager.isCertificate()) {
-                            certificaseSelectForm.ShowDialog();
+                            certificateSelectForm.ShowDialog();
                         } else {
                             if (MessageBox.Show(String.Format(dictionary.getTranslation("message.change.certificate.question"), Environment.NewLine + Program.signManager.getCertificateName()),
                                     dictionary.getTranslation("message.change.certificate"), MessageBoxButtons.YesNo, MessageBoxIcon.Question)
                                     == System.Windows.Forms.DialogResult.Yes) {
-                                certificaseSelectForm.Show();
+                                certificateSelectForm.Show();
                             } else {
                                 Program.signManager.sign();
                             }
