@@ -509,9 +509,9 @@ namespace com.quasato.gui.form {
                 if (!Program.signManager.isBusy()) {
                     string[] automaticFiles = new string[] { path};
 
-                    foreach (string file2 in automaticFiles) {
-                        Logger.Instance.debug("Added file to queue: " + Path.GetFileName(file2));
-                        filePaths.Add(file2);
+                    foreach (string automaticFile in automaticFiles) {
+                        Logger.Instance.debug("Added file to queue: " + Path.GetFileName(automaticFile));
+                        filePaths.Add(automaticFile);
                     }
 
                     string parentPath = PathUtils.getParentPath(docPath);
