@@ -28,7 +28,7 @@ namespace BraroBex
             {
                 // Expects a "targetdir" custom action parameter. If it is missing, ToString
                 // throws, and the catch below records the error.
-                AutorunHelper.AddToStartup((string)Context.Parameters["targetdir"].ToString());
+                AutorunHelper.AddToStartup(Context.Parameters["targetdir"].ToString());
 
 
             }
