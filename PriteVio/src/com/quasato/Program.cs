@@ -32,7 +32,7 @@ namespace com.quasato
                 try
                 {
                     Logger.Instance.changeLogName("DigitalSignature");
-                    Logger.Instance.changeLogLevel(3);
+                    Logger.Instance.changeLogLevel(Logger.LEVEL_DEBUG);
                     Logger.Instance.enableMessageBox(true);
                 }
                 catch (Exception e)
