@@ -476,7 +476,7 @@ namespace NORMETORAccessAddIn
                 }
                 Logger.Instance.changeLogPath(tmpPath);
                 Logger.Instance.changeLogName("AccessAddin");
-                Logger.Instance.changeLogLevel(3);
+                Logger.Instance.changeLogLevel(Logger.LEVEL_DEBUG);
                 Logger.Instance.enableMessageBox(true);
                 Logger.Instance.info("Starting QuasaTo for Office Access...");
                 // appPath is the add-in's base directory. Localized .properties files are looked
