@@ -450,7 +450,7 @@ namespace NORMETORProjectAddIn
                     }
                      Logger.Instance.changeLogPath(tmpPath);
                      Logger.Instance.changeLogName("ProjectAddin");
-                     Logger.Instance.changeLogLevel(3);  
+                     Logger.Instance.changeLogLevel(Logger.LEVEL_DEBUG);  
                      Logger.Instance.enableMessageBox(true);   
                      Logger.Instance.info("Starting QuasaTo for Office Project...");
                      appPath = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory);
