@@ -437,7 +437,7 @@ namespace NORMETORVisioAddIn
 
                 Logger.Instance.changeLogPath(tmpPath);
                 Logger.Instance.changeLogName("VisioAddin");
-                Logger.Instance.changeLogLevel(3);
+                Logger.Instance.changeLogLevel(Logger.LEVEL_DEBUG);
                 Logger.Instance.enableMessageBox(true);
                 Logger.Instance.info("Starting QuasaTo for Office Visio...");
                 AddinModule.appPath = Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory);
