@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -113,15 +114,20 @@ namespace NORMETOR.Tests
         public void FolderSettingsWindowEditsAndDeletesOnlyTheClickedOfTwoPairsWithOneServerFolder()
         {
             string second = local + "-2", moved = local + "-moved";
-            SavePairs(local, second);
+            SavePairs(second, local);
             SyncFoldersForm form = new SyncFoldersForm(ws, Program.dictionary);
             form.Show();
+            // Sorted by local folder, as a header click does, the rows show local, second: not the
+            // order of the saved list.
+            DataGridView grid = Field<DataGridView>(form, "dataGridViewFolders");
+            grid.Sort(grid.Columns["ColumnLocalFolder"], ListSortDirection.Ascending);
             Click(form, "dataGridViewFolders_CellClick", new DataGridViewCellEventArgs(3, 1));
             Field<TextBox>(form, "textBoxLocalFolder").Text = moved;
             Click(form, "buttonUpdate_Click");
             Click(form, "buttonSave_Click");
-            Assert.Equal(new[] { local, moved }, JsonConvert.DeserializeObject<List<FolderSync>>(Settings.Default.FolderSettings).Select(pair => pair.localPath));
+            Assert.Equal(new[] { moved, local }, JsonConvert.DeserializeObject<List<FolderSync>>(Settings.Default.FolderSettings).Select(pair => pair.localPath));
 
+            grid.Sort(grid.Columns["ColumnLocalFolder"], ListSortDirection.Ascending);
             Click(form, "dataGridViewFolders_CellClick", new DataGridViewCellEventArgs(4, 1));
             Click(form, "buttonSave_Click");
             Assert.Equal(local, JsonConvert.DeserializeObject<List<FolderSync>>(Settings.Default.FolderSettings).Single().localPath);

@@ -172,12 +172,13 @@ namespace com.quasato.gui.form
             dataGridViewFolders.Rows.Clear();
             if (folderSincList != null && folderSincList.Count > 0) 
             {
-                // Rows are added in one call and filled by index, so row i always shows
-                // folderSincList[i]; cell order follows the designer columns Id, local, remote,
-                // edit, delete.
+                // Rows are added in one call and filled by index; each row keeps the pair it
+                // shows in its Tag, as a header click may sort the rows. Cell order follows the
+                // designer columns Id, local, remote, edit, delete.
                 dataGridViewFolders.Rows.Add(folderSincList.Count);
                 for (int i = 0; i < folderSincList.Count; i++)
                 {
+                    dataGridViewFolders.Rows[i].Tag = folderSincList[i];
                     dataGridViewFolders.Rows[i].Cells[0].Value = folderSincList[i].fldUuid;
                     dataGridViewFolders.Rows[i].Cells[1].Value = folderSincList[i].localPath;
                     dataGridViewFolders.Rows[i].Cells[2].Value = folderSincList[i].fldPath;
@@ -232,9 +233,9 @@ namespace com.quasato.gui.form
             {
                 if (dataGridViewFolders.Columns[e.ColumnIndex].Name == "ColumnDelete")
                 {
-                    // Row i shows folderSincList[i], so only the clicked pair is removed, also when
-                    // other pairs share its remote folder.
-                    folderSincList.RemoveAt(e.RowIndex);
+                    // The row's Tag holds its pair, so only the clicked pair is removed, in any row
+                    // order and also when other pairs share its remote folder.
+                    folderSincList.Remove((FolderSync)dataGridViewFolders.Rows[e.RowIndex].Tag);
                     refreshDataGrid();
                 }
 
@@ -245,7 +246,7 @@ namespace com.quasato.gui.form
                     cleanFields();
                     textBoxLocalFolder.Text = dataGridViewFolders.Rows[e.RowIndex].Cells["ColumnLocalFolder"].Value.ToString();
                     textBoxRemoteFolder.Text = dataGridViewFolders.Rows[e.RowIndex].Cells["ColumnRemoteFolder"].Value.ToString();
-                    this.tmpFolder = folderSincList[e.RowIndex];
+                    this.tmpFolder = (FolderSync)dataGridViewFolders.Rows[e.RowIndex].Tag;
                     this.folderPath = dataGridViewFolders.Rows[e.RowIndex].Cells["ColumnRemoteFolder"].Value.ToString();
                     this.folderUUid = dataGridViewFolders.Rows[e.RowIndex].Cells["ColumnId"].Value.ToString();
                     buttonAdd.Visible = false;
